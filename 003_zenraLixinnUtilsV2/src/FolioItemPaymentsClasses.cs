@@ -1,0 +1,149 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+
+namespace zenraLix.innUtilsV2
+{
+    /// <summary>
+    /// Holds one list of folio item payments per Guid key; the table is created lazily on the first
+    /// set, so reads before any set see a null table.
+    /// </summary>
+    public class FolioItemPaymentsClasses
+    {
+        private Hashtable htFolioItemPayObjects;
+
+        public Hashtable HtFolioItemPayObjects
+        {
+            get
+            {
+                return this.htFolioItemPayObjects;
+            }
+            set
+            {
+                this.htFolioItemPayObjects = value;
+            }
+        }
+
+        /// <summary>
+        /// Replaces any list already stored under the key, so a key never maps to two lists and Add
+        /// never throws on a duplicate.
+        /// </summary>
+        public void setFolioItemPayObject(Guid keyType, List<FolioItemPayment> folioObject)
+        {
+            bool flag = this.htFolioItemPayObjects == null;
+            if (flag)
+            {
+                this.htFolioItemPayObjects = new Hashtable();
+            }
+            bool flag2 = this.htFolioItemPayObjects.ContainsKey(keyType);
+            if (flag2)
+            {
+                this.htFolioItemPayObjects.Remove(keyType);
+            }
+            this.htFolioItemPayObjects.Add(keyType, folioObject);
+        }
+
+        public List<FolioItemPayment> getFolioItemPayObject(Guid keyType)
+        {
+            // Checking for null first keeps the read from throwing when nothing has been set yet;
+            // a missing key and an empty store both give null.
+            bool flag = this.htFolioItemPayObjects != null && this.checkKeyTypeExists(keyType);
+            List<FolioItemPayment> result;
+            if (flag)
+            {
+                result = (List<FolioItemPayment>)this.htFolioItemPayObjects[keyType];
+            }
+            else
+            {
+                result = null;
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Throws a NullReferenceException if called before any set, because the table is not
+        /// created here.
+        /// </summary>
+        public bool checkKeyTypeExists(Guid keyType)
+        {
+            return this.htFolioItemPayObjects.ContainsKey(keyType);
+        }
+
+        /// <summary>
+        /// True only when the key exists; folioMode does not affect the result.
+        /// </summary>
+        public bool checkKeyTypeExists(Guid keyType, string folioMode)
+        {
+            bool flag = false;
+            bool flag2 = this.htFolioItemPayObjects.ContainsKey(keyType);
+            if (flag2)
+            {
+                bool flag3 = this.getFolioItemPayObject(keyType, folioMode) != null;
+                if (flag3)
+                {
+                    flag = this.htFolioItemPayObjects.ContainsKey(keyType);
+                }
+                else
+                {
+                    flag = false;
+                }
+            }
+            return flag;
+        }
+
+        public void removeFolioItemPayObjectkeyType(Guid keyType)
+        {
+            bool flag = this.htFolioItemPayObjects.ContainsKey(keyType);
+            if (flag)
+            {
+                this.htFolioItemPayObjects.Remove(keyType);
+            }
+        }
+
+        public void clearHashTable()
+        {
+            bool flag = this.htFolioItemPayObjects != null;
+            if (flag)
+            {
+                this.htFolioItemPayObjects.Clear();
+            }
+        }
+
+        /// <summary>
+        /// Walks every entry to find the key and returns the same list the one-argument lookup
+        /// gives; folioMode is not used in the match.
+        /// </summary>
+        public List<FolioItemPayment> getFolioItemPayObject(Guid keyType, string folioMode)
+        {
+            List<FolioItemPayment> result = null;
+            foreach (DictionaryEntry dictionaryEntry in this.htFolioItemPayObjects)
+            {
+                bool flag = (Guid)dictionaryEntry.Key == keyType;
+                if (flag)
+                {
+                    result = this.getFolioItemPayObject(keyType);
+                    break;
+                }
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Moves the stored list to a new key, for example after an item gets its saved ID. Nothing
+        /// happens if the old key has no list, and an existing list under the new key is replaced.
+        /// </summary>
+        public void updateKeyItem(Guid oldItemID, Guid newItemID)
+        {
+            List<FolioItemPayment> folioItemPayObject = this.getFolioItemPayObject(oldItemID);
+            bool flag = folioItemPayObject != null;
+            if (flag)
+            {
+                // Removing before setting keeps the list under one key only; if both IDs are equal
+                // the list is stored again under that key.
+                this.removeFolioItemPayObjectkeyType(oldItemID);
+                this.setFolioItemPayObject(newItemID, folioItemPayObject);
+            }
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace zenraLix.innUtilsV2
+{
+    /// <summary>
+    /// Holds no state or behaviour.
+    /// </summary>
+    public class Rule
+    {
+        public Rule()
+        {
+            
+        }
+    }
+}
