@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Linq;
+using LowestRateCalculator;
 using Microsoft.ApplicationBlocks.Data;
 using System.Data;
 using System.Data.SqlClient;

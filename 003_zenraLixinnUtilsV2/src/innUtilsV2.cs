@@ -5,8 +5,6 @@ using System.Data.SqlClient;
 using AutoMapper;
 using innData.Commands.AppLifeCycle;
 using innData.Commands.Delegates;
-using innData.Commands.Functions.LowestRates;
-using innData.Commands.Functions.LowestRates.CalculateLowestRate;
 using innData.Commands.SqlDataCommands._ASS_1_ASSIGNMENT;
 using innData.Commands.SqlDataCommands._DEI_Deposit;
 using innData.Commands.SqlDataCommands._DW_Daily_Work;
@@ -80,7 +78,6 @@ using innData.Data.AppLifeCycle.Commands.SqlDataCommands.ReservationTable;
 using innData.Data.AppLifeCycle.Commands.SqlDataCommands.TransactionCommands;
 using innData.Data.MVCViewModels.AppLifeCycle.SegmentationViewModels;
 using innData.Data.POCOEntities.AppLifeCycle.Folio.Validator;
-using innData.Data.POCOEntities.AppLifeCycle.LowestRates;
 using innData.Data.POCOEntities.AppLifeCycle.SecurityModels;
 using ZenraLix.MassTransit.Send;
 using ZenraLix.MassTransit.Services;
@@ -90,8 +87,6 @@ using Microsoft.Extensions.Logging;
 using FolioViewModels.Folio;
 using FolioViewModels.Folio.Mappings;
 using FolioViewModels.Folio.Queries;
-using LowestRateCalculator.CoreComponents;
-using LowestRateCalculator.CoreComponents.IntraDayGranularity;
 using innData.Data.POCOEntities.AppLifeCycle.BusinessDateDirectiveModels;
 using innData.Data.POCOEntities.AppLifeCycle.Folio.Payment;
 using innData.Data.POCOEntities.AppLifeCycle.GroupBlock;
@@ -110,7 +105,6 @@ using zenraLix.MassTransit.Events.Constants;
 using zenraLix.PaymentProcessing;
 using zenraLix.PaymentProcessing.Constants;
 using zenraLix.PaymentProcessing.PaymentStrategy;
-using LowestRateCalculator.CoreComponents.Constants;
 
 namespace zenraLix.innUtilsV2
 {
