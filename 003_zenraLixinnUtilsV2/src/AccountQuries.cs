@@ -1,6 +1,5 @@
 using zenraLix.innData;
 using Microsoft.ApplicationBlocks.Data;
-using PaygateWeb;
 using System;
 using System.Data;
 using System.Data.SqlClient;

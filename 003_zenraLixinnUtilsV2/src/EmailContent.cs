@@ -10,14 +10,9 @@ using System.Data.SqlClient;
 using System.IO;
 
 using XmlBindings;
-using innBoardControls;
-using innBoardControls.Data;
 using Microsoft.ApplicationBlocks.Data;
-using zenraLix.Integration.PMS;
-using zenraLix.Integration.PMS.Providers;
 using ASPPDFLib;
 using zenraLix.innUtilsV2;
-using zenraLix.folio;
 
 namespace zenraLix.innUtilsV2
 {

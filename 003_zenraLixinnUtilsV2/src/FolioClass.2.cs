@@ -1,10 +1,6 @@
 using Microsoft.ApplicationBlocks.Data;
-using Payment;
 using zenraLix.Events;
 using zenraLix.PaymentProcessing;
-using zenraLix.PaymentProcessing.Landmark.Models;
-using zenraLix.PaymentProcessing.Models;
-using PaygatewayNET;
 using System;
 using System.Collections;
 using System.Collections.Generic;

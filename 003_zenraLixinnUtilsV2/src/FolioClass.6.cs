@@ -1,7 +1,3 @@
-using Infragistics.WebUI.WebHtmlEditor;
-using zenraLix.interfaces;
-using zenraLix.interfaces.EventArguments;
-using zenraLix.library;
 using Microsoft.ApplicationBlocks.Data;
 using System;
 using System.Collections.Generic;

@@ -4,15 +4,11 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Collections.Generic;
 using zenraLix.PaymentProcessing;
-using PayGateway.Models.Request;
-using System.Net.Http.Headers;
-using System.Net.Http;
 using System.IO;
 using zenraLix.Folio.ViewModels;
 using zenraLix.Folio.Core.Misc;
 using Microsoft.ApplicationBlocks.Data;
 using System.Linq;
-using PayGateway.Models.Response.Void;
 
 namespace zenraLix.innUtilsV2
 {   

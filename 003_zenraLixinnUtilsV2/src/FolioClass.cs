@@ -1,25 +1,14 @@
 using AutoMapper;
 using zenraLix.Folio.Models;
 using zenraLix.Folio.ViewModels.folio;
-using zenraLix.innUtilsV2.Interface;
 using zenraLix.innUtilsV2.Mappers;
-using zenraLix.innUtilsV2.Model;
-using zenraLix.innUtilsV2.Models;
-using zenraLix.innUtilsV2.Queries;
-using zenraLix.innUtilsV2.Repositories;
-using zenraLix.InnUtilsV2.Model;
 using ZenraLix.Scheduler.common.utils;
-using zenraLix.System.Entities;
-using zenraLix.innUtilsV2.Services;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Data;
 using Microsoft.ApplicationBlocks.Data;
-using zenraLix.Api.Integration.Client;
-using InventoryRule = zenraLix.Folio.Models.InventoryRule;
-using ProductTypeCharge = zenraLix.innUtilsV2.Queries.ProductTypeCharge;
 
 namespace zenraLix.innUtilsV2
 {

@@ -5,7 +5,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Web;
 using System.Linq;
-using zenraLix.bll.Common;
 
 namespace zenraLix.innUtilsV2
 {

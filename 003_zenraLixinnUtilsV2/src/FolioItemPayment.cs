@@ -2,16 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Data;
-using zenraLix.Integration.PMS;
-using zenraLix.Integration.PMS.Providers;
-using zenraLix.folio;
 using System.Web;
-using zenraLix.folio.implementation;
-using zenraLix.Accounting;
-using zenraLix.Accounting.Providers;
-using zenraLix.folio.queries;
-using innBoardControls.Data;
-using innBoardControls;
 using Microsoft.ApplicationBlocks.Data;
 namespace zenraLix.innUtilsV2
 {

@@ -3,7 +3,6 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using System.Web.UI.WebControls;
-using Folio.Core.Entities.Request.Folio;
 
 namespace zenraLix.innUtilsV2
 {

@@ -4,8 +4,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Text;
 using Microsoft.ApplicationBlocks.Data;
-using zenraLix.innAccess;
-using INNCSutil;
 
 namespace zenraLix.innUtilsV2
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
-using innUtility;
 using System.Xml;
 using Microsoft.ApplicationBlocks.Data;
 

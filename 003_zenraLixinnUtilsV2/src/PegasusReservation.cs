@@ -1,13 +1,11 @@
 namespace zenraLix.innUtilsV2
 {
-    using CoreEntity;
     using System;
     using System.Collections;
     using System.Data;
     using System.Data.SqlClient;
     using System.Web;
     using System.Web.SessionState;
-    using Infragistics.WebUI.WebDataInput;
     using Microsoft.ApplicationBlocks.Data;
     using System.Linq;
 

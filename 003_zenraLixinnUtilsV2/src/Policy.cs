@@ -1,4 +1,3 @@
-using zenraLix.innConstants;
 using Microsoft.ApplicationBlocks.Data;
 using System;
 using System.Data;

@@ -7,7 +7,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
-using server;
 
 namespace zenraLix.innUtilsV2
 {

@@ -4,10 +4,6 @@ using System.Linq;
 using Microsoft.ApplicationBlocks.Data;
 using System.Data;
 using System.Data.SqlClient;
-using zenraLix.Core.Events.Reservation;
-using zenraLix.Core.PaymentProcessing;
-using zenraLix.Core.PaymentProcessing.payonline;
-using PaygateAccessService;
 
 namespace zenraLix.innUtilsV2
 {

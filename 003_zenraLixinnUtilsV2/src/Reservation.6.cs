@@ -1,7 +1,4 @@
-using zenraLix.innUtilsV2.HelperClasses.Folio;
-using zenraLix.innUtilsV2.InnoviativeExceptions;
 using zenraLix.innUtilsV2.DTO;
-using zenraLix.innUtilsV2.Contracts;
 using ZenraLix.Scheduler.EntityModel;
 using System;
 using System.Collections;
@@ -9,7 +6,6 @@ using System.Data.SqlClient;
 using System.Data;
 using System.Linq;
 using System.Collections.Generic;
-using Microsoft.Extensions.Logging;
 
 namespace zenraLix.innUtilsV2
 {

@@ -15,8 +15,6 @@ using zenraLix.Scheduler.Platform;
 using zenraLix.Scheduler.Services;
 using zenraLix.Scheduler.Services.Interfaces;
 
-using zenraLix.innUtilsV2.Utils;
-using zenraLix.innUtilsV2.ViewModels;
 
 namespace zenraLix.innUtilsV2 {
     public partial class Reservation : innUtilBase {

@@ -2,10 +2,7 @@ using System;
 using System.Collections;
 using System.Data;
 using System.Data.SqlClient;
-using zenraLix.Folio;
-using zenraLix.innPhone;
 using zenraLix.MassTransit;
-using Microsoft.Extensions.Logging;
 
 namespace zenraLix.innUtilsV2 {
     public partial class Reservation : innUtilBase {

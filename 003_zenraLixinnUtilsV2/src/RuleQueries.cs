@@ -1,6 +1,5 @@
 using System.Data;
 using System.Data.SqlClient;
-using zenraLix.innUtilsV2.Core.Enum;
 using Microsoft.ApplicationBlocks.Data;
 
 namespace zenraLix.innUtilsV2

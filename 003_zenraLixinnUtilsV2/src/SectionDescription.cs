@@ -8,9 +8,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using zenraLix.core.Session_Data;
 using Microsoft.ApplicationBlocks.Data;
-using zenraLix.core.constants;
 namespace zenraLix.innUtilsV2
 {
     /// <summary>

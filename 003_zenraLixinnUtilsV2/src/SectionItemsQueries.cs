@@ -5,7 +5,6 @@ using System.Web.Security;
 using System.Data;
 using System.Data.SqlClient;
 using Microsoft.ApplicationBlocks.Data;
-using zenraLix.core.constants;
 namespace zenraLix.innUtilsV2
 {
     public class SectionItemsQueries : innUtilBase

@@ -5,7 +5,6 @@ using System.Net;
 using System.Net.Mail;
 using System.Text;
 using System.Threading.Tasks;
-using zenraLix.innUtilsV2.Infrastructure.Contract;
 using System.Diagnostics;
 
 namespace zenraLix.innUtilsV2

@@ -1,4 +1,3 @@
-using zenraLix.innUtilsV2.IdsService;
 
 namespace zenraLix.innUtilsV2
 {

@@ -1,7 +1,5 @@
 using System;
-using AutoMapper;
 using System.Web;
-using zenraLixDataAccess;
 using System.ComponentModel;
 
 namespace zenraLix.innUtilsV2
@@ -444,7 +442,9 @@ namespace zenraLix.innUtilsV2
             HouseAccount = 6,
             GroupAccount = 7,
             GiftCertificate = 8,
-            AdvanceLedgerAccount = 9
+            AdvanceLedgerAccount = 9,
+            IS_CORPORATE = Corporate,
+            Group = GroupAccount
         }
 
         /// <summary> 
@@ -1171,6 +1171,269 @@ namespace zenraLix.innUtilsV2
             Reservation = 1,
             Account = 2
         }
+
+        #region Names used by the callers for the values above
+        public static int DefaultIDZero { get { return DEFAULTIDZERO; } }
+        public static int DefaultIDOneValue { get { return DEFAULTIDONE; } }
+        public static int DefaultOptionZeroValue { get { return ZERO; } }
+        public static int DefaultIDMinusTwo = -2;
+        /// <summary>
+        /// The no-plan rate plan ID, the same value UserContainer.RatePlanID gives for empty.
+        /// </summary>
+        public static int DefaultRatePlanID { get { return DefaultIDMinusOne; } }
+        public static string Ok = GetEnumDescription(JAVASCRIPT_RESPONSE.OK);
+        public static int FolioOpenStatusID = (int)FolioStatusID.Open;
+        public static int AUDITED_ID = (int)TransactionStatus.AUDITED;
+        public static int DirtyFlagInsert = (int)RecordType.Inserted;
+        public static int RESERVATION_NO_AUTO_CHARGE_PAYMENT_TYPE_ID = (int)PayByAccount.No;
+        public static int AccountTypeCor = (int)AccountTypes.Corporate;
+        public static int AccountTypeInd = (int)AccountTypes.GuestProfile;
+        public static int AccountTypeTA = (int)AccountTypes.TravelAgent;
+        public static int AccountTypeHouseAccount = (int)AccountTypes.HouseAccount;
+        public static int AccountTypeGrp = (int)AccountTypes.GroupAccount;
+        /// <summary>
+        /// Government accounts have the type number AccountTypes leaves unnamed.
+        /// </summary>
+        public static int AccountTypeGov = 3;
+        public static string STRING_RESERVATION { get { return ReservationPayment; } }
+        public static string STRING_ACCOUNT_ADV_DEPOSIT = "Advance Deposit";
+        public static string STRING_ACCOUNT_UNIT_OWNER = "Unit Owner";
+        public static string STRING_ACCOUNT_CORPORATE_MEMBER = "Corporate Member";
+        public static string STRING_ACCOUNT_HOUSE = "House Account";
+        public static string STRING_ACCOUNT_TRAVELAGENT = "Travel Agent";
+        public static string STRING_ACCOUNT_GROUP = "Group";
+
+        /// <summary>
+        /// Change state of a folio item (DirtyFlag), as NoteItemStatus numbers it for notes.
+        /// </summary>
+        public enum RecordType
+        {
+            NoChange = NoteItemStatus.NoChange,
+            IsModifiedDatabase = NoteItemStatus.Changed,
+            Inserted = NoteItemStatus.NewItem,
+            Temperory = NoteItemStatus.TemporaryState
+        }
+
+        public enum DirtyFlagStatus
+        {
+            NONE = RecordType.NoChange,
+            Default = RecordType.NoChange,
+            Update = RecordType.IsModifiedDatabase,
+            New = RecordType.Inserted,
+            TEMPORARY = RecordType.Temperory
+        }
+
+        public enum DirtyFlagEnum
+        {
+            New = NoteItemStatus.NewItem
+        }
+
+        /// <summary>
+        /// Folio change states (FolioClass.FolioStatus): an open folio is marked changed so that it
+        /// is saved, a final one is closed.
+        /// </summary>
+        public enum FolioStatusType
+        {
+            Hold = FolioStatus.NoChange,
+            Open = FolioStatus.Changed,
+            Final = FolioStatus.Closed
+        }
+
+        public enum FolioStatuses
+        {
+            MODIFIED = FolioStatus.Changed,
+            CLOSED = FolioStatus.Closed
+        }
+
+        public enum Reservationstatuses
+        {
+            CheckedOut = ReservationStatus.Departed
+        }
+
+        public enum VoidCancellNoShowChargeType
+        {
+            NoRoutingLogic = 0,
+            RoomChargesOnly = 1,
+            RoomTaxItems = 2
+        }
+
+        public enum Innterfaces
+        {
+            Keygenerator = deviceID.KeylessEntry,
+            InternetInterface = deviceID.InternetAccess,
+            MiniBar = deviceID.miniBar
+        }
+
+        public enum FolioPostingTransactionCode
+        {
+            VOD = folioPostingTransactionCode.InRoomMovies,
+            Internet = folioPostingTransactionCode.InternetAccess,
+            MiniBar = folioPostingTransactionCode.Minibar
+        }
+
+        public enum AccountType
+        {
+            CorporateAll = AccountTypes.Corporate,
+            UnitOwner = AccountTypes.UnitOwner,
+            UnitOwners = AccountTypes.UnitOwner,
+            GiftCertificate = AccountTypes.GiftCertificate,
+            GC = AccountTypes.GiftCertificate
+        }
+
+        public enum AccountsType
+        {
+            Company = AccountTypes.Corporate,
+            Member = 3,
+            Group = AccountTypes.GroupAccount
+        }
+
+        public enum TransactionStatus
+        {
+            PAYMENT_CREATED = TransactionStatusValues.Pending,
+            AUDITED = TransactionStatusValues.Posted,
+            PAYMENT_VOID = TransactionStatusValues.Void
+        }
+
+        public enum fiStatus
+        {
+            Void = TransactionStatusValues.Void,
+            Account_Deposit_Settled = TransactionStatusValues.Adjustment
+        }
+
+        public enum FolioItemReferenceType
+        {
+            ACCOUNT = ReferenceTypes.Account,
+            PAYMENT_CC = ReferenceTypes.PaymentProcess,
+            FOLIO = ReferenceTypes.Folio
+        }
+
+        public enum LedgerAcctTypes
+        {
+            Cash = ledgerAccountType.PaymentMethod
+        }
+
+        public enum MiscChargesTypesGroups
+        {
+            OTHER_TYPE_2 = ledgerAccountType.PaymentMethod
+        }
+
+        public enum FolioEntity
+        {
+            Reservation = FolioEntityTypes.Reservation,
+            Account = FolioEntityTypes.Account
+        }
+
+        public enum FolioEntityType
+        {
+            Account = FolioEntityTypes.Account
+        }
+
+        public enum AccountOrReservation
+        {
+            Reservation = FolioEntityTypes.Reservation
+        }
+
+        public enum FolioTypes
+        {
+            ResMaster = FolioType.ReservationMaster
+        }
+
+        public enum enumFolioType
+        {
+            Account = FolioType.AccountMaster,
+            House = FolioType.AccountAccount
+        }
+
+        public enum FolioView
+        {
+            ReservationView = FolioModes.ReservationMode
+        }
+
+        public enum DepositFeeConfiguration
+        {
+            Percentage = 1,
+            FixedAmount = 2,
+            NumberOfNights = 3
+        }
+
+        public enum CancellNoShowFeeType
+        {
+            Percentage = 1,
+            FlatFee = 2,
+            Nights = 3
+        }
+
+        public enum countries
+        {
+            UnitedStates = States.UnitedStates
+        }
+
+        public enum RecurrenceType
+        {
+            NonRecurringDocument = 1
+        }
+
+        public enum NoteTypeEnum
+        {
+            General = NoteTypeID.Internal,
+            Reminder = NoteTypeID.Message
+        }
+
+        public enum NoteStatusEnum
+        {
+            Open = 1
+        }
+
+        public enum NoteReferenceTypeEnum
+        {
+            Reservation = ReferenceTypes.Reservation
+        }
+
+        public enum EMAIL_FROM_PROPERTY_OPTIONS
+        {
+            SELECTED = 1
+        }
+
+        /// <summary>
+        /// ISO 4217 numbers of the currencies whose code UserContainer writes in Arabic script.
+        /// </summary>
+        public enum CurrencyMode
+        {
+            SaudiArabia = 682,
+            UnitedArabEmirates = 784
+        }
+
+        public enum AddonCalculationMethods
+        {
+            FlatPerPerson = CalculationMethod.PerPerson_PerStay,
+            Flat = CalculationMethod.PerRoom_PerStay
+        }
+
+        public enum RunningReceivables
+        {
+            IsRunning_True = RunningAgedReceivables.RunningTotals
+        }
+
+        public enum RunningAgedReceivable
+        {
+            IsPostingTransactions = RunningAgedReceivables.RunningTotals
+        }
+
+        public enum ChargeRoutingOption
+        {
+            ChargeToPrimaryGuest = ChargeRoutingOptions.None
+        }
+
+        public enum PaymentProcessingSource
+        {
+            IBE_DirectReservation = 1
+        }
+
+        public enum PaymentProcessingSystemLink
+        {
+            Folio = 1
+        }
+        #endregion
 
         #endregion
 

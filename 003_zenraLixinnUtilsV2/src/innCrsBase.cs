@@ -1,5 +1,4 @@
 using System;
-using AutoMapper;
 using System.Web;
 using System.Web.UI;
 using System.Configuration;
@@ -8,7 +7,6 @@ using Microsoft.ApplicationBlocks.Data;
 using System.Data;
 using System.Xml;
 using XmlBindings;
-using zenraLixDataAccess;
 
 namespace zenraLix.innUtilsV2
 {
