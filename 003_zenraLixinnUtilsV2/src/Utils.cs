@@ -19,6 +19,20 @@ namespace zenraLix.innUtilsV2
 		/// </summary>
 		public static int SendAvailabilityDays = 365;
 
+		private SqlConnection connInnUtils;
+
+		/// <summary>
+		/// Look-ups on the innCenter database of the application's settings.
+		/// </summary>
+		public Utils() : this(new SqlConnection(Global.strDBinnCenter))
+		{
+		}
+
+		public Utils(SqlConnection pConnInnUtils)
+		{
+			connInnUtils = pConnInnUtils;
+		}
+
 		#region values and text
 
 		/// <summary>
@@ -249,6 +263,41 @@ namespace zenraLix.innUtilsV2
 			arParms[0] = new SqlParameter("@propertyID", SqlDbType.Int);
 			arParms[0].Value = propertyID;
 			return SqlHelper.ExecuteDataset(conn, CommandType.StoredProcedure, "get_initialLockDate", arParms);
+		}
+
+		/// <summary>
+		/// Countries (table 0), states (table 1) and currencies (table 2, with currencyID,
+		/// currencyAbbr and CurrencyCode, the symbol's character codes).
+		/// </summary>
+		public DataSet getcountryStatesList()
+		{
+			return SqlHelper.ExecuteDataset(connInnUtils, CommandType.StoredProcedure, "get_country_states_list");
+		}
+
+		/// <summary>
+		/// Whether a feature toggle is on for the client (and property, or every property with -1).
+		/// </summary>
+		public bool IsToggleEnabled(int clientID, int propertyID, string toggleName)
+		{
+			SqlParameter[] arParms = new SqlParameter[3];
+			arParms[0] = new SqlParameter("@clientID", SqlDbType.Int);
+			arParms[0].Value = clientID;
+			arParms[1] = new SqlParameter("@propertyID", SqlDbType.Int);
+			arParms[1].Value = propertyID;
+			arParms[2] = new SqlParameter("@toggleName", SqlDbType.NVarChar);
+			arParms[2].Value = toggleName;
+			return Convert.ToBoolean(getValueForDataColumn(SqlHelper.ExecuteScalar(connInnUtils, CommandType.StoredProcedure, "get_featureToggle_status", arParms)));
+		}
+
+		/// <summary>
+		/// Empty when the property's business date is open for postings on that date, else the
+		/// reason it is not.
+		/// </summary>
+		public string checkLockStatus(string date, int propertyID)
+		{
+			if (new FolioQueries(connInnUtils).chkDateLocked(Convert.ToDateTime(date), propertyID) == 0)
+				return string.Empty;
+			return "The date " + date + " is locked.";
 		}
 
 		private static int ToID(object value)

@@ -1424,14 +1424,20 @@ namespace zenraLix.innUtilsV2
             ChargeToPrimaryGuest = ChargeRoutingOptions.None
         }
 
+        /// <summary>
+        /// Where a card came from, as the gateway transaction type of its token request.
+        /// </summary>
         public enum PaymentProcessingSource
         {
-            IBE_DirectReservation = 1
+            IBE_DirectReservation = GateWayTransactionType.Ecommerce
         }
 
+        /// <summary>
+        /// What a card token is stored against, as a reference type.
+        /// </summary>
         public enum PaymentProcessingSystemLink
         {
-            Folio = 1
+            Folio = ReferenceTypes.Folio
         }
         #endregion
 
