@@ -292,7 +292,15 @@ namespace zenraLix.innUtilsV2
             ReservationAccount = 4,
             AccountRoom=5,
             AccountRoomBlock=6,
-            AccountAccount=7
+            AccountAccount=7,
+            None = 0,
+            Reservation = ReservationMaster,
+            RESERVATION = ReservationMaster,
+            Account = AccountMaster,
+            ACCOUNT = AccountMaster,
+            InnAccount = AccountAccount,
+            COMP = 10,
+            Deposit = 11
         }
 
         /// <summary> 
@@ -580,7 +588,11 @@ namespace zenraLix.innUtilsV2
             Changed = 1,
             Deleted = 2,
             NewFolio = 3,
-            Closed = 4
+            Closed = 4,
+            /// <summary>
+            /// The folio status ID of an open folio (FolioStatusID.Open), not a change state.
+            /// </summary>
+            Active = FolioStatusID.Open
         }
 
         public enum FolioStatusID
@@ -963,7 +975,8 @@ namespace zenraLix.innUtilsV2
         public enum RunningAgedReceivables
         {
             RunningTotals = 1,
-            AgingReceivables = 2
+            AgingReceivables = 2,
+            Posting = RunningTotals
         }
         /// <summary> 
         /// GateWayType
@@ -1105,7 +1118,8 @@ namespace zenraLix.innUtilsV2
         public enum posRelatedEvent
         {
             POSPOSTREQUESTEVENT = 0,
-            POSPOSTREQUESTDATAEVENT = 1
+            POSPOSTREQUESTDATAEVENT = 1,
+            POSPOSTRESPONSE = 2
         }
 
         public enum paymentTransactionStatus
