@@ -5,9 +5,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Runtime.InteropServices;
 using Microsoft.ApplicationBlocks.Data;
-using zenraLix.Scheduler;
 using System.Xml.Serialization;
-using zenraLix.Scheduler.Timer;
 
 namespace zenraLix.innUtilsV2
 {

@@ -5,12 +5,6 @@ using System.Data.SqlClient;
 using System.Data;
 using System.Collections;
 using Microsoft.ApplicationBlocks.Data;
-using zenraLix.InnBooks.WebService;
-
-using zenraLix.Scheduler.Common;
-using zenraLix.Scheduler.Model;
-using zenraLix.Scheduler.Client;
-using zenraLix.Scheduler.ApiDataModels;
 
 namespace zenraLix.innUtilsV2
 {
