@@ -1,0 +1,7 @@
+namespace zenraLix.Events.Folio
+{
+	public enum OperationType
+	{
+		Created
+	}
+}
