@@ -1,0 +1,7 @@
+namespace zenraLix.Folio.ViewModels.Enums
+{
+    public enum RecalculateOption
+    {
+        RecalculateCharges = 1
+    }
+}
