@@ -124,11 +124,19 @@ namespace zenraLix.innUtilsV2
 
         public double CalculateTotalVATAmount(int propertyId, int ledgerAccountId, int ratePlanId, int roomClassId, int sourceId, double amount, DateTime effectiveDate)
             {
-            double taxAmount = 0;
-            decimal chargeAmount = Convert.ToDecimal(amount);
             // Blocks on the async tax lookup with Result; a failure there surfaces wrapped in an
             // AggregateException.
-            foreach (var taxItem in GetPropertyTaxItems(propertyId, ledgerAccountId, ratePlanId, roomClassId, sourceId).Result)
+            return CalculateTotalVATAmount(GetPropertyTaxItems(propertyId, ledgerAccountId, ratePlanId, roomClassId, sourceId).Result, amount, effectiveDate);
+            }
+
+        /// <summary>
+        /// The VAT on a charge of amount from the given tax items.
+        /// </summary>
+        public double CalculateTotalVATAmount(IEnumerable<TaxItem> taxItems, double amount, DateTime effectiveDate)
+            {
+            double taxAmount = 0;
+            decimal chargeAmount = Convert.ToDecimal(amount);
+            foreach (var taxItem in taxItems)
                 {
                 var ti = Convert.ToDouble(taxItem.TaxItemValue);
                 var isPercent = taxItem.IsPercent;
@@ -136,20 +144,8 @@ namespace zenraLix.innUtilsV2
                 // entirely.
                 if (taxItem.IsVat && isPercent)
                     {
-                    // With no start date the item always applies; an end date is checked only when
-                    // a start date exists.
-                    if (taxItem.EffectiveStartDate != null)
-                        {
-                        // The item is skipped if it starts after the effective date or ends before
-                        // it; both bounds are inclusive by date.
-                        if (taxItem.EffectiveStartDate.Value.Date > effectiveDate)
-                            continue;
-                        if (taxItem.EffectiveEndDate != null)
-                            {
-                            if (!(taxItem.EffectiveEndDate.Value.Date >= effectiveDate))
-                                continue;
-                            }
-                        }
+                    if (!IsEffective(taxItem, effectiveDate))
+                        continue;
                     // With no tiers the item's own value counts in full.
                     if (taxItem.TaxTiers == null || !taxItem.TaxTiers.Any())
                         {
@@ -171,6 +167,28 @@ namespace zenraLix.innUtilsV2
             // Percentages are summed first and applied once: 5 plus 8 on 200 gives 26, with no
             // rounding here.
             return (amount / 100) * taxAmount;
+            }
+
+        /// <summary>
+        /// Whether a tax item applies to a charge dated effectiveDate.
+        /// </summary>
+        public static bool IsEffective(TaxItem taxItem, DateTime effectiveDate)
+            {
+            // With no start date the item always applies; an end date is checked only when
+            // a start date exists.
+            if (taxItem.EffectiveStartDate != null)
+                {
+                // The item is skipped if it starts after the effective date or ends before
+                // it; both bounds are inclusive by date.
+                if (taxItem.EffectiveStartDate.Value.Date > effectiveDate)
+                    return false;
+                if (taxItem.EffectiveEndDate != null)
+                    {
+                    if (!(taxItem.EffectiveEndDate.Value.Date >= effectiveDate))
+                        return false;
+                    }
+                }
+            return true;
             }
 
 

@@ -4,9 +4,6 @@ using innData;
 using zenraLix.Folio.ViewModels.Models;
 using zenraLix.innUtilsV2.DTO;
 
-using zenraLix.innUtilsV2.Application;
-using zenraLix.innUtilsV2.Models;
-
 namespace zenraLix.innUtilsV2.Mappers
 {
 	/// <summary>
