@@ -321,7 +321,7 @@ namespace zenraLix.PaymentProcessing.PPAY
         private string ProcessRequest(string requestXML)
         {
             const int timeout = 100 * 1000; // 100 seconds
-            String postBackURL = URL;
+            String postBackURL = System.Configuration.ConfigurationSettings.AppSettings["PPayURL"] ?? URL;
 
             String strResponse = String.Empty;           
             Log.info("MP Payment Request");
@@ -492,6 +492,7 @@ namespace zenraLix.PaymentProcessing.PPAY
 
                 //"historykeyid" string - required - use to connect the current transaction to the original transaction (capture, return, void)
                 objInput.Historykeyid = reqInfo.ReferenceID;
+                objInput.userprofileid = reqInfo.TokenNumber;
                 objInput.recurtrans = "";
                 objInput.recurcycle = "";
                 objInput.recurmaxlimit = "";
@@ -720,7 +721,7 @@ namespace zenraLix.PaymentProcessing.PPAY
             {
                 Log.info("MP Payment Retrieve Request -" + counter);
                 const int timeout = 100 * 1000; // 100 seconds
-                String postBackURL = URL;
+                String postBackURL = System.Configuration.ConfigurationSettings.AppSettings["PPayURL"] ?? URL;
 
                 DateTime retTime1 = DateTime.Now;
                 System.Net.HttpWebRequest objSendRequest = null;
