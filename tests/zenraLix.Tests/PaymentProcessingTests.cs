@@ -6,12 +6,12 @@ namespace zenraLix.Tests
     [Collection("Gateway stand-ins")]
     public class PaymentProcessingTests
     {
-        private static GatewayConfiguration Config()
+        internal static GatewayConfiguration Config()
         {
             return new GatewayConfiguration("M1", "localhost", "token", "store1", false);
         }
 
-        private static CardAuthRequestInfo Card(string chargeType)
+        internal static CardAuthRequestInfo Card(string chargeType)
         {
             return new CardAuthRequestInfo
             {
