@@ -5,10 +5,6 @@ using LowestRateCalculator;
 using Microsoft.ApplicationBlocks.Data;
 using System.Data;
 using System.Data.SqlClient;
-using zenraLix.Core.Events.Reservation;
-using zenraLix.Core.PaymentProcessing;
-using zenraLix.Core.PaymentProcessing.payonline;
-using PaygateAccessService;
 
 namespace zenraLix.innUtilsV2
 {
