@@ -406,7 +406,7 @@ namespace zenraLix.innUtilsV2
         /// </summary>
         private void calculateCreditLimitBasisTotalCharges()
         {
-            this.resMasterFolio.CreditLimit = resMasterFolio.calPercentReservationCreditLimit((int)FOLIOTYPE.FOLIOTYPEALL, true);
+            this.resMasterFolio.CreditLimit = resMasterFolio.calPercentReservationCreditLimit((int)innConstants.creditLimitType.TotalCharges, true);
         }
 
         /// <summary>
@@ -414,7 +414,7 @@ namespace zenraLix.innUtilsV2
         /// </summary>
         private void calculateCreditLimitBasisRoomCharges()
         {
-            this.resMasterFolio.CreditLimit = resMasterFolio.calPercentReservationCreditLimit((int)FOLIOTYPE.FOLIOTYPEROOM, true);
+            this.resMasterFolio.CreditLimit = resMasterFolio.calPercentReservationCreditLimit((int)innConstants.creditLimitType.RoomCharges, true);
         }
 
         /// <summary>

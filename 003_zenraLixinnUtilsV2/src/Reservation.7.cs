@@ -130,7 +130,7 @@ namespace zenraLix.innUtilsV2 {
                         // no PBX message.
                         switch (int.Parse(ReservationStatusValue)) {
                             //Check-In on 5. Collection Status
-                            case (int)ReservationStatusTypes.IN_HOUSE:
+                            case (int)innConstants.ReservationStatus.InHouse:
                                 Log.error("PBx: CheckInRoom started", connInnCenter);
                                 string lbString = string.Empty;
                                 try {
@@ -180,7 +180,7 @@ namespace zenraLix.innUtilsV2 {
                                 RestrictMovie(unMappedRoomID, m_stationID, connInnCenter);
                                 break;
 
-                            case (int)ReservationStatusTypes.CHECKED_OUT:
+                            case (int)innConstants.ReservationStatus.Departed:
                                 Log.error("PBx: Checkout started", connInnCenter);
                                 string lbCheckOutString = "";
                                 try {
@@ -513,7 +513,7 @@ namespace zenraLix.innUtilsV2 {
                         // taxItemID takes that row's taxExempt flag. Otherwise the flag comes from
                         // the sub-item's own tax item record. Either way the loop then breaks.
                         for (int i = 0; i < taxGroupItemDetails.Rows.Count; i++) {//compare all taxitems.
-                            if (fSItem.referenceTypeId == (int)InnCenterEnums.ReferenceTypeIDs.TAX) {//when taxItem.
+                            if (fSItem.referenceTypeId == (int)innConstants.ReferenceTypes.Tax) {//when taxItem.
                                 if (Convert.ToInt32(taxGroupItemDetails.Rows[i]["taxItemID"]) == fSItem.referenceId) {//when taxItemID is matching with FItem.
                                     chanageTaxExemptForFItem(fSItem, Convert.ToBoolean(taxGroupItemDetails.Rows[i]["taxExempt"]), isTaxExemptChecked);
                                     break;
@@ -530,7 +530,7 @@ namespace zenraLix.innUtilsV2 {
                     }
 
                     //taxes from rate plan addons.                    
-                    if (fItem.referenceTypeId == (int)InnCenterEnums.ReferenceTypeIDs.ADDON_ID) {
+                    if (fItem.referenceTypeId == (int)innConstants.ReferenceTypes.Package) {
                         RateQueries rQueries = new RateQueries(connInnCenter);
                         DataSet dsAddOnDetails = rQueries.getPackageDetails(fItem.referenceId);
 
@@ -553,7 +553,7 @@ namespace zenraLix.innUtilsV2 {
                                 } else {
                                     // When there are no tax rows, the first TAX sub-item takes the
                                     // flag from its own tax item record and the scan stops.
-                                    if (subItem.referenceTypeId == (int)InnCenterEnums.ReferenceTypeIDs.TAX) {
+                                    if (subItem.referenceTypeId == (int)innConstants.ReferenceTypes.Tax) {
                                         fQueries = new FolioQueries(connInnCenter);//added taxExempt feature.
                                         DataSet dsTaxItemDetails = fQueries.getTaxItemDetails(subItem.referenceId.ToString());
                                         if (dsTaxItemDetails.Tables.Count > 0 && dsTaxItemDetails.Tables[0].Rows.Count > 0) {
@@ -653,7 +653,7 @@ namespace zenraLix.innUtilsV2 {
                 };//setting all the parameters to a class
 
                 // NO_SHOW reservations create no triggers and send no immediate mail.
-                if (ReservationStatusValue != ((int)ReservationStatusTypes.NO_SHOW).ToString()) {
+                if (ReservationStatusValue != ((int)innConstants.ReservationStatus.NoShow).ToString()) {
                     // A reservation that is new by either ID counts as changing both dates.
                     if (InitReservationID == innConstants.DEFAULTIDZERO || ReservationID == innConstants.DEFAULTIDZERO) {
                         trigger.IsArrivalDateChanged = true;
@@ -685,7 +685,7 @@ namespace zenraLix.innUtilsV2 {
                     }
                 }
             }
-            else if (ReservationStatusValue != ((int)ReservationStatusTypes.NO_SHOW).ToString()) {
+            else if (ReservationStatusValue != ((int)innConstants.ReservationStatus.NoShow).ToString()) {
                 var httpContext = HttpContext.Current;
                 var userContainer = innUserContainer;
                 sendAutoMail(this, httpContext, userContainer, DateTime.Now);

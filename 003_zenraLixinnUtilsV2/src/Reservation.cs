@@ -1001,7 +1001,7 @@ namespace zenraLix.innUtilsV2 {
                     // have already been filled in.
                     currentNotes.ConfirmationNumber = Convert.ToInt32(confirmationNumber);
                 } else {
-                    ReservationStatusValue = ((int)resStatus.resNoShow).ToString();
+                    ReservationStatusValue = ((int)innConstants.ReservationStatus.NoShow).ToString();
                 }
             }
         }
