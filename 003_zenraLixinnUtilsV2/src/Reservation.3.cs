@@ -43,11 +43,11 @@ namespace zenraLix.innUtilsV2
             }
 
             //reset folio credit limit
-            if (PrevReservationStatus == ReservationStatus.OCCUPIED.ToString())
+            if (PrevReservationStatus == ((int)innConstants.ReservationStatus.InHouse).ToString())
             {
                 // The credit limit is reset to 0 only when the reservation moves from occupied to
                 // another status.
-                if (this.ReservationStatusValue != ReservationStatus.OCCUPIED.ToString())
+                if (this.ReservationStatusValue != ((int)innConstants.ReservationStatus.InHouse).ToString())
                 {
                     resetFolioCreditLimit();
                 }
@@ -276,7 +276,7 @@ namespace zenraLix.innUtilsV2
             //Whenever the reservation status is Occupied after update, Mark the Room as Dirty and then available.
             if ((this.oldRoomsAssignmentList != null) && (this.oldRoomsAssignmentList.Count > 0) && (this.InitReservationID != innConstants.DEFAULTIDZERO))
             {
-                if (this.ReservationStatusValue == ReservationStatus.OCCUPIED.ToString())
+                if (this.ReservationStatusValue == ((int)innConstants.ReservationStatus.InHouse).ToString())
                 {
                     changeRoomsToDirty();
                     if (roomsNeedDirtyStatus.Count > 0)

@@ -464,7 +464,7 @@ namespace zenraLix.innUtilsV2
             // Only the first item on the fee-adjustment ledger account is considered. A negative
             // amount is added to the reservation as a positive value; for example, -12.50 becomes
             // 12.50.
-            Core.Domain.Folio.FolioItem folioItem = AccountFolio.FolioItems.Where(x => x.ledgeraccountID == ledgerAccountId).FirstOrDefault();
+            FolioItem folioItem = AccountFolio.FolioItems.Where(x => x.ledgeraccountID == ledgerAccountId).FirstOrDefault();
 
             if (folioItem != null && folioItem.amount < 0) {
                 ResMasterFolio.AddExpediaFeeAdjustmentFolioItem(folioItem.dateEffective, folioItem.roomID, folioItem.roomNumber, ledgerAccountId, Math.Abs(folioItem.amount));

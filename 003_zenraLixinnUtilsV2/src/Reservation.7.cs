@@ -9,6 +9,7 @@ using System.Linq;
 using System.Net;
 
 using Microsoft.ApplicationBlocks.Data;
+using static zenraLix.innUtilsV2.innConstants;
 
 using zenraLix.Scheduler.Models;
 using zenraLix.Scheduler.Platform;

@@ -983,7 +983,7 @@ namespace zenraLix.innUtilsV2 {
                     dsetReservationDetail = ReservationQueries.LoadResDetail(reservationID, ConnInnUtils);
                 }
 
-                if (!innUtils.Utils.IsEmptyDataSet(dsetReservationDetail)) {
+                if (!Utils.IsEmptyDataSet(dsetReservationDetail)) {
                     fillReservationProperties(dsetReservationDetail, bAllResDetails);
 
                     DataSet dsResult = resQuries.getPropertyDetails(PropertyID);
