@@ -6,14 +6,11 @@ using ZenraLix.MassTransit.Send;
 using ZenraLix.MassTransit.Services;
 using ZenraLix.Scheduler.Core;
 using Microsoft.ApplicationBlocks.Data;
-using LowestRateCalculator.CoreComponents;
-using LowestRateCalculator.CoreComponents.IntraDayGranularity;
 using zenraLix.Folio.ViewModels;
 using zenraLix.innUtilsV2;
 using zenraLix.MassTransit.Events;
 using zenraLix.MassTransit.Events.Constants;
 using zenraLix.PaymentProcessing;
-using LowestRateCalculator.CoreComponents.Constants;
 
 namespace zenraLix.innUtilsV2
 {
