@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Collections;
 using Microsoft.ApplicationBlocks.Data;
-using zenraLix.Scheduler;
 
 namespace zenraLix.innUtilsV2
 {

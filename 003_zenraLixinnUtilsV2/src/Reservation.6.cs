@@ -1,5 +1,4 @@
 using zenraLix.innUtilsV2.DTO;
-using ZenraLix.Scheduler.EntityModel;
 using System;
 using System.Collections;
 using System.Data.SqlClient;

@@ -11,10 +11,6 @@ using System.Net;
 using Microsoft.ApplicationBlocks.Data;
 using static zenraLix.innUtilsV2.innConstants;
 
-using zenraLix.Scheduler.Models;
-using zenraLix.Scheduler.Platform;
-using zenraLix.Scheduler.Services;
-using zenraLix.Scheduler.Services.Interfaces;
 
 
 namespace zenraLix.innUtilsV2 {
