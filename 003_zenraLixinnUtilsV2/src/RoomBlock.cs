@@ -6,11 +6,6 @@ using System.Data;
 using System.Collections;
 using Microsoft.ApplicationBlocks.Data;
 
-using zenraLix.Scheduler.Common;
-using zenraLix.Scheduler.Model;
-using zenraLix.Scheduler.Client;
-using zenraLix.Scheduler.ApiDataModels;
-
 namespace zenraLix.innUtilsV2
 {
     /// <summary>
