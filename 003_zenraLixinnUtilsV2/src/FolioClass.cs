@@ -1,8 +1,5 @@
 using AutoMapper;
-using zenraLix.Folio.Models;
-using zenraLix.Folio.ViewModels.folio;
 using zenraLix.innUtilsV2.Mappers;
-using ZenraLix.Scheduler.common.utils;
 using System;
 using System.Collections;
 using System.Collections.Generic;

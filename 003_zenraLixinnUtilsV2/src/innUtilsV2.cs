@@ -2,14 +2,9 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data.SqlClient;
-using ZenraLix.MassTransit.Send;
-using ZenraLix.MassTransit.Services;
-using ZenraLix.Scheduler.Core;
 using Microsoft.ApplicationBlocks.Data;
 using zenraLix.Folio.ViewModels;
 using zenraLix.innUtilsV2;
-using zenraLix.MassTransit.Events;
-using zenraLix.MassTransit.Events.Constants;
 using zenraLix.PaymentProcessing;
 
 namespace zenraLix.innUtilsV2
