@@ -980,7 +980,7 @@ namespace zenraLix.innUtilsV2 {
                     dsetReservationDetail = ReservationQueries.LoadResDetail(reservationID, ConnInnUtils);
                 }
 
-                if (!innUtils.Utils.IsEmptyDataSet(dsetReservationDetail)) {
+                if (!Utils.IsEmptyDataSet(dsetReservationDetail)) {
                     fillReservationProperties(dsetReservationDetail, bAllResDetails);
 
                     DataSet dsResult = resQuries.getPropertyDetails(PropertyID);
@@ -998,7 +998,7 @@ namespace zenraLix.innUtilsV2 {
                     // have already been filled in.
                     currentNotes.ConfirmationNumber = Convert.ToInt32(confirmationNumber);
                 } else {
-                    ReservationStatusValue = ((int)resStatus.resNoShow).ToString();
+                    ReservationStatusValue = ((int)innConstants.ReservationStatus.NoShow).ToString();
                 }
             }
         }
