@@ -43,11 +43,11 @@ namespace zenraLix.innUtilsV2
             }
 
             //reset folio credit limit
-            if (PrevReservationStatus == ReservationStatus.OCCUPIED.ToString())
+            if (PrevReservationStatus == ((int)innConstants.ReservationStatus.InHouse).ToString())
             {
                 // The credit limit is reset to 0 only when the reservation moves from occupied to
                 // another status.
-                if (this.ReservationStatusValue != ReservationStatus.OCCUPIED.ToString())
+                if (this.ReservationStatusValue != ((int)innConstants.ReservationStatus.InHouse).ToString())
                 {
                     resetFolioCreditLimit();
                 }
@@ -276,7 +276,7 @@ namespace zenraLix.innUtilsV2
             //Whenever the reservation status is Occupied after update, Mark the Room as Dirty and then available.
             if ((this.oldRoomsAssignmentList != null) && (this.oldRoomsAssignmentList.Count > 0) && (this.InitReservationID != innConstants.DEFAULTIDZERO))
             {
-                if (this.ReservationStatusValue == ReservationStatus.OCCUPIED.ToString())
+                if (this.ReservationStatusValue == ((int)innConstants.ReservationStatus.InHouse).ToString())
                 {
                     changeRoomsToDirty();
                     if (roomsNeedDirtyStatus.Count > 0)
@@ -406,7 +406,7 @@ namespace zenraLix.innUtilsV2
         /// </summary>
         private void calculateCreditLimitBasisTotalCharges()
         {
-            this.resMasterFolio.CreditLimit = resMasterFolio.calPercentReservationCreditLimit((int)FOLIOTYPE.FOLIOTYPEALL, true);
+            this.resMasterFolio.CreditLimit = resMasterFolio.calPercentReservationCreditLimit((int)innConstants.creditLimitType.TotalCharges, true);
         }
 
         /// <summary>
@@ -414,7 +414,7 @@ namespace zenraLix.innUtilsV2
         /// </summary>
         private void calculateCreditLimitBasisRoomCharges()
         {
-            this.resMasterFolio.CreditLimit = resMasterFolio.calPercentReservationCreditLimit((int)FOLIOTYPE.FOLIOTYPEROOM, true);
+            this.resMasterFolio.CreditLimit = resMasterFolio.calPercentReservationCreditLimit((int)innConstants.creditLimitType.RoomCharges, true);
         }
 
         /// <summary>
