@@ -67,5 +67,31 @@ namespace zenraLix.Tests
                 File.Delete(attachment);
             }
         }
+
+        [Fact]
+        public void PegasusReservationXml_IsReadIntoPegasusEntity_WithTheChannelDefaultsKept()
+        {
+            const string xml = "<PegasusEntity><ReservationId>0</ReservationId><IsTaxable>false</IsTaxable>"
+                + "<HFPropertyID>PEG-77</HFPropertyID><HFConfirmationNo>83910245</HFConfirmationNo><GuestFirstName>Ann</GuestFirstName>"
+                + "<GuestLastName>Guest</GuestLastName><NoOfAdults>2</NoOfAdults><ArrivalDate>03/14/2027</ArrivalDate>"
+                + "<DepartureDate>03/17/2027</DepartureDate><NoOfNights>3</NoOfNights><ReservationStatus>N</ReservationStatus>"
+                + "<OriginallyBookedOn>2027-01-05T00:00:00</OriginallyBookedOn></PegasusEntity>";
+
+            var entity = (PegasusEntity)GDSUtil.DeSerializePegasusEntity(xml);
+
+            Assert.Equal("PEG-77", entity.HFPropertyID);
+            Assert.Equal("83910245", entity.HFConfirmationNo);
+            Assert.Equal("Ann", entity.GuestFirstName);
+            Assert.Equal("Guest", entity.GuestLastName);
+            Assert.Equal(2, entity.NoOfAdults);
+            Assert.Equal("03/14/2027", entity.ArrivalDate);
+            Assert.Equal(3, entity.NoOfNights);
+            Assert.Equal("N", entity.ReservationStatus);
+            Assert.Equal(new DateTime(2027, 1, 5), entity.OriginallyBookedOn);
+            Assert.False(entity.IsTaxable);
+            Assert.Equal(innConstants.DEFAULTIDONE, entity.TownId);
+            Assert.Equal(string.Empty, entity.GuestEmailAddress);
+            Assert.Throws<InvalidOperationException>(() => GDSUtil.DeSerializePegasusEntity("<Reservation><HFPropertyID>PEG-77</HFPropertyID></Reservation>"));
+        }
     }
 }
