@@ -68,7 +68,7 @@ namespace zenraLix.innUtilsV2
                 templateContext.PropertyId = PropertyID;
                 templateContext.Account = new AccountContext()
                 {
-                    AccountType = (AccountType)account.CurrentFolio.AccountType
+                    AccountType = (zenraLix.Folio.ViewModels.Enums.AccountType)account.CurrentFolio.AccountType
                 };
                 return templateContext;
             }

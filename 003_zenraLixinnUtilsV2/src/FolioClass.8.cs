@@ -178,9 +178,10 @@ namespace zenraLix.innUtilsV2
         #region balances and charges
 
         /// <summary>
-        /// The folio's own balance for one property (-1 for every property): every top-level item
-        /// that is not voided, with its sub transactions and taxes, payments negative. Items linked
-        /// to a parent payment are counted through that payment.
+        /// The folio's own balance for one property (-1 for every property), counted as the folio
+        /// summary counts it: every top-level item that is not voided, with its sub transactions
+        /// and, when taxable, its taxes; payments are stored negative. Service and processing fees
+        /// stay out, and items linked to a parent payment are counted through that payment.
         /// </summary>
         public double CalculateFolioTotalBalance(int pPropertyID)
         {
@@ -188,9 +189,15 @@ namespace zenraLix.innUtilsV2
             foreach (FolioItem fi in FolioItems)
             {
                 if (fi.transactionStatusID != (int)FolioItemStatusIDs.Voided && fi.ParentPaymentItemID == innConstants.DefaultGuid
+                    && fi.ledgeraccounttypeid != enumLedgerAccountType.ServiceCharge && fi.ledgeraccounttypeid != enumLedgerAccountType.ProcFee
                     && (pPropertyID == innConstants.DefaultIDMinusOne || fi.propertyID == pPropertyID))
                 {
-                    dBalance = dBalance + fi.GetAmount(true, true, folioEntityType, isQuote);
+                    fi.Aggregate();
+                    dBalance = dBalance + Utils.getRoundValue(fi.amount_aggregate);
+                    if (fi.isTaxable)
+                    {
+                        dBalance = dBalance + Utils.getRoundValue(fi.amount_taxes_aggregate);
+                    }
                 }
             }
             return Utils.getRoundValue(dBalance);

@@ -12,7 +12,7 @@ namespace zenraLix.innUtilsV2
 	/// Shared helpers: value and text checks, rounding, list filling, and the small look-ups that
 	/// many classes make through stored procedures on the caller's connection.
 	/// </summary>
-	public class Utils
+	public partial class Utils
 	{
 		/// <summary>
 		/// Days ahead of today that availability is sent for.
