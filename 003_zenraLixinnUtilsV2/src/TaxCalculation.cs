@@ -5,7 +5,6 @@ using System.Data.SqlClient;
 using System.Linq;
 using zenraLix.Folio.ViewModels.Enums;
 using zenraLix.Folio.ViewModels.Models;
-using zenraLix.innUtilsV2.Core.Enum;
 using Microsoft.ApplicationBlocks.Data;
 
 namespace zenraLix.innUtilsV2

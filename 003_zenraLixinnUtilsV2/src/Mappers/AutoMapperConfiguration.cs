@@ -1,6 +1,5 @@
 using AutoMapper;
 using AutoMapper.Configuration;
-using innData;
 using zenraLix.Folio.ViewModels.Models;
 using zenraLix.innUtilsV2.DTO;
 
