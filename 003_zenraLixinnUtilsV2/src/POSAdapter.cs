@@ -682,7 +682,7 @@ namespace zenraLix.innUtilsV2
                 {
                     Log.error("POSPOSTREQUESTEVENT and POSPOSTREQUESTDATAEVENT - inside function - createFolioItemForPos() - folioStatus != (int)innConstants.FolioStatusID.Closed - Start", objSqlConnection);
 
-                    folio.SaveFolioDetails(iReservationID, (int)FolioType.Reservation, Res.AccntFolios, posBaseObj.InnCenterCommand, Int32.Parse(szReservID), null, null);
+                    folio.SaveFolioDetails(iReservationID, (int)innConstants.FolioType.Reservation, Res.AccntFolios, posBaseObj.InnCenterCommand, Int32.Parse(szReservID), null, null);
 
                     Log.error("POSPOSTREQUESTEVENT and POSPOSTREQUESTDATAEVENT - inside function - createFolioItemForPos() - folioStatus != (int)innConstants.FolioStatusID.Closed - End", objSqlConnection);
                 }

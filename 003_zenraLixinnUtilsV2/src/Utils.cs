@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
+using System.Net.Mail;
 using System.Text.RegularExpressions;
 using System.Web.UI.WebControls;
 using System.Xml;
@@ -303,6 +304,61 @@ namespace zenraLix.innUtilsV2
 		private static int ToID(object value)
 		{
 			return value == null || value == DBNull.Value ? innConstants.DefaultIDMinusOne : Convert.ToInt32(value);
+		}
+
+		#endregion
+
+		#region devices and mail
+
+		/// <summary>
+		/// Puts a device message that could not be delivered on the local error queue that the
+		/// device interfaces read again (innConstants.pbxQueueName), and logs how that went.
+		/// </summary>
+		public static void SendMessageToQueue(string body, string label, SqlConnection conn)
+		{
+			Log.error("SendMessageToQueue " + label + ": " + PBXReservation.Add2ErrorQueue(body, label, innConstants.pbxQueueName), conn);
+		}
+
+		/// <summary>
+		/// Closes the empty HTML elements of a document's content (br, hr, img, input, meta, link)
+		/// and names the non-breaking space by number, so the content reads as XHTML.
+		/// </summary>
+		public static string ToXHTML(string html)
+		{
+			if (IsStringEmptyOrNull(html))
+				return html;
+			string xhtml = Regex.Replace(html, @"<(br|hr|img|input|meta|link)\b([^>]*?)\s*/?>", "<$1$2 />", RegexOptions.IgnoreCase);
+			return xhtml.Replace("&nbsp;", "&#160;");
+		}
+
+		/// <summary>
+		/// Sends an HTML mail with the given files attached through the mail server; 1 when it was
+		/// sent, 0 when it was not (the failure is logged).
+		/// </summary>
+		public int SendMailwithAttachment(string to, string body, string subject, System.Collections.Generic.List<string> attachments, string cc, string from, string mailServer, string sender)
+		{
+			try
+			{
+				using (MailMessage message = new MailMessage(new MailAddress(sender), new MailAddress(to)))
+				{
+					message.ReplyToList.Add(new MailAddress(from));
+					if (!IsStringEmptyOrNull(cc))
+						message.CC.Add(cc);
+					message.Subject = subject;
+					message.Body = body;
+					message.IsBodyHtml = true;
+					foreach (string file in attachments)
+						message.Attachments.Add(new Attachment(file));
+					using (SmtpClient client = new SmtpClient(mailServer))
+						client.Send(message);
+				}
+				return 1;
+			}
+			catch (Exception ex)
+			{
+				Log.error("SendMailwithAttachment", ex, connInnUtils);
+				return 0;
+			}
 		}
 
 		#endregion

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.Serialization;
 using System.Threading.Tasks;
 using Xunit;
 using zenraLix.Folio.Core.Services;
@@ -86,7 +87,11 @@ namespace zenraLix.Tests
         [Fact]
         public void AutoMapperConfigurations_MapAFolioItemToALineItemAndBack()
         {
-            var reservation = new Reservation { PropertyID = 5, AccountID = "42", IsTaxExempt = true, IsLongRes = true, StartDate = Night, EndDate = Night.AddDays(3), RatePlanID = null, Adults = 2, Childern = 1 };
+            // Reservation's constructors load its notes from the database, so the stay is set on
+            // one built without them.
+            var reservation = (Reservation)FormatterServices.GetUninitializedObject(typeof(Reservation));
+            reservation.PropertyID = 5; reservation.AccountID = "42"; reservation.IsTaxExempt = true; reservation.IsLongRes = true;
+            reservation.StartDate = Night; reservation.EndDate = Night.AddDays(3); reservation.RatePlanID = null; reservation.Adults = 2; reservation.Childern = 1;
             var template = new FolioBuilderRequest { FolioEntityType = FolioEntityType.Folio, LedgerAccountType = LedgerAccountType.Roombooking, FolioItemBuildType = FolioItemBuildType.UpdateTaxAmount };
             var request = new AutoMapperConfiguration().GetConfiguration().CreateMapper().Map(reservation, template);
             var options = request.Reservation.TaxExemptionOptions;

@@ -5,6 +5,10 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Web;
 using System.Web.SessionState;
+using Xunit.Abstractions;
+using Xunit.Sdk;
+
+[assembly: Xunit.TestFramework("zenraLix.Tests.WebTestFramework", "zenraLix.Tests")]
 
 namespace zenraLix.Tests
 {
@@ -12,6 +16,18 @@ namespace zenraLix.Tests
     /// Gives a test the request the web host would: a page path and a session, with the test
     /// project's App.config appSettings readable while it is set.
     /// </summary>
+    /// <summary>
+    /// Starts System.Web the WebRequestContext way before any test runs, so no test that builds a
+    /// page first can leave the App.config appSettings unreadable for the rest of the run.
+    /// </summary>
+    public sealed class WebTestFramework : XunitTestFramework
+    {
+        public WebTestFramework(IMessageSink messageSink) : base(messageSink)
+        {
+            RuntimeHelpers.RunClassConstructor(typeof(WebRequestContext).TypeHandle);
+        }
+    }
+
     internal sealed class WebRequestContext : IDisposable
     {
         /// <summary>
@@ -25,6 +41,7 @@ namespace zenraLix.Tests
             const BindingFlags hidden = BindingFlags.Static | BindingFlags.NonPublic;
             FieldInfo system = typeof(ConfigurationManager).GetField("configSystem", hidden), settings = typeof(ConfigurationSettings).GetField("config", hidden);
             object appSystem = system.GetValue(null), appSettings = settings.GetValue(null);
+            AppDomain.CurrentDomain.SetData(".appVPath", "/");
             RuntimeHelpers.RunClassConstructor(typeof(HttpRuntime).TypeHandle);
             system.SetValue(null, appSystem);
             settings.SetValue(null, appSettings);
