@@ -300,7 +300,7 @@ namespace zenraLix.innUtilsV2
             ACCOUNT = AccountMaster,
             InnAccount = AccountAccount,
             COMP = 10,
-            Deposit = 11
+            Deposit = AccountRoomBlock
         }
 
         /// <summary> 
