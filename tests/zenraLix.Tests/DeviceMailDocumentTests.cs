@@ -37,7 +37,7 @@ namespace zenraLix.Tests
                 pfx = new byte[resource.Length];
                 resource.Read(pfx, 0, pfx.Length);
             }
-            string attachment = Path.Combine(Path.GetTempPath(), "Confirmation_1001.txt");
+            string attachment = Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName, "Confirmation_1001.txt");
             File.WriteAllText(attachment, "Confirmation 1001");
             AppDomain domain = AppDomain.CreateDomain("mail", null, new AppDomainSetup
             {
@@ -64,7 +64,7 @@ namespace zenraLix.Tests
             finally
             {
                 AppDomain.Unload(domain);
-                File.Delete(attachment);
+                Directory.Delete(Path.GetDirectoryName(attachment), true);
             }
         }
 
