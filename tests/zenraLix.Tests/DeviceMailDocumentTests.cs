@@ -1,8 +1,12 @@
 using System;
+using System.Collections;
 using System.Configuration;
 using System.IO;
 using System.Net;
 using System.Security.Cryptography.X509Certificates;
+using System.Text;
+using System.Web;
+using System.Web.Hosting;
 using Xunit;
 using zenraLix.innUtilsV2;
 
@@ -28,6 +32,28 @@ namespace zenraLix.Tests
             }
         }
 
+        /// <summary>
+        /// Runs EmailContent in an application domain whose web application root is a folder of the
+        /// test's own, as the web host would set it, so Server.MapPath maps the report folder there.
+        /// </summary>
+        public sealed class ReportSite : MarshalByRefObject
+        {
+            public string GenerateCustomReport(string reportPath, string fileName, string docContent)
+            {
+                HttpContext.Current = new HttpContext(new SimpleWorkerRequest("default.aspx", string.Empty, TextWriter.Null));
+                return new EmailContent().generateCustomReport(reportPath, fileName, docContent);
+            }
+        }
+
+        private static AppDomain TestDomain(string name)
+        {
+            return AppDomain.CreateDomain(name, null, new AppDomainSetup
+            {
+                ApplicationBase = AppDomain.CurrentDomain.BaseDirectory,
+                ConfigurationFile = typeof(MailDomain).Assembly.Location + ".config"
+            });
+        }
+
         [Fact]
         public void SesEmailDispatcher_DeliversSubjectRecipientAndAttachment_ToTheConfiguredHost()
         {
@@ -39,11 +65,7 @@ namespace zenraLix.Tests
             }
             string attachment = Path.Combine(Path.GetTempPath(), "Confirmation_1001.txt");
             File.WriteAllText(attachment, "Confirmation 1001");
-            AppDomain domain = AppDomain.CreateDomain("mail", null, new AppDomainSetup
-            {
-                ApplicationBase = AppDomain.CurrentDomain.BaseDirectory,
-                ConfigurationFile = typeof(MailDomain).Assembly.Location + ".config"
-            });
+            AppDomain domain = TestDomain("mail");
             try
             {
                 var mail = (MailDomain)domain.CreateInstanceAndUnwrap(typeof(MailDomain).Assembly.FullName, typeof(MailDomain).FullName);
@@ -92,6 +114,50 @@ namespace zenraLix.Tests
             Assert.Equal(innConstants.DEFAULTIDONE, entity.TownId);
             Assert.Equal(string.Empty, entity.GuestEmailAddress);
             Assert.Throws<InvalidOperationException>(() => GDSUtil.DeSerializePegasusEntity("<Reservation><HFPropertyID>PEG-77</HFPropertyID></Reservation>"));
+        }
+
+        [Fact]
+        public void DeviceEventXml_IsReadIntoItsFields_ByElementName()
+        {
+            // The maid code event as DeviceFactory.PostEventData and PBXAdapter read it.
+            const string xml = "<MAIDCODEEVENT><pszStationNumber>2104</pszStationNumber><pszStatus>3</pszStatus>"
+                + "<pszDate>10/30/2024</pszDate></MAIDCODEEVENT>";
+
+            Hashtable fields = DeviceFactory.LoadHashData(xml);
+
+            Assert.Equal(3, fields.Count);
+            Assert.Equal("2104", fields["pszStationNumber"]);
+            Assert.Equal("3", fields["pszStatus"]);
+            Assert.Equal("10/30/2024", fields["pszDate"]);
+            Assert.Null(fields["pszRoomNumber"]);
+        }
+
+        [Fact]
+        public void CustomReport_IsWrittenAsAPdfFile_InTheMappedReportFolder_OrAnsweredNullWithoutIt()
+        {
+            string site = Path.Combine(Path.GetTempPath(), "zenraLix-report-site-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(site, "Reports"));
+            AppDomain domain = TestDomain("site");
+            domain.SetData(".appPath", site + Path.DirectorySeparatorChar);
+            domain.SetData(".appVPath", "/");
+            try
+            {
+                var reportSite = (ReportSite)domain.CreateInstanceAndUnwrap(typeof(ReportSite).Assembly.FullName, typeof(ReportSite).FullName);
+                string name = reportSite.GenerateCustomReport("~/Reports", "Letter_1001.pdf",
+                    "<html><head><title>Letter</title></head><body><p>Dear Ann Guest,</p><p>Your stay 10/30/2024 - 11/05/2024 is confirmed.</p></body></html>");
+
+                Assert.Equal("Letter_1001.pdf", name);
+                string pdf = Encoding.GetEncoding(28591).GetString(File.ReadAllBytes(Path.Combine(site, "Reports", name)));
+                Assert.StartsWith("%PDF-", pdf);
+                Assert.Contains("(Dear Ann Guest,)", pdf);
+                Assert.Contains("(Your stay 10/30/2024 - 11/05/2024 is confirmed.)", pdf);
+                Assert.Null(reportSite.GenerateCustomReport("~/Archive", "Letter_1001.pdf", "<p>Dear Ann Guest,</p>"));
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+                Directory.Delete(site, true);
+            }
         }
     }
 }

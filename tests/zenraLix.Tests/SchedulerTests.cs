@@ -5,6 +5,7 @@ using System.Linq;
 using Quartz;
 using Quartz.Impl;
 using Xunit;
+using zenraLix.innUtilsV2;
 using ZenraLix.Scheduler;
 using ZenraLix.Scheduler.Entities;
 using ZenraLix.Scheduler.Helpers;
@@ -128,6 +129,24 @@ namespace zenraLix.Tests
             // unknown trigger event (empty rule type) gives.
             RuleResolver ruleResolver = new NonRecurringRuleResolver();
             Assert.Throws<ApplicationException>(() => ruleResolver.Init("", ReservationDataMap("2031-05-10 00:00:00")));
+        }
+
+        [Fact]
+        public void ThresholdDate_IsMidnightOfTheArrivalOrDepartureDateInPropertyTime_OtherEventsInThirtySeconds()
+        {
+            // The property's time zone id is what the caller passes on from the property's settings;
+            // under Mono it is an IANA id. New York is UTC-4 on 30 October 2024 and UTC-5 on 5 November.
+            const string propertyTimeZone = "America/New_York";
+            var stay = new SchedulingClient.TempReservation { StartDate = new DateTime(2024, 10, 30, 15, 0, 0), EndDate = new DateTime(2024, 11, 5, 11, 0, 0) };
+
+            DateTime arrival = SchedulingClient.GetThresholdDate(stay, "Arrival Date", propertyTimeZone);
+            DateTime departure = SchedulingClient.GetThresholdDate(stay, "Departure Date", propertyTimeZone);
+            DateTime before = DateTime.Now;
+            DateTime confirmed = SchedulingClient.GetThresholdDate(stay, "Confirmed", propertyTimeZone);
+
+            Assert.Equal(TimeZoneInfo.ConvertTimeFromUtc(new DateTime(2024, 10, 30, 4, 0, 0), TimeZoneInfo.Local), arrival);
+            Assert.Equal(TimeZoneInfo.ConvertTimeFromUtc(new DateTime(2024, 11, 5, 5, 0, 0), TimeZoneInfo.Local), departure);
+            Assert.InRange(confirmed, before.AddSeconds(30), DateTime.Now.AddSeconds(30));
         }
     }
 }
