@@ -445,6 +445,7 @@ namespace zenraLix.innUtilsV2
 
             // Details
             newFolioItem.DirtyFlag = 2;
+            newFolioItem.isIncludedInGrid = true;
 
             this.AddFolioItemInDateOrder(this.folioItems, newFolioItem);
 

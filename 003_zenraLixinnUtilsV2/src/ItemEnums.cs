@@ -32,6 +32,7 @@ namespace zenraLix.innUtilsV2
 		public const int Tax = (int)innConstants.ledgerAccountType.Tax;
 		public const int ServiceCharge = (int)innConstants.ledgerAccountType.ServiceFee;
 		public const int ProcFee = (int)innConstants.ledgerAccountType.Fee;
+		public const int Package = (int)innConstants.ledgerAccountType.PackageType;
 		public const int NoShowFees = 17;
 		public const int RoomCredit = 18;
 		public const int Surcharge = 19;

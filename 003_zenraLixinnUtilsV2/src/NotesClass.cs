@@ -635,15 +635,15 @@ namespace zenraLix.innUtilsV2
 		{
 			double timeConvert=12;
 			// Example: a date of 5 March 2024 with hrs "3", min "15" and "PM" gives "03/05/24
-			// 15:15:00". With "AM" the hour and minute text are copied as given.
+			// 15:15:00"; 12 PM is hour 12 and 12 AM hour 0.
 			string tempSelectedDate=  selectedDate.Date.ToString(("MM/dd/yy"));
 			if(meridian.Equals("PM"))
 			{
-				tempSelectedDate= tempSelectedDate +" "+ ((Convert.ToInt32(hrs)+Convert.ToInt32(timeConvert))).ToString()+":"+min+":00";
+				tempSelectedDate= tempSelectedDate +" "+ ((Convert.ToInt32(hrs)%12+Convert.ToInt32(timeConvert))).ToString()+":"+min+":00";
 			}
 			else
 			{
-				tempSelectedDate= tempSelectedDate +" "+hrs+":"+min+":"+ "00"; 
+				tempSelectedDate= tempSelectedDate +" "+(Convert.ToInt32(hrs)%12).ToString()+":"+min+":"+ "00"; 
 
 			}
 			return tempSelectedDate;
@@ -665,12 +665,12 @@ namespace zenraLix.innUtilsV2
 			if (conDate.Hour >=12)
 			{
 				conDate=Convert.ToDateTime(notesDate);
-				disp = (conDate.Hour -12).ToString("0#") + ":" +Convert.ToDateTime(notesDate).Minute.ToString("0#") + " PM";
+				disp = (conDate.Hour == 12 ? 12 : conDate.Hour -12).ToString("0#") + ":" +Convert.ToDateTime(notesDate).Minute.ToString("0#") + " PM";
 			}
 			else
 			{
 				conDate=Convert.ToDateTime(notesDate);
-				disp = conDate.Hour.ToString("0#") + ":" + Convert.ToDateTime(notesDate).Minute.ToString("0#") + " AM";
+				disp = (conDate.Hour == 0 ? 12 : conDate.Hour).ToString("0#") + ":" + Convert.ToDateTime(notesDate).Minute.ToString("0#") + " AM";
 			}
 			conDate=Convert.ToDateTime(notesDate);
 			string tempDate=conDate.Date.ToString(("MM/dd/yy"));

@@ -1210,12 +1210,15 @@ namespace zenraLix.innUtilsV2
         /// </summary>
         public static int AccountTypeGov = 3;
         public static string STRING_RESERVATION { get { return ReservationPayment; } }
-        public static string STRING_ACCOUNT_ADV_DEPOSIT = "Advance Deposit";
-        public static string STRING_ACCOUNT_UNIT_OWNER = "Unit Owner";
-        public static string STRING_ACCOUNT_CORPORATE_MEMBER = "Corporate Member";
-        public static string STRING_ACCOUNT_HOUSE = "House Account";
-        public static string STRING_ACCOUNT_TRAVELAGENT = "Travel Agent";
-        public static string STRING_ACCOUNT_GROUP = "Group";
+        /// <summary>
+        /// The account categories of folio items, as FolioClass and AccountBalance name them.
+        /// </summary>
+        public static string STRING_ACCOUNT_ADV_DEPOSIT = "Account (Advanced Deposit)";
+        public static string STRING_ACCOUNT_UNIT_OWNER = "Account (Unit Owner)";
+        public static string STRING_ACCOUNT_CORPORATE_MEMBER = "Account (Corp/Member)";
+        public static string STRING_ACCOUNT_HOUSE = "Account (House)";
+        public static string STRING_ACCOUNT_TRAVELAGENT = "Account (Travel Agent)";
+        public static string STRING_ACCOUNT_GROUP = "Account (Group)";
 
         /// <summary>
         /// Change state of a folio item (DirtyFlag), as NoteItemStatus numbers it for notes.

@@ -77,6 +77,7 @@ namespace zenraLix.innUtilsV2
                                 break;
                             case enumLedgerAccountType.Incidental:
                             case enumLedgerAccountType.NoShowFees:
+                            case enumLedgerAccountType.Package:
                                 {
                                     Incidentals += Utils.getRoundValue(currentItem.amount_aggregate);
                                     TotalAmount += Utils.getRoundValue(currentItem.amount_aggregate);

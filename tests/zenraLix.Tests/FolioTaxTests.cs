@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Data.SqlClient;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.Serialization;
 using System.Threading.Tasks;
 using Xunit;
@@ -55,7 +57,7 @@ namespace zenraLix.Tests
             return new FolioContext
             {
                 PropertyId = 5, FolioEntityType = FolioEntityType.Folio, LedgerAccountType = ledgerAccountType, FolioItemBuildType = FolioItemBuildType.UpdateTaxAmount,
-                Reservation = new ReservationContext { RatePlanId = "7", TaxExemptionOptions = exemptions ?? new ReservationTaxExemptionOptions() }
+                Reservation = new ReservationContext { RatePlanId = "7", RoomClassId = 4, SourceId = 2, TaxExemptionOptions = exemptions ?? new ReservationTaxExemptionOptions() }
             };
         }
 
@@ -92,6 +94,7 @@ namespace zenraLix.Tests
             var reservation = (Reservation)FormatterServices.GetUninitializedObject(typeof(Reservation));
             reservation.PropertyID = 5; reservation.AccountID = "42"; reservation.IsTaxExempt = true; reservation.IsLongRes = true;
             reservation.StartDate = Night; reservation.EndDate = Night.AddDays(3); reservation.RatePlanID = null; reservation.Adults = 2; reservation.Childern = 1;
+            reservation.RoomClassID = 4; reservation.SourceID = 2;
             var template = new FolioBuilderRequest { FolioEntityType = FolioEntityType.Folio, LedgerAccountType = LedgerAccountType.Roombooking, FolioItemBuildType = FolioItemBuildType.UpdateTaxAmount };
             var request = new AutoMapperConfiguration().GetConfiguration().CreateMapper().Map(reservation, template);
             var options = request.Reservation.TaxExemptionOptions;
@@ -105,6 +108,7 @@ namespace zenraLix.Tests
             var context = resolver.Resolve<FolioContext, FolioBuilderRequest>(request);
             Assert.Equal(FolioItemBuildType.UpdateTaxAmount, context.FolioItemBuildType);
             Assert.Equal(42, context.Reservation.TaxExemptionOptions.AccountTaxExemption.AccountId);
+            Assert.True(context.Reservation.RoomClassId == 4 && context.Reservation.SourceId == 2);
 
             var charge = new FolioItem { itemID = Guid.NewGuid(), ledgeraccountID = 11, ledgeraccounttypeid = 2, CategoryID = 11, referenceId = 3, displayCaption = "Room", dateEffective = Night, amount = 120, masterItem = true };
             var lineItem = resolver.Resolve<List<FolioLineItem>, List<FolioItem>>(new List<FolioItem> { charge }).Single();
@@ -147,6 +151,30 @@ namespace zenraLix.Tests
             Assert.Equal(new[] { 21, 22 }, built.SubTransactions.Select(x => x.LedgeraccountId));
             var asked = templates.Asked.Single();
             Assert.True(asked.PropertyId == 5 && asked.RatePlanId == 7 && asked.AccountId == -1 && asked.FolioEntityType == FolioEntityType.Reservation);
+            // The templates asked for are the reservation's room class and source.
+            Assert.True(asked.RoomClassId == 4 && asked.SourceId == 2);
+        }
+
+        [Fact]
+        public void BuiltTaxes_ComeBackToTheFolioItemAsTaxes_NotAsPartOfTheCharge()
+        {
+            var templates = new TaxTemplates();
+            templates.Items[11] = new List<TaxItem> { Tax(1, 10, true), Tax(2, 2.5m, false) };
+            var folio = new FolioClass((SqlConnection)null);
+            var charge = new FolioItem { itemID = Guid.NewGuid(), ledgeraccountID = 11, ledgeraccounttypeid = 1, CategoryID = 11, displayCaption = "Spa", dateEffective = Night, amount = 120, masterItem = true, isIncludedInGrid = true, Parent = folio };
+            var resolver = new ContextDataResolver();
+            var lineItems = resolver.Resolve<List<FolioLineItem>, List<FolioItem>>(new List<FolioItem> { charge });
+            var calculated = resolver.Resolve<List<FolioItem>, IEnumerable<FolioLineItem>>(Build(templates, Context(), lineItems.ToArray()));
+
+            // FolioClass.CalculateTaxes hands the builder's items on to this step.
+            typeof(FolioClass).GetMethod("UpdateFolioItemsWithCalculatedTaxes", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(folio, new object[] { new List<FolioItem> { charge }, calculated });
+
+            var summary = new ReservationBalance();
+            summary.Summarize(new List<FolioItem> { charge }, true);
+            Assert.Equal(14.5, summary.TaxesSurcharges);
+            Assert.Equal(120, summary.Incidentals);
+            Assert.Equal(134.5, summary.TotalAmount);
         }
 
         [Fact]

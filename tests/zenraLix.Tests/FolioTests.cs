@@ -65,6 +65,42 @@ namespace zenraLix.Tests
         }
 
         [Fact]
+        public void ReservationSummary_CountsPackageComponentsAndExtendedNights_AsTheFolioBalanceDoes()
+        {
+            FolioClass folio = NewReservationFolio();
+            folio.PackageComponents.Add(new Hashtable { { "packageID", 4 }, { "isPerNight", true }, { "isPerStay", false }, { "description", "Breakfast" },
+                { "ledgerAccountID", 15 }, { "roomID", 7 }, { "roomNumber", "107" }, { "amount", 15.0 }, { "isTaxable", false } });
+            using (new WebRequestContext())
+            {
+                Post(folio, 0, 2, 110);
+                Post(folio, 1, 2, 110);
+                // An extended night is posted with its derived rate.
+                folio.CreateNewFolioItem(-1, Arrival.AddDays(2), "Room Charge", 12, "Rack", 7, "107", 9, 2, 110, "1.gif", 1, false, 2, 1, 3);
+                folio.createFItemsForComponents(Arrival, false, 3);
+            }
+
+            Assert.Equal(375, folio.CalculateFolioTotalBalance(-1));
+            ReservationBalance summary = new ReservationBalance();
+            summary.Summarize(folio.FolioItems, true);
+            Assert.Equal(375, summary.TotalAmount);
+            Assert.Equal(45, summary.Incidentals);
+        }
+
+        [Fact]
+        public void AdvanceDepositPayments_StayIgnored_WhenTheFolioIsTakenIntoAccountAgain()
+        {
+            FolioClass folio = NewReservationFolio();
+            using (new WebRequestContext())
+            {
+                folio.CreateNewFolioItem(-1, Arrival, "Account (Advanced Deposit)", 13, "Deposit", 7, "107", -1, 2, -50, "1.gif", 1, false, 3, 1);
+                Post(folio, 0, 3, -200);
+            }
+
+            folio.updateIsIgnoreStatus(false);
+            Assert.Equal(new[] { true, false }, folio.FolioItems.ConvertAll(fi => fi.isIgnore));
+        }
+
+        [Fact]
         public void PercentCancelNoShowBase_IsRoomChargesOrAllCharges_IncludingSubFolios()
         {
             FolioClass folio = NewReservationFolio();

@@ -204,6 +204,10 @@ namespace zenraLix.Tests
             Assert.Equal("Tue, Mar 05 - 03:15 PM", NotesClass.getNotesDateToDisplay(saved));
             // A note due today is shown by its time alone.
             Assert.Equal("09:30 AM", NotesClass.getNotesDateToDisplay(NotesClass.getNotesDateToSave(DateTime.Today, "09:30")));
+
+            // The 12 o'clock hours: 12:30 PM is half past noon, 12:30 AM half past midnight.
+            Assert.Equal("Tue, Mar 05 - 12:30 PM", NotesClass.getNotesDateToDisplay(NotesClass.getNotesDateToSave(new DateTime(2024, 3, 5), "12", "30", "PM")));
+            Assert.Equal("Tue, Mar 05 - 12:30 AM", NotesClass.getNotesDateToDisplay(NotesClass.getNotesDateToSave(new DateTime(2024, 3, 5), "12", "30", "AM")));
         }
 
         #endregion

@@ -23,6 +23,10 @@ namespace zenraLix.Folio.ViewModels.Models
         /// On a tax row, the tax item id.
         /// </summary>
         public int ReferenceId { get; set; }
+        /// <summary>
+        /// The FolioItem reference type: tax rows are tax references; -1 when none.
+        /// </summary>
+        public int ReferenceTypeId { get; set; } = -1;
         public string ItemName { get; set; }
         public DateTime EffectiveDate { get; set; }
         public double Amount { get; set; }

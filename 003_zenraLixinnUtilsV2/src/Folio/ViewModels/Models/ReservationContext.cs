@@ -12,6 +12,8 @@ namespace zenraLix.Folio.ViewModels.Models
         /// "-1" when the reservation has no rate plan.
         /// </summary>
         public string RatePlanId { get; set; }
+        public int RoomClassId { get; set; }
+        public int SourceId { get; set; }
         public int NumberOfAdults { get; set; }
         public int NumberOfChildren { get; set; }
         public RecalculateOption RecalculateOption { get; set; }

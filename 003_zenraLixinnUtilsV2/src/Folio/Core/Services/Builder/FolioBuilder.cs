@@ -78,11 +78,11 @@ namespace zenraLix.Folio.Core.Services.Builder
                 var taxItems = await folioMetadata.GetTaxTemplateItemsAsync(new TaxItemCriteria()
                 {
                     PropertyId = folioContext.PropertyId,
-                    RoomClassId = -1,
+                    RoomClassId = folioContext.Reservation?.RoomClassId ?? -1,
                     RatePlanId = int.TryParse(folioContext.Reservation?.RatePlanId, out ratePlanId) ? ratePlanId : -1,
                     AccountId = accountTaxExemption != null && accountTaxExemption.IsApplicable ? accountTaxExemption.AccountId : -1,
                     LedgerAccountId = new List<int>() { ledgerAccountId },
-                    SourceId = -1,
+                    SourceId = folioContext.Reservation?.SourceId ?? -1,
                     FolioEntityType = folioContext.FolioEntityType
                 }).ConfigureAwait(false);
                 taxItemsByLedgerAccount[ledgerAccountId] = taxItems.ToList();
@@ -123,6 +123,7 @@ namespace zenraLix.Folio.Core.Services.Builder
                     var taxRow = NewLineItem(taxItem, folioLineItem, LedgerAccountType.Tax, taxAmount);
                     taxRow.ParentLedgerAccountId = folioLineItem.LedgeraccountId;
                     taxRow.IsMaster = false;
+                    taxRow.ReferenceTypeId = (int)referenceType.taxItem;
                     taxRows.Add(taxRow);
                 }
             }
