@@ -33,16 +33,7 @@ namespace zenraLix.innUtilsV2
 			DataTable auths = new PaymentGateways(connInnUtils).getAuthList(folio.FolioID, itemID.ToString(), (int)innConstants.GateWayAuthorizationType.AuthorizationOnly);
 			if (auths.Rows.Count == 0)
 				return;
-			DataRow auth = auths.Rows[0];
-			CardAuthRequestInfo request = new CardAuthRequestInfo();
-			request.ChargeType = "VOID";
-			request.ReferenceID = Convert.ToString(auth["gatewayTransactionID"]);
-			request.TokenNumber = Convert.ToString(auth["ccTokenNo"]);
-			request.Last4Digit = Convert.ToString(auth["ccLast4digits"]);
-			request.Amount = Convert.ToDouble(auth["amount"]);
-			CardAuthResponse response = TokenProvider.GetGateway(propertyID, connInnUtils.CreateCommand()).AuthorizeCard(request);
-			if (response == null || response.ResponseCode != "APPROVED")
-				throw new ApplicationException("The authorization was not voided: " + (response == null ? string.Empty : response.Message));
+			CancelAuthorizeTransaction(TokenProvider.GetGateway(propertyID, connInnUtils.CreateCommand()), auths.Rows[0]);
 
 			SqlParameter[] arParms = new SqlParameter[5];
 			arParms[0] = new SqlParameter("@itemID", SqlDbType.UniqueIdentifier);
@@ -56,6 +47,27 @@ namespace zenraLix.innUtilsV2
 			arParms[4] = new SqlParameter("@dateEffective", SqlDbType.NVarChar);
 			arParms[4].Value = dateEffective;
 			SqlHelper.ExecuteNonQuery(connInnUtils, CommandType.StoredProcedure, "update_PaymentGateway_AuthStatus", arParms);
+		}
+
+		/// <summary>
+		/// Sends the gateway the void of an authorization (a row of PaymentGateways.getAuthList),
+		/// which names the authorization's gateway transaction. A gateway that does not approve the
+		/// void throws.
+		/// </summary>
+		public static CardAuthResponse CancelAuthorizeTransaction(IPaymentGateway gateway, DataRow auth)
+		{
+			CardAuthRequestInfo request = new CardAuthRequestInfo();
+			request.ChargeType = "VOID";
+			request.TransactionName = "AUTH";
+			request.ReferenceID = Convert.ToString(auth["gatewayTransactionID"]);
+			request.TransactionNumber = request.ReferenceID;
+			request.TokenNumber = Convert.ToString(auth["ccTokenNo"]);
+			request.Last4Digit = Convert.ToString(auth["ccLast4digits"]);
+			request.Amount = Convert.ToDouble(auth["amount"]);
+			CardAuthResponse response = gateway.AuthorizeCard(request);
+			if (response == null || response.ResponseCode != response.ResponseCodes.SUCCESSFUL_TRANSACTION)
+				throw new ApplicationException("The authorization was not voided: " + (response == null ? string.Empty : response.Message));
+			return response;
 		}
 	}
 }

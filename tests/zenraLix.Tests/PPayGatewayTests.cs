@@ -1,7 +1,9 @@
 using System;
 using System.Configuration;
+using System.Data;
 using PPayGateway;
 using Xunit;
+using zenraLix.innUtilsV2;
 using zenraLix.PaymentProcessing;
 using static zenraLix.Tests.PaymentProcessingTests;
 
@@ -22,6 +24,7 @@ namespace zenraLix.Tests
         {
             _request.Dispose();
             PPayGatewayServer.Approve = false;
+            Moneris.HttpsPostRequest.Approve = false;
             _server.Dispose();
         }
 
@@ -58,6 +61,22 @@ namespace zenraLix.Tests
             Assert.Equal("CREDIT", _gateway.AuthorizeCard(Card("CREDIT")).TransactionType);
             Assert.Equal("VOID", _gateway.AuthorizeCard(Void("SALE")).TransactionType);
             Assert.Equal("AUTHVOID", _gateway.AuthorizeCard(Void("AUTH")).TransactionType);
+        }
+
+        [Theory]
+        [InlineData("PPAY", "AUTHVOID", "125.50")]
+        [InlineData("MONERIS", "", "0.00")]
+        public void CancelAuthorizeTransaction_IsApprovedAsTheVoidOfTheAuthorization(string gatewayId, string transactionType, string total)
+        {
+            PPayGatewayServer.Approve = Moneris.HttpsPostRequest.Approve = true;
+            IPaymentGateway gateway = PaymentGatewayManager.GetPaymentGateway(gatewayId, Config());
+            DataTable auths = new DataTable();
+            auths.Columns.AddRange(new[] { new DataColumn("gatewayTransactionID"), new DataColumn("ccTokenNo"), new DataColumn("ccLast4digits"), new DataColumn("amount") });
+            auths.Rows.Add(gateway.AuthorizeCard(Card("AUTH")).TransactionId, string.Empty, "1111", 125.50);
+
+            CardAuthResponse voided = Payment.CancelAuthorizeTransaction(gateway, auths.Rows[0]);
+            Assert.Equal(transactionType, voided.TransactionType);
+            Assert.Equal(total, voided.TotalAmount);
         }
 
         [Fact]
