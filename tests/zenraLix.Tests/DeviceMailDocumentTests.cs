@@ -1,8 +1,10 @@
 using System;
 using System.Collections;
 using System.Configuration;
+using System.Data;
 using System.IO;
 using System.Net;
+using System.Runtime.CompilerServices;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Web;
@@ -34,15 +36,60 @@ namespace zenraLix.Tests
 
         /// <summary>
         /// Runs EmailContent in an application domain whose web application root is a folder of the
-        /// test's own, as the web host would set it, so Server.MapPath maps the report folder there.
+        /// test's own, as the web host would set it, so Server.MapPath maps the field list and the
+        /// report folder there.
         /// </summary>
         public sealed class ReportSite : MarshalByRefObject
         {
+            public ReportSite()
+            {
+                RuntimeHelpers.RunClassConstructor(typeof(WebRequestContext).TypeHandle);
+            }
+
             public string GenerateCustomReport(string reportPath, string fileName, string docContent)
             {
                 HttpContext.Current = new HttpContext(new SimpleWorkerRequest("default.aspx", string.Empty, TextWriter.Null));
                 return new EmailContent().generateCustomReport(reportPath, fileName, docContent);
             }
+
+            public string FillTemplate(DataSet reservationInfo, string docContent)
+            {
+                HttpContext.Current = new HttpContext(new SimpleWorkerRequest("default.aspx", string.Empty, TextWriter.Null));
+                Global.strDateFormat = "MM/dd/yyyy";
+                return new EmailContent().setDocumentContent(reservationInfo, docContent);
+            }
+        }
+
+        /// <summary>
+        /// A reservation's information with the tables and columns the template fields read, in
+        /// EmailContent's order: reservation, room classes, notes, rates, payments, property,
+        /// policies, rooms.
+        /// </summary>
+        private static DataSet ReservationInformation()
+        {
+            var info = new DataSet();
+            DataTable reservation = info.Tables.Add();
+            foreach (string column in "adult_children,noOfnights,roomcount,resroomCharges,resincidentals,taxes,restotalCharges,payments,address1,address2,address3,City,territory,PostalCode,country".Split(','))
+                reservation.Columns.Add(column);
+            reservation.Columns.Add("arrivalDate", typeof(DateTime));
+            reservation.Columns.Add("departureDate", typeof(DateTime));
+            reservation.Rows.Add("2/0", "6", "1", "660", "0", "66", "726", "0", "1 Main St", "", "", "Springfield", "IL", "62701", "USA", new DateTime(2024, 10, 30), new DateTime(2024, 11, 5));
+            info.Tables.Add().Columns.Add("roomClassName");
+            info.Tables.Add().Columns.Add("note");
+            info.Tables.Add().Columns.Add("amount");
+            DataTable payments = info.Tables.Add();
+            foreach (string column in "creditcardNumber,ccLast4Digits,Amount,paymentMethod,expDate".Split(','))
+                payments.Columns.Add(column);
+            DataTable property = info.Tables.Add();
+            foreach (string column in "legalName,phoneNumber,email,address1,address2,address3,City,territoryabrv,PostalCode".Split(','))
+                property.Columns.Add(column);
+            property.Rows.Add("Hotel Test LLC", "555-0100", "desk@hotel.test", "1 Main St", "", "", "Springfield", "IL", "62701");
+            info.Tables.Add().Columns.Add("policy");
+            DataTable rooms = info.Tables.Add();
+            rooms.Columns.Add("roomNumber");
+            rooms.Columns.Add("stationID");
+            rooms.Rows.Add("107", "2107");
+            return info;
         }
 
         private static AppDomain TestDomain(string name)
@@ -133,24 +180,27 @@ namespace zenraLix.Tests
         }
 
         [Fact]
-        public void CustomReport_IsWrittenAsAPdfFile_InTheMappedReportFolder_OrAnsweredNullWithoutIt()
+        public void CustomReport_IsFilledFromTheExampleFieldList_AndWrittenAsAPdfFile_InTheMappedReportFolder_OrAnsweredNullWithoutIt()
         {
             string site = Path.Combine(Path.GetTempPath(), "zenraLix-report-site-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(site, "Reports"));
+            // The field list the example application ships, where App.config's documentXMLPath finds it.
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "..", "examples", "web", "entityType.xml"), Path.Combine(site, "entityType.xml"));
             AppDomain domain = TestDomain("site");
             domain.SetData(".appPath", site + Path.DirectorySeparatorChar);
             domain.SetData(".appVPath", "/");
             try
             {
                 var reportSite = (ReportSite)domain.CreateInstanceAndUnwrap(typeof(ReportSite).Assembly.FullName, typeof(ReportSite).FullName);
-                string name = reportSite.GenerateCustomReport("~/Reports", "Letter_1001.pdf",
-                    "<html><head><title>Letter</title></head><body><p>Dear Ann Guest,</p><p>Your stay 10/30/2024 - 11/05/2024 is confirmed.</p></body></html>");
+                string letter = reportSite.FillTemplate(ReservationInformation(), "<html><head><title>Letter</title></head><body><p>Dear Ann Guest,</p>"
+                    + "<p>Your stay &lt;arrivalDate&gt; - &lt;departureDate&gt; in room &lt;Room&gt; is confirmed, total &lt;TotalCharges&gt;.</p></body></html>");
+                string name = reportSite.GenerateCustomReport("~/Reports", "Letter_1001.pdf", letter);
 
                 Assert.Equal("Letter_1001.pdf", name);
                 string pdf = Encoding.GetEncoding(28591).GetString(File.ReadAllBytes(Path.Combine(site, "Reports", name)));
                 Assert.StartsWith("%PDF-", pdf);
                 Assert.Contains("(Dear Ann Guest,)", pdf);
-                Assert.Contains("(Your stay 10/30/2024 - 11/05/2024 is confirmed.)", pdf);
+                Assert.Contains("(Your stay 10/30/2024 - 11/05/2024 in room 107 is confirmed, total $ 726.00.)", pdf);
                 Assert.Null(reportSite.GenerateCustomReport("~/Archive", "Letter_1001.pdf", "<p>Dear Ann Guest,</p>"));
             }
             finally
