@@ -11,10 +11,16 @@ namespace zenraLix.PaymentProcessing
     public class Log
     {
         /// <summary>
-        /// Read once when the type is first touched, so it needs a live HttpContext at that moment
-        /// and then keeps that first request's path for every later log entry in the process.
+        /// Read on each use from the current request; empty when there is no HttpContext.
         /// </summary>
-        private static readonly string Pagename = System.Web.HttpContext.Current.Request.Path;
+        private static string Pagename
+        {
+            get
+            {
+                HttpContext ctx = System.Web.HttpContext.Current;
+                return ctx != null ? ctx.Request.Path : string.Empty;
+            }
+        }
 
         public Log()
         { }
