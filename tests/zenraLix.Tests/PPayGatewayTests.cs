@@ -99,6 +99,15 @@ namespace zenraLix.Tests
         }
 
         [Fact]
+        public void CardProfile_OfASaleRequest_IsAProfileNotACharge()
+        {
+            PPayGatewayServer.Approve = true;
+            CardAuthResponse profile = _gateway.GetTokenNumber(Card("SALE"));
+            Assert.NotEqual("SALE", profile.TransactionType);
+            Assert.False(string.IsNullOrEmpty(profile.CCTokenNo));
+        }
+
+        [Fact]
         public void ErrorReply_IsDeclined()
         {
             PPayGatewayServer.Approve = true;

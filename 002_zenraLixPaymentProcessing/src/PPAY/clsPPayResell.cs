@@ -405,7 +405,7 @@ namespace zenraLix.PaymentProcessing.PPAY
                 {
                     crServicecode = "7";
                 }
-                if (reqInfo.ChargeType.ToUpper() == "AUTH" || reqInfo.ChargeType.ToUpper() == "FORCE_AUTH")
+                else if (reqInfo.ChargeType.ToUpper() == "AUTH" || reqInfo.ChargeType.ToUpper() == "FORCE_AUTH")
                 {
                     crServicecode = "1";
                 }
