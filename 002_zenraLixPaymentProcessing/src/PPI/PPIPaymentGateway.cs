@@ -17,7 +17,7 @@ namespace zenraLix.PaymentProcessing.PPI {
         /// </summary>
         private CreditCardRequest ccReqest;
         /// <summary>
-        /// Never assigned, so DoTransaction returns null whenever the gateway call or response
+        /// Never assigned; DoTransaction rethrows whenever the gateway call or response
         /// mapping throws.
         /// </summary>
         private CardAuthResponse objCardAuthResponse;       
@@ -118,9 +118,10 @@ namespace zenraLix.PaymentProcessing.PPI {
                 return PPIGatewayResponse.CreateCardAuthResponse(TransactionClient.doTransaction(ccReqest, accountToken) as CreditCardResponse);
             }
             catch (Exception)
-            { }
-            // Reached only after an exception, which is discarded, so callers receive null with no
-            // error detail.
+            {
+                throw;
+            }
+            // Not reached: any exception above is rethrown to the caller with its detail.
             return objCardAuthResponse;
         }
         /// <summary>
