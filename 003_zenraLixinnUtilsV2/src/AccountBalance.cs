@@ -12,8 +12,8 @@ namespace zenraLix.innUtilsV2
 	public class AccountBalance:SummaryBase
 	{	
 		public double BeginBalance;
-		protected string statementFromDate;
-		protected string statementToDate;
+		protected string statementFromDate = string.Empty;
+		protected string statementToDate = string.Empty;
 
 		/// <summary>
 		/// Default Constructor
