@@ -32,11 +32,11 @@ namespace zenraLix.innUtilsV2
 			DataSet dsClientCountry = new DataSet();
 			dsClientCountry = getClientDetails(clientID);
 			
-			// Only the first table's row count is checked before reading the second row of the
+			// The second table's row count is checked before reading the second row of the
 			// second table.
-			if((dsClientCountry.Tables[0].Rows.Count > 0)) // Out SP
+			if((dsClientCountry.Tables[0].Rows.Count > 0) && (dsClientCountry.Tables[1].Rows.Count > 1)) // Out SP
 			{
-				if(dsClientCountry.Tables[1].Rows[1]["countryID"] != null)
+				if(!Convert.IsDBNull(dsClientCountry.Tables[1].Rows[1]["countryID"]))
 				{
 					return dsClientCountry.Tables[1].Rows[1]["countryID"].ToString();
 				}
