@@ -529,11 +529,14 @@ namespace zenraLix.innUtilsV2
                     string strRuleId = string.Empty;
                     foreach (DataRow row in dtDocSchedules.Rows)
                     {
-                        // Only the previous RuleID is remembered. A rule is therefore deleted once
-                        // only when its rows are adjacent in the table.
-                        if (row["RuleID"] != null && strRuleId != row["RuleID"].ToString())
+                        // Every row's scheduler entry is deleted. Only the previous RuleID is
+                        // remembered, so the rule itself and its attachment link are updated once
+                        // per run of adjacent rows of that rule.
+                        if (row["RuleID"] != null)
                         {
-                            DeleteRules(Convert.ToInt32(row["RuleID"]));
+                            bool isNewRule = strRuleId != row["RuleID"].ToString();
+                            if (isNewRule)
+                                DeleteRules(Convert.ToInt32(row["RuleID"]));
                             strRuleId = row["RuleID"].ToString();
                             string ruleType = GetSchedulingRuleType(row["TriggerEvent"].ToString());
 
@@ -553,7 +556,8 @@ namespace zenraLix.innUtilsV2
                                 SchedulingClient.DeleteSchedule(arrRunEventParams);
                                 // Active 0 marks the attachment link of the dropped rule as
                                 // inactive. An empty attachment id is passed as the -1 string.
-                                InsertDocumentAttatchment(docID, Convert.ToInt32(row["RuleID"].ToString()), !string.IsNullOrEmpty(row["attachmentID"].ToString()) ? row["attachmentID"].ToString() : innConstants.DefaultIDMinusOneString, innConstants.DEFAULTIDZERO);
+                                if (isNewRule)
+                                    InsertDocumentAttatchment(docID, Convert.ToInt32(row["RuleID"].ToString()), !string.IsNullOrEmpty(row["attachmentID"].ToString()) ? row["attachmentID"].ToString() : innConstants.DefaultIDMinusOneString, innConstants.DEFAULTIDZERO);
                             }
                         }
                     }
@@ -852,6 +856,7 @@ namespace zenraLix.innUtilsV2
             }
             catch (SqlException)
             {
+                throw;
             }
         }
 
@@ -885,6 +890,7 @@ namespace zenraLix.innUtilsV2
             }
             catch
             {
+                throw;
             }
         }
 
