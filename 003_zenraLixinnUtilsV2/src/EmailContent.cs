@@ -284,6 +284,7 @@ namespace zenraLix.innUtilsV2
                     {
                         foreach (DataRow dr in dsReservationDetails.Tables[4].Rows)
                         {
+                            sCCNumber = string.Empty;
                             if (dr["creditcardNumber"] != DBNull.Value)
                             {
                                 sCCNumber = dr["creditcardNumber"].ToString();
@@ -540,9 +541,9 @@ namespace zenraLix.innUtilsV2
                 else
                 {
                     nr = createNewRow(dtDistinct);
-                    for (int c = 0; c < dr[0].ItemArray.Length; c++)
+                    for (int c = 0; c < r.ItemArray.Length; c++)
                     {
-                        nr[c] = dr[0][c];
+                        nr[c] = r[c];
                     }
                     dtDistinct.Rows.Add(nr);
                 }

@@ -209,5 +209,32 @@ namespace zenraLix.Tests
                 Directory.Delete(site, true);
             }
         }
+
+        [Fact]
+        public void PaymentFields_ListAPaymentWithoutMethodOrCard_AfterACardPayment()
+        {
+            string site = Path.Combine(Path.GetTempPath(), "zenraLix-payment-site-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(site);
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "..", "examples", "web", "entityType.xml"), Path.Combine(site, "entityType.xml"));
+            AppDomain domain = TestDomain("payments");
+            domain.SetData(".appPath", site + Path.DirectorySeparatorChar);
+            domain.SetData(".appVPath", "/");
+            try
+            {
+                DataSet info = ReservationInformation();
+                info.Tables[4].Rows.Add("4111111111111111", "1111", "100", "Visa", "12/27");
+                info.Tables[4].Rows.Add(null, "", "50", null, "");
+                var reportSite = (ReportSite)domain.CreateInstanceAndUnwrap(typeof(ReportSite).Assembly.FullName, typeof(ReportSite).FullName);
+
+                string letter = reportSite.FillTemplate(info, "<p>&lt;PaymentName&gt; / &lt;CCLast4digits&gt;</p>");
+
+                Assert.Equal("<p>Visa<br />              <br /> / XXXX1111<br />             <br /></p>", letter.Trim());
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+                Directory.Delete(site, true);
+            }
+        }
     }
 }
