@@ -106,8 +106,7 @@ namespace zenraLix.innUtilsV2
                     if (AccountType.Equals(1) || AccountType.Equals(7))
                     {
                         // A null dueDate leaves DueDate at its default. The overdue checks below
-                        // compare against DueDate, so an item without a due date counts as not due
-                        // in the unpaid branch.
+                        // compare against DueDate, so an item without a due date counts as not due.
                         if (!Convert.IsDBNull(dRow["dueDate"]))
                         {
                             fItem.DueDate = Convert.ToDateTime(dRow["dueDate"].ToString());
@@ -135,7 +134,7 @@ namespace zenraLix.innUtilsV2
                         {
                             fItem.ItemStatus = string.Empty;
                         }
-                        else if (fItem.transactionStatusID != 3 && fItem.ItemPaidAmount >= 0 && fItem.ItemPaidAmount >= fItem.ItemBalAmount && fItem.amount > 0 && fItem.masterItem)
+                        else if (fItem.transactionStatusID != 3 && fItem.ItemPaidAmount >= 0 && fItem.ItemPaidAmount >= fItem.ItemTotalAmount && fItem.amount > 0 && fItem.masterItem)
                         {
                             //Fully Paid
                             fItem.ItemStatus = "Folio_Images/fully-paid.png";
@@ -143,7 +142,7 @@ namespace zenraLix.innUtilsV2
                         else if (fItem.ItemTotalAmount != fItem.ItemBalAmount && fItem.amount > 0 && fItem.masterItem)
                         {
                             //partially Paid
-                            if (fItem.DueDate.Date < DateTime.Now.Date)
+                            if ((!DateTime.MinValue.Equals(fItem.DueDate.Date)) && (fItem.DueDate.Date < DateTime.Now.Date))
                             {
                                 fItem.ItemStatus = "Folio_Images/partially-paid-due-envelope.png";
                             }
@@ -776,7 +775,7 @@ namespace zenraLix.innUtilsV2
                                                 else if (fItem.ItemTotalAmount != fItem.ItemBalAmount && fItem.amount > 0 && fItem.masterItem)
                                                 {
                                                     //partially Paid
-                                                    if (fItem.DueDate.Date < DateTime.Now.Date)
+                                                    if ((!DateTime.MinValue.Equals(fItem.DueDate.Date)) && (fItem.DueDate.Date < DateTime.Now.Date))
                                                     {
                                                         fItem.ItemStatus = "Folio_Images/partially-paid-due-envelope.png";
                                                     }
