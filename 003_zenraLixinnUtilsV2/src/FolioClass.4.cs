@@ -67,7 +67,7 @@ namespace zenraLix.innUtilsV2
                     // Looks up the rate row by rateID. The rateID is put directly into the filter,
                     // so an empty rateID leads to the error branch below. Rate interval and
                     // package ID carry over from the previous night when no row is found.
-                    drRateDetails = dSetRateDetails.Tables[0].Select("rateid = " + roomsAssignment.rateID);
+                    drRateDetails = roomsAssignment.rateID != string.Empty ? dSetRateDetails.Tables[0].Select("rateid = " + roomsAssignment.rateID) : null;
                     if (roomsAssignment.rateID != string.Empty)
                     {
                         if (drRateDetails != null && drRateDetails.Length > 0)
@@ -267,11 +267,6 @@ namespace zenraLix.innUtilsV2
                                                         if (iterator < roomsAssignmentList.Count)
                                                             roomsAssignment = (RoomAssignment)roomsAssignmentList[iterator];
                                                     }
-                                                    // The loop above has already moved iterator forward
-                                                    // once per night. This adds counter2 again, so the
-                                                    // iterator ends 2 × counter2 past where the block
-                                                    // started.
-                                                    iterator += counter2;
                                                 }
                                                 else
                                                 {
@@ -315,7 +310,6 @@ namespace zenraLix.innUtilsV2
                                                     if (iterator < roomsAssignmentList.Count)
                                                         roomsAssignment = (RoomAssignment)roomsAssignmentList[iterator];
                                                 }
-                                                iterator += counter2;
                                             }
                                             else
                                             {
@@ -386,6 +380,7 @@ namespace zenraLix.innUtilsV2
                                         }
                                         else
                                         {
+                                            int blockStart = iterator;
                                             roomsAssignment = (RoomAssignment)roomsAssignmentList[iterator];
                                             drRateDetails = dSetRateDetails.Tables[0].Select("rateid = " + roomsAssignment.rateID);
                                             rateinterval = Convert.ToInt32(drRateDetails[0]["rateInterval"].ToString());
@@ -413,13 +408,16 @@ namespace zenraLix.innUtilsV2
                                             }
                                             // When a charge is posted, the iterator moves a whole
                                             // interval forward. When nothing is posted, it moves
-                                            // only as far as the branch above set it.
+                                            // as far as the branch above set it, or one night when
+                                            // no branch moved it.
                                             if (!datesFoundInFItemsList.Contains(roomsAssignment.dateEffective) && counter2 != innConstants.DEFAULTIDZERO)
                                             {
                                                 CreateNewRoomChargeItem(drRateDetails[0], roomsAssignment, ledgerAccountID, isTaxable, rateinterval, count, Amount,
                                                     roomCountFromIterator);
                                                 iterator += rateinterval;
                                             }
+                                            if (iterator == blockStart)
+                                                iterator = iterator + 1;
                                         }
                                     }
                                     else

@@ -1,7 +1,10 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Data;
 using System.Data.SqlClient;
+using System.Runtime.Serialization;
+using System.Threading.Tasks;
 using Xunit;
 using zenraLix.innUtilsV2;
 
@@ -157,6 +160,40 @@ namespace zenraLix.Tests
             // Left: the audited room charge and the incidental, less the payment.
             Assert.Equal(-40, folio.CalculateFolioTotalBalance(-1));
             Assert.Equal((int)innConstants.FolioStatus.Changed, folio.getFolioStatus());
+        }
+
+        [Fact]
+        public void Recreation_GoesPastAnAlreadyChargedNightOfAShortBlock()
+        {
+            // Two nights of a three-night rate, then two single nights, all after the old stay and
+            // all already charged, so nothing is posted.
+            FolioClass folio = NewReservationFolio();
+            ArrayList nights = new ArrayList();
+            // Reservation's constructors load its notes from the database; this one is not long-stay.
+            var reservation = (Reservation)FormatterServices.GetUninitializedObject(typeof(Reservation));
+            using (new WebRequestContext())
+            {
+                for (int n = 10; n < 14; n++)
+                {
+                    Post(folio, n, 2, 100);
+                    nights.Add(new RoomAssignment { propertyID = "-1", roomID = "7", rateID = n < 12 ? "1" : "2", dateEffective = Arrival.AddDays(n).ToString(Global.strDateFormat) });
+                }
+            }
+            DataSet rates = new DataSet();
+            DataTable rateRows = rates.Tables.Add();
+            rateRows.Columns.Add("rateid", typeof(int));
+            rateRows.Columns.Add("rateInterval", typeof(int));
+            rateRows.Columns.Add("packageID", typeof(int));
+            rateRows.Columns.Add("isProrated", typeof(bool));
+            rateRows.Columns.Add("effectiveAmount", typeof(double));
+            rateRows.Columns.Add("componentAmount", typeof(double));
+            rateRows.Rows.Add(1, 3, 0, false, 300, 0);
+            rateRows.Rows.Add(2, 1, 0, false, 100, 0);
+
+            Task recreation = Task.Run(() => folio.CreateAutoGenerationItemsForRecreation(nights, 12, 1, rates, false, 0, reservation,
+                Arrival.ToString(), Arrival.AddDays(2).ToString()));
+            Assert.True(recreation.Wait(TimeSpan.FromSeconds(20)), "recreation did not finish");
+            Assert.Equal(4, folio.FolioItems.Count);
         }
     }
 }
