@@ -334,8 +334,8 @@ namespace zenraLix.innUtilsV2
         {
             foreach (FolioItem fItem in folioItems)
             {
-                // Only the first item pointing at the pre-save id is updated, along with its
-                // direct sub-transactions. Any later matches keep the old id.
+                // Every item pointing at the pre-save id is updated, along with its
+                // direct sub-transactions.
                 if (fItem.ParentPaymentItemID == itemIDBeforeSave) //'if condition added for updating descendent ParentPaymentItemID
                 {
                     fItem.ParentPaymentItemID = itemID;
@@ -346,7 +346,7 @@ namespace zenraLix.innUtilsV2
                         tFItem.ParentPaymentItemID = itemID;
                     }
 
-                    break;
+                    continue;
                 }
             }
         }
