@@ -905,9 +905,10 @@ namespace zenraLix.innUtilsV2
                         }
                     }
                     // The lookup key is removed even when nothing was saved, so a second call for
-                    // the same item finds no payments. folioItemPaymentIndex counts processed
-                    // items.
-                    TempListFolioItemPayments.removeFolioItemPayObjectkeyType(lookUpType);
+                    // the same item finds no payments, except where card payments were just stored
+                    // again under that same key. folioItemPaymentIndex counts processed items.
+                    if (!IsCardPayment || lstPayments.Count == 0 || lookUpType != fitem.itemID)
+                        TempListFolioItemPayments.removeFolioItemPayObjectkeyType(lookUpType);
                     folioItemPaymentIndex++;
                 }
 
@@ -956,7 +957,7 @@ namespace zenraLix.innUtilsV2
                 }
                 else if (creditLimitType == (int)CreditLimitType.BalanceOverall)
                 {
-                    dAmount = dAmount + CalculateFolioTotalBalance(propertyID);
+                    dAmount = CalculateFolioTotalBalance(propertyID);
                 }
             }
 
