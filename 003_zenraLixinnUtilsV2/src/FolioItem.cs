@@ -259,10 +259,10 @@ public partial class FolioItem : IEditable, ICloneable
                     if (item.ledgeraccounttypeid != 13)
                     {
                         bool isIgnoreCheckInCaseOfNoshow = false;
-                        if (item.Parent.FolioEntityType == 1)
+                        if (item.Parent.FolioEntityType == 1 && item.Parent.ReservationParent != null)
                         {
-                            // Unlike Aggregate, this line does not check ReservationParent for
-                            // null. A reservation folio without a loaded reservation throws here.
+                            // Like Aggregate, this skips a reservation folio whose reservation is
+                            // not loaded.
                             if (item.Parent.ReservationParent.ReservationStatusValue == ((int)ResStatus.noshow).ToString())
                             {
                                 isIgnoreCheckInCaseOfNoshow = true;
@@ -1099,7 +1099,7 @@ public partial class FolioItem : IEditable, ICloneable
             FolioItem fItem = subTransactions[i];
             if (fItem.DirtyFlag == (int)innConstants.RecordType.Temperory)
             {
-                subTransactions.Remove(fItem);
+                subTransactions.RemoveAt(i);
             }
         }
         Aggregate();
@@ -1159,7 +1159,7 @@ public partial class FolioItem : IEditable, ICloneable
             }
 
             FolioClass folio = objfolioClasses.getFolioObject(cmpfolioid);
-            if (!Convert.IsDBNull(dr["roomID"]))
+            if (folio != null && !Convert.IsDBNull(dr["roomID"]))
             {
                 folio = folio.SubFolios.getFolioObject(Convert.ToInt32(dr["roomID"].ToString()));
             }
