@@ -965,7 +965,12 @@ namespace zenraLix.innUtilsV2
         public bool IsCreditCard(string pLedgerAccountID)
         {
             bool isCreditCard = false;
-            DataTable dtbl = GetPaymentType(pLedgerAccountID).Tables[0];
+            DataSet dsPaymentType = GetPaymentType(pLedgerAccountID);
+            // An empty ledger account ID gives no data set, which means "not a credit card".
+            if (dsPaymentType == null) {
+                return isCreditCard;
+            }
+            DataTable dtbl = dsPaymentType.Tables[0];
             // No row means "not a credit card".
             if (dtbl.Rows.Count == 0) {
                 return isCreditCard;
@@ -1365,8 +1370,9 @@ namespace zenraLix.innUtilsV2
             // The table must match the structure the procedure's table-valued parameter expects.
             sqlParam.Value = folioItemPaymentTable;
 
-            // The parameter is appended straight to the command without the helper, so it joins
-            // any parameters already on it.
+            // The parameter is appended straight to the command without the helper. The command is
+            // shared, so parameters left from an earlier call are cleared first.
+            innCenterCommand.Parameters.Clear();
             innCenterCommand.Parameters.Add(sqlParam);
 
             innCenterCommand.CommandText = "save_payment_Details";
