@@ -91,11 +91,11 @@ namespace zenraLix.innUtilsV2
             {
                 while (xmlReader.Read())
                 {
-                    // ReadString advances the reader, so the value read here is consumed. The
-                    // second ReadString call below reads what follows.
-                    if (xmlReader.ReadString().Length > 0 && xmlReader.Name == "newKey")
+                    // ReadString advances the reader, so the value is read once and kept.
+                    string keyText = xmlReader.ReadString();
+                    if (keyText.Length > 0 && xmlReader.Name == "newKey")
                     {
-                        newCrsKey = xmlReader.ReadString();
+                        newCrsKey = keyText;
                     }
                 }
             }
@@ -123,8 +123,11 @@ namespace zenraLix.innUtilsV2
                 FileInfo[] excelfiles = dirInfo.GetFiles("*.xls");//Gets the files from information
                 DirectoryInfo dInfo = Directory.CreateDirectory(TextFielPath);//Creates the directory if it does not exist
 
+                operationStatus = innConstants.CheckStatus;
                 foreach (FileInfo file in excelfiles)
                 {
+                    OleDbConnection oConn = null;
+                    StreamWriter myWriter = null;
                     try
                     {
                         // Marks that at least one file was attempted, so the "no files" status is
@@ -132,7 +135,7 @@ namespace zenraLix.innUtilsV2
                         returnValue = innConstants.DEFAULTIDONE;
 
                         string ExcelFileName = file.FullName;
-                        OleDbConnection oConn = new OleDbConnection(ConnectionofExcel(ExcelFileName));//Makes Connection of Excel File
+                        oConn = new OleDbConnection(ConnectionofExcel(ExcelFileName));//Makes Connection of Excel File
 
                         oConn.Open();
                         // Only the first sheet listed in the schema table is read; column 2 of
@@ -145,7 +148,7 @@ namespace zenraLix.innUtilsV2
                         string TextFileName = Path.GetFileNameWithoutExtension(file.Name) + ".txt";
                         // Opens in append mode, so a rerun adds to an existing text file rather
                         // than replacing it.
-                        StreamWriter myWriter = new StreamWriter(Path.Combine(TextFileFolderName, TextFileName), true);
+                        myWriter = new StreamWriter(Path.Combine(TextFileFolderName, TextFileName), true);
 
                         foreach (DataRow dr in dsExInfo.Tables["ExcelInfo"].Rows)
                         {
@@ -255,13 +258,16 @@ namespace zenraLix.innUtilsV2
                     }
                     catch (Exception ex)
                     {
-                        // A failure on one file is recorded and the loop moves on. The status is
-                        // then overwritten after the loop, so per-file errors are not returned.
+                        // A failure on one file is recorded and the loop moves on. The last such
+                        // error is returned as the status.
                         operationStatus = ex.Message;
+                        if (myWriter != null)
+                            myWriter.Close();
+                        if (oConn != null)
+                            oConn.Close();
                     }
 
                 }
-                operationStatus = innConstants.CheckStatus;
             }
             catch (Exception e)
             {
