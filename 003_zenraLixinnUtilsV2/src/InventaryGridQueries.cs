@@ -6,11 +6,12 @@ using Microsoft.ApplicationBlocks.Data;
 namespace zenraLix.innUtilsV2
 {
     /// <summary>
-    /// Static state is shared by every caller in the process, so one load overwrites the results
-    /// another caller may still be reading.
+    /// Static state is shared by every caller in the process; the reserved room results are kept
+    /// per thread.
     /// </summary>
     public static class InventaryGridQueries
     {
+        [field: ThreadStatic]
         private static DataSet UnAssignedResultsForDateRange { get; set; }
 
 
@@ -45,7 +46,7 @@ namespace zenraLix.innUtilsV2
         }
 
         /// <summary>
-        /// Returns null until ReservationGridReservedRoomDetails has run once.
+        /// Returns null until ReservationGridReservedRoomDetails has run once on this thread.
         /// </summary>
         public static DataSet GetReservationGridReservedRoomDetails()
         {
