@@ -3,6 +3,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Collections;
 using System.Text;
+using System.Security;
 using Microsoft.ApplicationBlocks.Data;
 
 namespace zenraLix.innUtilsV2
@@ -248,32 +249,32 @@ namespace zenraLix.innUtilsV2
             try
             {
                 requestText.Append("<ReservationDetails>");
-                requestText.Append("<Text>" + pTextString + "</Text>");
-                requestText.Append("<ArrivalDate>" + pArrivalDate + "</ArrivalDate>");
-                requestText.Append("<Category>" + pCategory + "</Category>");
-                requestText.Append("<DepartureDate>" + pDepartureDate + "</DepartureDate>");
-                requestText.Append("<RoomType>" + pRoomType + "</RoomType>");
-                requestText.Append("<VipStatus>" + pVIPStatus + "</VipStatus>");
-                requestText.Append("<FirstName>" + pFirstName + "</FirstName>");
-                requestText.Append("<LastName>" + pLastName + "</LastName>");
-                requestText.Append("<AccountNumber>" + pAccountNumber + "</AccountNumber>");
-                requestText.Append("<RoomNumber>" + pRoomNumber + "</RoomNumber>");
-                requestText.Append("<ToEncoderStation>" + pToStationNumber + "</ToEncoderStation>");
-                requestText.Append("<PMSTerminalNumber>" + pTerminalNumber + "</PMSTerminalNumber>");
-                requestText.Append("<Password>" + pPassword + "</Password>");
-                requestText.Append("<AccessLevel>" + pAccessLevel + "</AccessLevel>");
-                requestText.Append("<NoOfKeys>" + pNumberOfKeys + "</NoOfKeys>");
-                requestText.Append("<DepartureTime>" + pCheckoutTime + "</DepartureTime>");
-                requestText.Append("<ExpirationDate>" + pExpirationDate + "</ExpirationDate>");
-                requestText.Append("<ExpirationTime>" + pExpirationTime + "</ExpirationTime>");
-                requestText.Append("<PassNumberOptions>" + pPassNumberOption + "</PassNumberOptions>");
-                requestText.Append("<Duration>" + pDuration + "</Duration>");
-                requestText.Append("<AdditionalRoom1>" + pAdditionalRoom1 + "</AdditionalRoom1>");
-                requestText.Append("<AdditionalRoom2>" + pAdditionalRoom2 + "</AdditionalRoom2>");
-                requestText.Append("<AdditionalRoom3>" + pAdditionalRoom3 + "</AdditionalRoom3>");
-                requestText.Append("<Track1>" + pTrack1 + "</Track1>");
-                requestText.Append("<Track2>" + pTrack2 + "</Track2>");
-                requestText.Append("<IpAddress>" + pIpAddress + "</IpAddress>");
+                requestText.Append("<Text>" + SecurityElement.Escape(pTextString) + "</Text>");
+                requestText.Append("<ArrivalDate>" + SecurityElement.Escape(pArrivalDate) + "</ArrivalDate>");
+                requestText.Append("<Category>" + SecurityElement.Escape(pCategory) + "</Category>");
+                requestText.Append("<DepartureDate>" + SecurityElement.Escape(pDepartureDate) + "</DepartureDate>");
+                requestText.Append("<RoomType>" + SecurityElement.Escape(pRoomType) + "</RoomType>");
+                requestText.Append("<VipStatus>" + SecurityElement.Escape(pVIPStatus) + "</VipStatus>");
+                requestText.Append("<FirstName>" + SecurityElement.Escape(pFirstName) + "</FirstName>");
+                requestText.Append("<LastName>" + SecurityElement.Escape(pLastName) + "</LastName>");
+                requestText.Append("<AccountNumber>" + SecurityElement.Escape(pAccountNumber) + "</AccountNumber>");
+                requestText.Append("<RoomNumber>" + SecurityElement.Escape(pRoomNumber) + "</RoomNumber>");
+                requestText.Append("<ToEncoderStation>" + SecurityElement.Escape(pToStationNumber) + "</ToEncoderStation>");
+                requestText.Append("<PMSTerminalNumber>" + SecurityElement.Escape(pTerminalNumber) + "</PMSTerminalNumber>");
+                requestText.Append("<Password>" + SecurityElement.Escape(pPassword) + "</Password>");
+                requestText.Append("<AccessLevel>" + SecurityElement.Escape(pAccessLevel) + "</AccessLevel>");
+                requestText.Append("<NoOfKeys>" + SecurityElement.Escape(pNumberOfKeys) + "</NoOfKeys>");
+                requestText.Append("<DepartureTime>" + SecurityElement.Escape(pCheckoutTime) + "</DepartureTime>");
+                requestText.Append("<ExpirationDate>" + SecurityElement.Escape(pExpirationDate) + "</ExpirationDate>");
+                requestText.Append("<ExpirationTime>" + SecurityElement.Escape(pExpirationTime) + "</ExpirationTime>");
+                requestText.Append("<PassNumberOptions>" + SecurityElement.Escape(pPassNumberOption) + "</PassNumberOptions>");
+                requestText.Append("<Duration>" + SecurityElement.Escape(pDuration) + "</Duration>");
+                requestText.Append("<AdditionalRoom1>" + SecurityElement.Escape(pAdditionalRoom1) + "</AdditionalRoom1>");
+                requestText.Append("<AdditionalRoom2>" + SecurityElement.Escape(pAdditionalRoom2) + "</AdditionalRoom2>");
+                requestText.Append("<AdditionalRoom3>" + SecurityElement.Escape(pAdditionalRoom3) + "</AdditionalRoom3>");
+                requestText.Append("<Track1>" + SecurityElement.Escape(pTrack1) + "</Track1>");
+                requestText.Append("<Track2>" + SecurityElement.Escape(pTrack2) + "</Track2>");
+                requestText.Append("<IpAddress>" + SecurityElement.Escape(pIpAddress) + "</IpAddress>");
                 requestText.Append("</ReservationDetails>");
             }
             catch (Exception ex)
