@@ -15,11 +15,12 @@ namespace zenraLix.innUtilsV2
     public class Log : innUtilBase
     {
         /// <summary>
-        /// Read once, when the type is first used, and shared by every later call. It throws if the
-        /// first use happens outside an HTTP request, and every later log row carries that first
-        /// request's path.
+        /// Read on each call from the current HTTP request. Outside a request it is an empty string.
         /// </summary>
-        private static readonly string Pagename = HttpContext.Current.Request.Path;
+        private static string Pagename
+        {
+            get { return HttpContext.Current != null ? HttpContext.Current.Request.Path : String.Empty; }
+        }
         public Log() { }
         public static void error(object logMessage, Exception logException, SqlConnection ConnInnUtils)
         {
@@ -220,10 +221,16 @@ namespace zenraLix.innUtilsV2
 
         public static void info(string logInfo, SqlCommand commandInnUtils)
         {
-            // Unlike the connection-based overloads, this one has no "CRSAdapter" fallback. It
-            // needs innUserContainer1 to be set, and the NullReferenceException it would throw is
-            // not caught here.
-            saveMessage(logInfo, "Custom Info", "INFO", String.Empty, innUserContainer1.UserName, innUserContainer1.ClientName, commandInnUtils);
+            // Like the connection-based overloads, this one falls back to "CRSAdapter" when no
+            // user container is set.
+            if (innUserContainer1 == null)
+            {
+                saveMessage(logInfo, "Custom Info", "INFO", String.Empty, "CRSAdapter", "CRSAdapter", commandInnUtils);
+            }
+            else
+            {
+                saveMessage(logInfo, "Custom Info", "INFO", String.Empty, innUserContainer1.UserName, innUserContainer1.ClientName, commandInnUtils);
+            }
         }
 
         /// <summary>
