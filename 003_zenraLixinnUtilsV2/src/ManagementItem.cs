@@ -263,9 +263,9 @@ namespace zenraLix.innUtilsV2
             managementItemID = Convert.ToInt32(managementItemComObj.ExecuteScalar());
 
             // Save Management Ledger Associated Accounts
-            if (managementItemID > 0)
+            if (managementItemID > 0 && associatedLedgerAccounts != null)
             {
-                // Throws if AssociatedLedgerAccounts was never set. It is set only when an
+                // Skipped if AssociatedLedgerAccounts was never set. It is set only when an
                 // existing item is loaded or the caller assigns it.
                 savemanagementLedgerAccounts(associatedLedgerAccounts);
             }
