@@ -11,11 +11,11 @@ namespace zenraLix.innUtilsV2.Mappers
 	/// </summary>
 	public class AutoMapperConfiguration
 	{
-		/// <summary>
-		/// Shared by both AccountID lambdas below; each lambda parses again before reading it, so
-		/// the value never carries over between members.
-		/// </summary>
-		private static int parsedAccountId;
+		private static int ParseAccountId(string accountId)
+		{
+			int id;
+			return int.TryParse(accountId, out id) ? id : -1;
+		}
 		public MapperConfiguration GetConfiguration()
 		{
 			var configExpression = new MapperConfigurationExpression();
@@ -58,9 +58,9 @@ namespace zenraLix.innUtilsV2.Mappers
 			configExpression.CreateMap<Reservation, AccountTaxExemption>()
 				.ForMember(
 					x => x.IsApplicable, 
-					y => y.MapFrom(z => int.TryParse(z.AccountID, out parsedAccountId) && parsedAccountId > 0 ? true : false)
+					y => y.MapFrom(z => ParseAccountId(z.AccountID) > 0)
 				)
-				.ForMember(x => x.AccountId, y => y.MapFrom(z => int.TryParse(z.AccountID, out parsedAccountId) ? parsedAccountId : -1));
+				.ForMember(x => x.AccountId, y => y.MapFrom(z => ParseAccountId(z.AccountID)));
 		}
 
 		/// <summary>
@@ -119,8 +119,8 @@ namespace zenraLix.innUtilsV2.Mappers
 				.AfterMap((src, dest) =>
 				{
 					// Runs after member mapping, so Category is overwritten with the caption even
-					// though it was mapped above; both values come from the destination, which is
-					// only filled by the mapped members.
+					// though it was mapped above; both values are the destination's own (the tax
+					// row's caption and tax item id), which the member mapping leaves untouched.
 					dest.Category = dest.displayCaption;
 					dest.referenceId = dest.CategoryID;
 
