@@ -260,22 +260,30 @@ namespace zenraLix.innUtilsV2
                 var clientId = Convert.ToInt32(propObj.ClientId);
 
                 // Publishing runs only after EndInnTran, so subscribers are told about folio items
-                // that are already committed.
-                PublishFolioEvent(
-                    clientId,
-                    iPropertyID,
-                    confirmationNumber,
-                    iResID,
-                    masterFolioObj.FolioID,
-                    accountId,
-                    savedItemIds,
-                    iPBXReservationStatus
-                );
+                // that are already committed. A publishing failure is logged and does not undo the
+                // committed posting.
+                try
+                {
+                    PublishFolioEvent(
+                        clientId,
+                        iPropertyID,
+                        confirmationNumber,
+                        iResID,
+                        masterFolioObj.FolioID,
+                        accountId,
+                        savedItemIds,
+                        iPBXReservationStatus
+                    );
+                }
+                catch (Exception publishEx)
+                {
+                    Log.error(publishEx, this.objSqlConnection);
+                }
                 pItemPostStatus = innConstants.checkEventItemProcessed.Success.ToString();
             }
             catch (Exception ex)
             {
-                // Any failure from loading to publishing ends here. The transaction is rolled back
+                // Any failure from loading to the commit ends here. The transaction is rolled back
                 // and the exception goes back to the caller, so the Fail status is never actually
                 // returned.
                 pbxBaseObj.rollBackInnTrans();
@@ -473,23 +481,30 @@ namespace zenraLix.innUtilsV2
                                 .ToList();
 
                 pbxBaseObj.EndInnTran();                
-                // Success is set before publishing. A failure while publishing still reaches the
-                // catch and is rethrown, so the caller never receives it.
+                // Success is set before publishing. A publishing failure is logged and does not
+                // undo the committed posting.
                 pItemPostStatus = innConstants.checkEventItemProcessed.Success.ToString();
 
                 var confirmationNumber = Convert.ToInt32(resObj?.ConfirmationNumber);
                 var accountId = Convert.ToInt32(accObj?.AccountID);
                 var clientId = Convert.ToInt32(propObj.ClientId);
 
-                PublishFolioEvent(
-                    clientId,
-                    iPropertyID,
-                    confirmationNumber,
-                    iResID,
-                    masterFolioObj.FolioID,
-                    accountId,
-                    savedItemIds,
-                    iPBXReservationStatus);
+                try
+                {
+                    PublishFolioEvent(
+                        clientId,
+                        iPropertyID,
+                        confirmationNumber,
+                        iResID,
+                        masterFolioObj.FolioID,
+                        accountId,
+                        savedItemIds,
+                        iPBXReservationStatus);
+                }
+                catch (Exception publishEx)
+                {
+                    Log.error(publishEx, this.objSqlConnection);
+                }
             }
             catch (Exception ex)
             {

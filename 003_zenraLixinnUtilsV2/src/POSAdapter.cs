@@ -711,21 +711,30 @@ namespace zenraLix.innUtilsV2
                 // uncommitted folio changes.
                 posBaseObj.EndInnTran();
 
-                PublishFolioEvent(Convert.ToInt32(objProp.ClientId),
-                    pPropertyID, 
-                    Convert.ToInt32(Res?.ConfirmationNumber), 
-                    iReservationID, 
-                    folio.FolioID, 
-                    Convert.ToInt32(ACC?.AccountID),
-                    itemIds, 
-                    folioStatus);
+                // A publishing failure is logged and does not undo the committed posting.
+                try
+                {
+                    PublishFolioEvent(Convert.ToInt32(objProp.ClientId),
+                        pPropertyID, 
+                        Convert.ToInt32(Res?.ConfirmationNumber), 
+                        iReservationID, 
+                        folio.FolioID, 
+                        Convert.ToInt32(ACC?.AccountID),
+                        itemIds, 
+                        folioStatus);
+                }
+                catch (Exception publishEx)
+                {
+                    Log.error(publishEx, objSqlConnection);
+                }
 
                 #endregion
 
                 int numOfRows = 0;
 
                 // Request rows are marked as processed only after the folio is saved and the event
-                // is published. If an earlier step throws, the rows stay unprocessed.
+                // is published. If an earlier step up to the commit throws, the rows stay
+                // unprocessed.
                 numOfRows = updatePOSStatusForEachRequestData(int.Parse(dtPostRequest.Rows[0]["transID"].ToString()), pPropertyID);
 
                 Log.error("POSPOSTREQUESTEVENT and POSPOSTREQUESTDATAEVENT - inside function - createFolioItemForPos() - updatePOSStatusForEachRequestData() - effRows=" + numOfRows.ToString(), objSqlConnection);
