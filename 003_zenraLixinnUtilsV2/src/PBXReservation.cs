@@ -294,10 +294,10 @@ namespace zenraLix.innUtilsV2
             pParams[0] = new SqlParameter("@roomID", SqlDbType.Int);
             pParams[0].Value = pRoomID;
 
-            // ToString on the scalar throws when the procedure returns no row (null); a DBNull
-            // result becomes an empty string.
-            return SqlHelper.ExecuteScalar(pConnInnUtils, CommandType.StoredProcedure
-                                                    , "get_stationIDBasedonRoomclassIDAndRoomID", pParams).ToString();
+            // Convert.ToString turns a null or DBNull result into an empty string, so when no
+            // station matches an empty string comes back.
+            return Convert.ToString(SqlHelper.ExecuteScalar(pConnInnUtils, CommandType.StoredProcedure
+                                                    , "get_stationIDBasedonRoomclassIDAndRoomID", pParams));
         } // getStationIDBasedonRoomClassAndRoomID(int pRoomID,SqlConnection pConnInnUtils)
 
         #endregion

@@ -92,10 +92,9 @@ namespace zenraLix.innUtilsV2
             objParam[1] = new SqlParameter("@RoomID", SqlDbType.Int);
             objParam[1].Value = pRoomID;
 
-            // ToString is called on the scalar directly, so when no station matches and the result
-            // is null this line throws NullReferenceException; a DBNull result comes back as an
-            // empty string.
-            return SqlHelper.ExecuteScalar(ConnInnUtils, CommandType.StoredProcedure, "get_stationIDBasedonRoomclassIDAndRoomID", objParam).ToString();
+            // Convert.ToString turns a null or DBNull result into an empty string, so when no
+            // station matches an empty string comes back.
+            return Convert.ToString(SqlHelper.ExecuteScalar(ConnInnUtils, CommandType.StoredProcedure, "get_stationIDBasedonRoomclassIDAndRoomID", objParam));
         }
         /// <summary>
         /// This function is to insert Transactions Items
