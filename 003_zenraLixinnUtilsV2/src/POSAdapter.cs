@@ -387,7 +387,7 @@ namespace zenraLix.innUtilsV2
                 {
                     Log.error("POSPOSTREQUESTEVENT and POSPOSTREQUESTDATAEVENT - inside function - createFolioItemForPos() - objProp.PointOfSalePostsTo != innConstants.DefaultIDMinusOne ", objSqlConnection);
 
-                    drPropertyRow = Utils.GetLedgerAccountDetailByID(objProp.PointOfSalePostsTo, pPropertyID, objSqlConnection);
+                    drPropertyRow = Utils.GetLedgerAccountDetailByID(iChargeLedgerAccID, pPropertyID, objSqlConnection);
 
                     if (drPropertyRow != null)
                     {
