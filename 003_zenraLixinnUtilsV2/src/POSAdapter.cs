@@ -5,6 +5,7 @@ using System.Configuration;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
+using System.Security;
 using System.Text;
 using Microsoft.ApplicationBlocks.Data;
 
@@ -1000,8 +1001,7 @@ namespace zenraLix.innUtilsV2
         #region Generate POS Post Response
 
         /// <summary>
-        /// Values are concatenated without XML escaping. A name containing "&lt;" or "&amp;" makes
-        /// the body invalid XML, and ProcessResponse then skips sending it.
+        /// The guest name is escaped. Other values are concatenated into the XML as they are.
         /// </summary>
         public static string PosPostResponseMessageBody(string pFullName, string pAccountNumber, string pGenericStatus, string pFolioPostingTransCode,
             string pGeneralResponseCode, string pGeneralRemark, string pPmsIdentifier, string pTransID, string pSeqID)
@@ -1010,7 +1010,7 @@ namespace zenraLix.innUtilsV2
             try
             {
                 Message.Append("<ReservationDetails>");
-                Message.Append("<GuestName>" + pFullName + "</GuestName>");
+                Message.Append("<GuestName>" + SecurityElement.Escape(pFullName) + "</GuestName>");
                 Message.Append("<ReservationID>" + pAccountNumber + "</ReservationID>");
                 Message.Append("<GenericStatus>" + pGenericStatus + "</GenericStatus>");
                 Message.Append("<FolioPostingTransCode>" + pFolioPostingTransCode + "</FolioPostingTransCode>");

@@ -4,6 +4,7 @@ using System.Collections;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
+using System.Security;
 using System.Text;
 
 
@@ -328,18 +329,18 @@ namespace zenraLix.innUtilsV2
                                             string pPostDate, string pRoomNumber, string pBalanceAmount, string pStationNumber, string pInHibit, string pRestrictionLimit,
                                             string pAccessLevel, string pTransID, string pSeqID)
         {
-            // Values are joined into the XML without escaping. A name that contains '<' or '&'
-            // makes the XML invalid, and processMessage then refuses to send it.
+            // The guest name and charge description are escaped. Other values are joined into
+            // the XML as they are.
             StringBuilder sbPbxResponse = new StringBuilder();
             try
             {
 
                 sbPbxResponse.Append("<ReservationDetails>");
-                sbPbxResponse.Append("<GuestName>" + pFullName + "</GuestName>");
+                sbPbxResponse.Append("<GuestName>" + SecurityElement.Escape(pFullName) + "</GuestName>");
                 sbPbxResponse.Append("<ReservationID>" + pAccountNumber + "</ReservationID>");
                 sbPbxResponse.Append("<StationID>" + pStationNumber + "</StationID>");
                 sbPbxResponse.Append("<GenericStatus>" + pGenericStatus + "</GenericStatus>");
-                sbPbxResponse.Append("<ChargeDescription>" + pChargeDescription + "</ChargeDescription>");
+                sbPbxResponse.Append("<ChargeDescription>" + SecurityElement.Escape(pChargeDescription) + "</ChargeDescription>");
                 sbPbxResponse.Append("<ChargeAmount>" + pChargeAmount + "</ChargeAmount>");
                 sbPbxResponse.Append("<PostDate>" + pPostDate + "</PostDate>");
                 sbPbxResponse.Append("<RoomNumber>" + pRoomNumber + "</RoomNumber>");

@@ -180,6 +180,17 @@ namespace zenraLix.Tests
         }
 
         [Fact]
+        public void DeviceRequestXml_KeepsAGuestNameWithAnAmpersand()
+        {
+            string keyRequest = KeyLockAdapter.KeyCreateRequestMessageBody("Welcome", "10/30/2024", "1", "11/02/2024", "DBL", "0",
+                "Ann", "Smith & Jones", "1001", "214", "3", "1", "", "1", "2", "11:00", "11/02/2024", "12:00", "0", "3", "", "", "", "", "", "7", "10.0.0.5");
+            string posResponse = POSAdapter.PosPostResponseMessageBody("Ann Smith & Jones", "1001", "1", "0", string.Empty, "Accepted", "P1", "55", "1");
+
+            Assert.Equal("Smith & Jones", DeviceFactory.LoadHashData(keyRequest)["LastName"]);
+            Assert.Equal("Ann Smith & Jones", DeviceFactory.LoadHashData(posResponse)["GuestName"]);
+        }
+
+        [Fact]
         public void CustomReport_IsFilledFromTheExampleFieldList_AndWrittenAsAPdfFile_InTheMappedReportFolder_OrAnsweredNullWithoutIt()
         {
             string site = Path.Combine(Path.GetTempPath(), "zenraLix-report-site-" + Guid.NewGuid().ToString("N"));
