@@ -284,9 +284,8 @@ namespace zenraLix.innUtilsV2
 
             if (accountType == string.Empty)
             {
-                // Only the prefixes 44, 47 and 49 map to Visa here. Other numbers that start with
-                // 4 come back empty.
-                if (CreditCardNumber.StartsWith("44") || CreditCardNumber.StartsWith("47") || CreditCardNumber.StartsWith("49"))
+                // Any number that starts with 4 maps to Visa here.
+                if (CreditCardNumber.StartsWith("4"))
                 {
                     cType = "Visa";
                 }
@@ -306,7 +305,7 @@ namespace zenraLix.innUtilsV2
                 {
                     cType = "Sears";
                 }
-                else if (CreditCardNumber.StartsWith("300") || CreditCardNumber.StartsWith("305") || CreditCardNumber.StartsWith("36") || CreditCardNumber.StartsWith("38"))       //300-303, 305
+                else if (CreditCardNumber.StartsWith("300") || CreditCardNumber.StartsWith("301") || CreditCardNumber.StartsWith("302") || CreditCardNumber.StartsWith("303") || CreditCardNumber.StartsWith("305") || CreditCardNumber.StartsWith("36") || CreditCardNumber.StartsWith("38"))       //300-303, 305
                 {
                     cType = "Diners";
                 }
