@@ -201,14 +201,15 @@ namespace zenraLix.innUtilsV2
             if (!pegasusEntityObj.GuestPhone.Equals(string.Empty))
             {
                 // The split is expected to give four parts: country code, area code, number and
-                // extension. A number longer than 5 characters is formatted as 3-4. For example,
+                // extension. A number longer than 5 characters gets a dash after its third digit
+                // (FormatPhoneNo keeps it at 7 digits at most). For example,
                 // "5551234" becomes "555-1234", and with area code "212" the result is
                 // "212-555-1234".
                 string[] phoneSplit = GDSUtil.GetNumberSplit(GDSUtil.FormatPhoneNo(this.MailingCountryID, pegasusEntityObj.GuestPhone), innConstants.SPLITTER);
                 this.Mailing_phoneCountryCode = Convert.ToString(phoneSplit[0]);
                 if (phoneSplit[2].Length > 5)
                 {
-                    this.Mailing_phoneNumber = phoneSplit[2].Substring(0, 3).ToString() + "-" + phoneSplit[2].Substring(3, 4).ToString();
+                    this.Mailing_phoneNumber = phoneSplit[2].Substring(0, 3).ToString() + "-" + phoneSplit[2].Substring(3).ToString();
                 }
                 else
                 {
@@ -241,7 +242,7 @@ namespace zenraLix.innUtilsV2
                 // area code, unlike the shorter form.
                 if (phoneSplit[2].Length > 5)
                 {
-                    this.Mailing_altPhoneNumber = phoneSplit[2].Substring(0, 3).ToString() + "-" + phoneSplit[2].Substring(3, 4).ToString();
+                    this.Mailing_altPhoneNumber = phoneSplit[2].Substring(0, 3).ToString() + "-" + phoneSplit[2].Substring(3).ToString();
                 }
                 else
                 {
@@ -257,7 +258,7 @@ namespace zenraLix.innUtilsV2
                 this.Mailing_faxCountryCode = Convert.ToString(faxSplit[0]);
                 if (faxSplit[2].Length > 5)
                 {
-                    this.Mailing_faxNumber = Convert.ToString(faxSplit[1]) + "-" + faxSplit[2].Substring(0, 3).ToString() + "-" + faxSplit[2].Substring(3, 4).ToString();
+                    this.Mailing_faxNumber = Convert.ToString(faxSplit[1]) + "-" + faxSplit[2].Substring(0, 3).ToString() + "-" + faxSplit[2].Substring(3).ToString();
                 }
                 else
                 {
@@ -605,23 +606,27 @@ namespace zenraLix.innUtilsV2
                 ChangedReservationDetails = true;
                 return;
             }
-            // This compares this.RoomClassID with ReservationObj.RoomClassID. SetReservationData
-            // passes 'this' as ReservationObj, so both sides read the same object.
-            if (int.Parse(this.RoomClassID.ToString()) != int.Parse(ReservationObj.RoomClassID.ToString()))
+            // The incoming room class is compared with the stored room class of every night.
+            // RoomClassID cannot be used: it is 0 for a stay of several nights, and
+            // SetReservationData has already overwritten it with the incoming class.
+            int incomingRoomClassID = RoomclassId == string.Empty ? innConstants.DefaultIDMinusOne : Convert.ToInt32(RoomclassId);
+            foreach (RoomAssignment storedRoom in ReservationObj.RoomsAssignmentList)
             {
-                ChangedReservationDetails = true;
-                return;
+                if (Convert.ToInt32(storedRoom.roomClassID) != incomingRoomClassID)
+                {
+                    ChangedReservationDetails = true;
+                    return;
+                }
             }
             if (!Amount.Equals(string.Empty))
             {
                 string[] BookedValue = Amount.Split(innConstants.PipeSeparator.ToCharArray());
                 for (int split = innConstants.DEFAULTIDZERO; split < BookedValue.Length; ++split)
                 {
-                    // Each pipe-separated entry is read from just after its last colon and takes
-                    // exactly 4 characters, so an entry with fewer than 4 characters there throws.
+                    // Each pipe-separated entry is read from just after its last colon to its end.
                     // Entry i is compared with folio item i by position, so there must be at least
                     // as many folio items as entries.
-                    double Rate = double.Parse(BookedValue[split].Substring(BookedValue[split].LastIndexOf(innConstants.ColonSeparator) + 1, 4));
+                    double Rate = double.Parse(BookedValue[split].Substring(BookedValue[split].LastIndexOf(innConstants.ColonSeparator) + 1));
                     FolioItem folioItemTemp = ReservationObj.CurrentFolio.FolioItems[split];
                     // Only items whose status is 1 are compared. A rate mismatch sets the amount
                     // flag but does not return, so every entry is still checked.

@@ -5,6 +5,7 @@ using System.Data;
 using System.IO;
 using System.Net;
 using System.Runtime.CompilerServices;
+using System.Runtime.Serialization;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Web;
@@ -161,6 +162,32 @@ namespace zenraLix.Tests
             Assert.Equal(innConstants.DEFAULTIDONE, entity.TownId);
             Assert.Equal(string.Empty, entity.GuestEmailAddress);
             Assert.Throws<InvalidOperationException>(() => GDSUtil.DeSerializePegasusEntity("<Reservation><HFPropertyID>PEG-77</HFPropertyID></Reservation>"));
+        }
+
+        [Fact]
+        public void PegasusModification_WithAnotherRoomType_IsTakenAsAChangedStay()
+        {
+            var reservation = (PegasusReservation)FormatterServices.GetUninitializedObject(typeof(PegasusReservation));
+            reservation.StartDate = new DateTime(2027, 3, 14);
+            reservation.EndDate = new DateTime(2027, 3, 16);
+            reservation.Adults = 2;
+            reservation.RoomsAssignmentList = new ArrayList { new RoomAssignment { roomClassID = "4" }, new RoomAssignment { roomClassID = "4" } };
+            bool changed, amountChanged;
+
+            reservation.checkReservationUpdateTypeStatus(2, 0, "5", string.Empty, reservation.StartDate, reservation.EndDate, reservation, out changed, out amountChanged);
+            Assert.True(changed);
+
+            reservation.checkReservationUpdateTypeStatus(2, 0, "4", string.Empty, reservation.StartDate, reservation.EndDate, reservation, out changed, out amountChanged);
+            Assert.False(changed);
+        }
+
+        [Fact]
+        public void PegasusGuestPhone_WithASixDigitNumber_IsImported()
+        {
+            var reservation = (PegasusReservation)FormatterServices.GetUninitializedObject(typeof(PegasusReservation));
+            reservation.SetMailingData(new PegasusEntity { GuestPhone = "555123" });
+
+            Assert.Equal("-555-123", reservation.Mailing_phoneNumber);
         }
 
         [Fact]
