@@ -117,7 +117,7 @@ namespace zenraLix.innUtilsV2
 				else
 					return dtPackageRates;
 			}
-			set { dtRateComponents = value; }
+			set { dtPackageRates = value; }
 		}
 
 		public DataTable ComponentCalculationMethod
@@ -606,7 +606,7 @@ namespace zenraLix.innUtilsV2
 
 		public bool IsMaxPersonsValid
 		{
-			get { return MaximumAdults > MaxPersons; }
+			get { return MaximumAdults <= Maximumpersons; }
 		}
 
 		public string PackageLogo
