@@ -146,7 +146,14 @@ namespace zenraLix.innUtilsV2
             {
                 seasonRows = this.getRateSeasonInfo(rateId,ref columns);
                 this.HTSeasonObjects.Add(rateId.ToString(),seasonRows);
-                if(derivedrateId > 0)
+            }
+            if(derivedrateId > 0)
+            {
+                if(this.HTSeasonObjects.ContainsKey(derivedrateId.ToString()))
+                {
+                    derivedSeasonRows = (DataRow[])this.HTSeasonObjects[derivedrateId.ToString()];
+                }
+                else
                 {
                     derivedSeasonRows = this.getRateSeasonInfo(derivedrateId,ref columns);
                     // Only the first derived rate met is cached here; later derived rates still
@@ -404,6 +411,10 @@ namespace zenraLix.innUtilsV2
 				// stay.
 				for(int i = 1;(i <= (days - (diffToAdd + rateInterval)));i++)
 					{
+						if(!this.fallIntoSeason(seasonRows,Convert.ToDateTime(nRow["endDate"].ToString()).AddDays(i).Date))
+						{
+							break;
+						}
 						if(this.fallIntoSeason(seasonRows,Convert.ToDateTime(nRow["endDate"].ToString()).AddDays(i).Date)
 							&& i < rateInterval)
 						{					
@@ -526,10 +537,6 @@ namespace zenraLix.innUtilsV2
 					}
                     DtRateOverrideV1?.Clear();
 					
-					if(days > rateInterval && rateInterval > 1)
-					{
-						getRatePartRows(days,ref dtPermu,tb.Rows[i],dtStart,ref dtPermuParts);
-					}
                     DtRateOverrideV1?.Clear();
                 }
 			}
@@ -746,9 +753,9 @@ namespace zenraLix.innUtilsV2
 			ds.Tables.Add(dtPermuParts);
 
 			this.dSetRatePermu = ds;
-			// The season cache is released after one build; the table is reused through
+			// The season cache is cleared after each build; the table is reused through
 			// dSetRatePermu so it is not rebuilt.
-			this.HTSeasonObjects = null;
+			this.HTSeasonObjects.Clear();
 			return ds;
 		}
 
