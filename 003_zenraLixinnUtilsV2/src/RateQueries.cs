@@ -1197,10 +1197,8 @@ namespace zenraLix.innUtilsV2 {
             parameters[9].Value = pRoomID;
 
             parameters[10] = new System.Data.SqlClient.SqlParameter("@FolioItemDate", System.Data.SqlDbType.DateTime);
-            // A parameter whose Value is null is sent to SQL Server as "use the default", so the
-            // procedure's own default for @FolioItemDate applies. The pFolioItemDate argument is
-            // never used by this method, and if the procedure declares no default the call fails.
-            parameters[10].Value = null;
+            // The folio item date is sent as given.
+            parameters[10].Value = pFolioItemDate;
 
             parameters[11] = new System.Data.SqlClient.SqlParameter("@ratePlanID", System.Data.SqlDbType.Int);
             parameters[11].Value = pRatePlanID;
@@ -1238,9 +1236,8 @@ namespace zenraLix.innUtilsV2 {
                                           , int pTownID, int pClientID, int pPropertyID, int pRoomClassID, int pRoomID
                                           , DateTime pFolioItemDate, int pRatePlanID, string pRatePromoCode) {
 
-            // These parameters leave the folio item date to the procedure default, unlike
-            // getInventoryPackages, which sends the given date. This method also returns every
-            // table in the result, not only the first.
+            // These parameters send the given folio item date, as getInventoryPackages does.
+            // This method also returns every table in the result, not only the first.
             System.Data.SqlClient.SqlParameter[] parameters = getPackagesListParameters(pAdults, pPersons, pStartDate, pEndDate
                                                                                        , pSourceID, pTownID, pClientID, pPropertyID, pRoomClassID
                                                                                        , pRoomID, pFolioItemDate, pRatePlanID, pRatePromoCode);
