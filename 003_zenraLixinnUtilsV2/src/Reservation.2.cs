@@ -192,10 +192,13 @@ namespace zenraLix.innUtilsV2
         {
             // Property, town and client come from the first room row only, so rows for other
             // properties do not change these fields.
-            this.PropertyID = Convert.ToInt32(dtRoomDetails.Rows[0]["propertyID"].ToString());
-            this.TownID = Convert.ToInt32(dtRoomDetails.Rows[0]["townID"].ToString());
-            this.PropertyName = dtRoomDetails.Rows[0]["propertyName"].ToString();
-            this.InnClientID = Convert.IsDBNull(dtRoomDetails.Rows[0]["clientID"]) ? 0 : Convert.ToInt32(dtRoomDetails.Rows[0]["clientID"]);
+            if (dtRoomDetails.Rows.Count >= 1)
+            {
+                this.PropertyID = Convert.ToInt32(dtRoomDetails.Rows[0]["propertyID"].ToString());
+                this.TownID = Convert.ToInt32(dtRoomDetails.Rows[0]["townID"].ToString());
+                this.PropertyName = dtRoomDetails.Rows[0]["propertyName"].ToString();
+                this.InnClientID = Convert.IsDBNull(dtRoomDetails.Rows[0]["clientID"]) ? 0 : Convert.ToInt32(dtRoomDetails.Rows[0]["clientID"]);
+            }
             RoomsAssignmentList = new ArrayList();
             reservDetails = new ArrayList();
             if (dtRoomDetails.Rows.Count >= 1)
