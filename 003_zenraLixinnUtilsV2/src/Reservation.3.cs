@@ -166,11 +166,11 @@ namespace zenraLix.innUtilsV2
                             if (GDSModificationGDSCRSID != _defaultBlackoutCrsID)
                             {
                                 setReservDetailslist();
-                                SaveRoomAssignmentForGDSModification(FirstArriveDate, departureDate, Convert.ToInt32(first.roomClassID), Convert.ToInt32(first.roomID), this.ReservationStatusValue, this.UserUpdate == innConstants.DEFAULT_USERID ? string.Empty : this.UserUpdate.ToString(), existingReservationID, this.PromoCode, first.BlockID, loggedInSourceID, dtPrevStartDate, dtPrevEndDate, GDSModificationRoomclassID, ratePromocode);
+                                SaveRoomAssignmentForGDSModification(FirstArriveDate, departureDate, Convert.ToInt32(first.roomClassID), Convert.ToInt32(first.roomID), this.ReservationStatusValue, this.UserUpdate == innConstants.DEFAULT_USERID ? string.Empty : this.UserUpdate.ToString(), existingReservationID, this.PromoCode == null ? string.Empty : this.PromoCode, first.BlockID, loggedInSourceID, dtPrevStartDate, dtPrevEndDate, GDSModificationRoomclassID, ratePromocode);
                             }
                             else
                             {
-                                SaveRoomAssignment(FirstArriveDate, departureDate, Convert.ToInt32(first.roomClassID), Convert.ToInt32(first.roomID), this.ReservationStatusValue, this.UserUpdate == innConstants.DEFAULT_USERID ? string.Empty : this.UserUpdate.ToString(), existingReservationID, this.PromoCode, first.BlockID, loggedInSourceID);
+                                SaveRoomAssignment(FirstArriveDate, departureDate, Convert.ToInt32(first.roomClassID), Convert.ToInt32(first.roomID), this.ReservationStatusValue, this.UserUpdate == innConstants.DEFAULT_USERID ? string.Empty : this.UserUpdate.ToString(), existingReservationID, this.PromoCode == null ? string.Empty : this.PromoCode, first.BlockID, loggedInSourceID);
                             }
                         }
                     }
