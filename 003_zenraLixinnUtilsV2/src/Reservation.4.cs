@@ -721,8 +721,8 @@ namespace zenraLix.innUtilsV2
             // whole range. Index 7 of ResDetails, when set, replaces index 3 as the room class.
             if (IsRoomsSplit)
             {
-                // The field sourceID is passed here, not the pSourceID argument.
-                dt = getRoomAvaliableforeachDay(ResDetails, sourceID, innCommand);
+                // The pSourceID argument is passed here, as in the whole-range branch.
+                dt = getRoomAvaliableforeachDay(ResDetails, pSourceID, innCommand);
             }
             else
             {
