@@ -284,7 +284,7 @@ namespace zenraLix.innUtilsV2
                         {
                             // A single manual charge (reference -1) is copied as is when rates
                             // come from setting 1 or the plan is 574.
-                            if (((FolioItem)folioItems[0]).referenceId == innConstants.DefaultIDMinusOne && (innUserContainer.UseRatesFrom == innConstants.DEFAULTIDONE || Convert.ToInt32(RatePlanID) == 574))
+                            if (((FolioItem)folioItems[0]).referenceId == innConstants.DefaultIDMinusOne && ((innUserContainer != null && innUserContainer.UseRatesFrom == innConstants.DEFAULTIDONE) || Convert.ToInt32(RatePlanID) == 574))
                             {
                                 rateItemId = ((FolioItem)folioItems[0]).itemID;
                             }
@@ -292,7 +292,7 @@ namespace zenraLix.innUtilsV2
                             {
                                 if (!IsLongRes)
                                 {
-                                    if (innUserContainer.UseRatesFrom == 2 || innUserContainer.UseRatesFrom == 3)
+                                    if (innUserContainer == null || innUserContainer.UseRatesFrom == 2 || innUserContainer.UseRatesFrom == 3)
                                     {
 
                                         if (((FolioItem)folioItems[0]).referenceId == innConstants.DefaultIDMinusOne)
@@ -308,9 +308,9 @@ namespace zenraLix.innUtilsV2
                                             {
                                                 // On an override hit, the night is added and charged
                                                 // here and the method returns with reason 1. The
-                                                // generic extension below is skipped, so only the
-                                                // new assignment, not the existing ones, gets its
-                                                // departure moved.
+                                                // generic extension below is skipped, so the
+                                                // existing assignments' departures are moved here
+                                                // as well.
                                                 ra = new RoomAssignment();
                                                 ra = (RoomAssignment)roomA.Clone();
                                                 ra.dateEffective = Convert.ToDateTime(endDate).ToString();
@@ -318,6 +318,10 @@ namespace zenraLix.innUtilsV2
                                                 ra.DepartDate = Convert.ToDateTime(endDate).AddDays(1).ToString();
                                                 ra.rateID = "-1";
                                                 ra.rateName = "Rate Override";
+                                                foreach (RoomAssignment roomAssignment in extendReservation.RoomsAssignmentList)
+                                                {
+                                                    roomAssignment.DepartDate = Convert.ToDateTime(roomAssignment.DepartDate).AddDays(1).ToString();
+                                                }
                                                 extendReservation.RoomsAssignmentList.Add(ra);
                                                 extendReservation.ResDetails[3] = ra.DepartDate;
                                                 extendReservation.ResDetails[6] = Convert.ToInt32(extendReservation.ResDetails[6]) + 1;
