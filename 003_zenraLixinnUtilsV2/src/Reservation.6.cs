@@ -84,11 +84,10 @@ namespace zenraLix.innUtilsV2
                 for (int i = 0; i < RoomsAssignmentList.Count; i++)
                 {
                     RoomAssignment objAssignmentList = (RoomAssignment)RoomsAssignmentList[i];
-                    // Takes exactly four characters after the last colon of this night's entry, so
-                    // "12:1200" gives 1200. Fewer than four characters there makes Substring
-                    // throw. There must be at least one pipe-separated entry per night, or
+                    // Takes all characters after the last colon of this night's entry, so
+                    // "12:1200" gives 1200. There must be at least one pipe-separated entry per night, or
                     // arrAmount[i] throws.
-                    double amount = Convert.ToDouble(arrAmount[i].Substring(arrAmount[i].LastIndexOf(innConstants.ColonSeparator) + 1, 4));
+                    double amount = Convert.ToDouble(arrAmount[i].Substring(arrAmount[i].LastIndexOf(innConstants.ColonSeparator) + 1));
 
                     this.CurrentFolio.PropertyID = this.PropertyID;
                     this.CurrentFolio.CreateNewFolioItem(innConstants.DefaultIDMinusOne, Convert.ToDateTime(objAssignmentList.dateEffective), innConstants.GetEnumDescription(innConstants.LedgerAccountName.RoomCharge), ledgeraccountId, innConstants.GetEnumDescription(innConstants.LedgerAccountName.RoomCharge), Convert.ToInt32(objAssignmentList.roomID), objAssignmentList.roomNumber, innConstants.DefaultIDMinusOne, innConstants.DefaultIDMinusOne, Utils.getRoundValue(amount), "1.gif", innConstants.DEFAULTIDONE, pIsTaxable);
@@ -371,11 +370,11 @@ namespace zenraLix.innUtilsV2
                 {
                     tmpResMasterFolio.PropertyID = Convert.ToInt32(((RoomAssignment)RoomsAssignmentList[0]).propertyID);
 
-                    // start counts the nights that already carry a non-void room charge, so a
+                    // chargedDates holds the nights that already carry a non-void room charge, so a
                     // manual-rate extension does not post them twice. For example, with 5 nights
-                    // and 3 already charged, only nights 4 and 5 are posted. This relies on the
-                    // charged nights being the first entries of the list.
-                    int start = 0;
+                    // and 3 already charged, only the other 2 are posted, wherever they sit in the
+                    // list.
+                    ArrayList chargedDates = new ArrayList();
                     if (createRoomChargesForNewDates == innConstants.Ok)
                     {
                         ArrayList arrRoomsAssgn = new ArrayList();
@@ -391,14 +390,16 @@ namespace zenraLix.innUtilsV2
                                 // dateEffective must already be in that format.
                                 if (arrRoomsAssgn.Contains(objFolio.dateEffective.Date.ToString(Global.strDateFormat)))
                                 {
-                                    start++;
+                                    chargedDates.Add(objFolio.dateEffective.Date.ToString(Global.strDateFormat));
                                 }
                             }
                         }
                     }
-                    for (int i = start; i < arrRooms.Count; i++)
+                    for (int i = 0; i < arrRooms.Count; i++)
                     {
                         RoomAssignment objAssignmentItem = ((RoomAssignment)arrRooms[i]);
+                        if (chargedDates.Contains(objAssignmentItem.dateEffective))
+                            continue;
                         objAssignmentItem.rateID = innConstants.RATEPLAN.ManualOverride.ToString();
                         objAssignmentItem.rateName = "Manual Override";
                         // Every night is posted at the same rounded AdhocRateAmount, and the
