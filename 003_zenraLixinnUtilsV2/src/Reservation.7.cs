@@ -504,15 +504,15 @@ namespace zenraLix.innUtilsV2 {
                     // category.
                     taxGroupItemDetails = taxCalculation.GetTaxDetails(SessionData.ClientID, Convert.ToInt32(propertyID), fItem.ledgeraccountID, "Room Charge", DefaultIDMinusOne).Tables[0];
                     foreach (FolioItem fSItem in fItem.subTransactions) {
-                        // Each TAX sub-item is settled on the first row examined. A matching
-                        // taxItemID takes that row's taxExempt flag. Otherwise the flag comes from
-                        // the sub-item's own tax item record. Either way the loop then breaks.
+                        // Each TAX sub-item is compared with every row. A matching taxItemID takes
+                        // that row's taxExempt flag. When no row matches, the flag comes from the
+                        // sub-item's own tax item record.
                         for (int i = 0; i < taxGroupItemDetails.Rows.Count; i++) {//compare all taxitems.
                             if (fSItem.referenceTypeId == (int)innConstants.ReferenceTypes.Tax) {//when taxItem.
                                 if (Convert.ToInt32(taxGroupItemDetails.Rows[i]["taxItemID"]) == fSItem.referenceId) {//when taxItemID is matching with FItem.
                                     chanageTaxExemptForFItem(fSItem, Convert.ToBoolean(taxGroupItemDetails.Rows[i]["taxExempt"]), isTaxExemptChecked);
                                     break;
-                                } else {
+                                } else if (i == taxGroupItemDetails.Rows.Count - 1) {
                                     fQueries = new FolioQueries(connInnCenter);
                                     DataSet dsTaxItemDetails = fQueries.getTaxItemDetails(fSItem.referenceId.ToString());
                                     if (dsTaxItemDetails.Tables.Count > 0 && dsTaxItemDetails.Tables[0].Rows.Count > 0) {
