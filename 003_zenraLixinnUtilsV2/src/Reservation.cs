@@ -869,7 +869,7 @@ namespace zenraLix.innUtilsV2 {
             ArrayList uniqueRoomsList = new ArrayList();
             DataTable dtNoDupRooms = getUniqueRoomsTable(roomAssignmentsList);
 
-            if (dtNoDupRooms.Rows.Count > 1) {
+            if (dtNoDupRooms.Rows.Count > 0) {
 
                 foreach (DataRow dr in dtNoDupRooms.Rows) {
                     uniqueRoomsList.Add(dr[0]);
