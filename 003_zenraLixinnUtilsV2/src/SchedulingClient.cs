@@ -419,9 +419,9 @@ namespace zenraLix.innUtilsV2
         }
         private static DateTime ConvertToServerTimeZone(DateTime targetDate, string propertyTimeZone)
         {
-            // StandardName is passed as a system time zone id, so the lookup works only where that
-            // name is also a registered id. propertyTimeZone must be such an id too.
-            string serverTime = TimeZone.CurrentTimeZone.StandardName;
+            // The local zone id is passed as the destination zone id. propertyTimeZone must be a
+            // registered system time zone id.
+            string serverTime = TimeZoneInfo.Local.Id;
             DateTime convertedDate = TimeZoneInfo.ConvertTimeBySystemTimeZoneId(targetDate, propertyTimeZone, serverTime);
             return convertedDate;
         }
