@@ -40,7 +40,8 @@ namespace zenraLix.innUtilsV2
                 // MailMessage or connection is created.
                 ValidateEmailParameters(msg, toAddress, subject);
 
-                var message = new MailMessage();
+                using (var message = new MailMessage())
+                    {
                 // Only one address is accepted for To and for CC; MailAddress throws
                 // FormatException on a malformed value, which the catch logs and rethrows.
                 message.To.Add(new MailAddress(toAddress));
@@ -63,6 +64,7 @@ namespace zenraLix.innUtilsV2
                     message.Headers.Add("Reply-To", replyTo);
 
                 await DispatchEmailAsync(message);
+                    }
                 }
             catch (Exception ex)
                 {
