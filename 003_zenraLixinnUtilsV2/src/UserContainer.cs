@@ -450,23 +450,23 @@ namespace zenraLix.innUtilsV2 {
         }
 
         /// <summary>
-        /// No null check: calling this, the getter or the remover before any travel agent item was
+        /// The remover has no null check: calling it before any travel agent item was
         /// set throws.
         /// </summary>
         public bool isTravelAgentItemExists(int keyType)
         {
-            if (htTravelAgentItemObjects.ContainsKey(keyType))
+            if (htTravelAgentItemObjects != null && htTravelAgentItemObjects.ContainsKey(keyType))
                 return true;
 
             return false;
         }
         /// <summary>
-        /// No null check: calling this, the getter or the remover before any management item was
+        /// The remover has no null check: calling it before any management item was
         /// set throws.
         /// </summary>
         public bool isManagementItemExists(int keyType)
         {
-            if (htManagementItemObjects.ContainsKey(keyType))
+            if (htManagementItemObjects != null && htManagementItemObjects.ContainsKey(keyType))
                 return true;
 
             return false;
@@ -474,12 +474,12 @@ namespace zenraLix.innUtilsV2 {
 
 
         /// <summary>
-        /// No null check: calling this, the getter or the remover before any owner item was set
+        /// The remover has no null check: calling it before any owner item was set
         /// throws.
         /// </summary>
         public bool isUnitOwnerItemExists(int keyType)
         {
-            if (htUnitOwnerItemObjects.ContainsKey(keyType))
+            if (htUnitOwnerItemObjects != null && htUnitOwnerItemObjects.ContainsKey(keyType))
                 return true;
 
             return false;
