@@ -37,6 +37,7 @@ namespace zenraLix.innUtilsV2
 			double tempGiftCertificateAmount	= 0;
 			double tempRedeemedAmount			= 0;
 			double tempBalance					= 0;
+			double tempTotalAmount				= 0;
 			foreach(FolioItem fItem in pfolioItems)
 			{
 				if(fItem.isIncludedInGrid)
@@ -49,11 +50,13 @@ namespace zenraLix.innUtilsV2
 						tempGiftCertificateAmount			+= GiftCertificateAmount;
 						tempRedeemedAmount					+= RedeemedAmount;
 						tempBalance							+= Balance;
+						tempTotalAmount						+= TotalAmount;
 
 					}
 				}
 			}
-			// TotalAmount keeps the value from the last item only; it is not a sum over the items.
+			// TotalAmount is the sum over the items.
+			TotalAmount							= tempTotalAmount;
 			GiftCertificateAmount				= tempGiftCertificateAmount;
 			RedeemedAmount						= tempRedeemedAmount;
 			Balance								= tempBalance;
