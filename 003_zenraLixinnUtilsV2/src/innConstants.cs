@@ -98,7 +98,7 @@ namespace zenraLix.innUtilsV2
         /// Gives a 14-digit stamp in the form year, month, day, hour, minute, second, e.g.
         /// "20240305030709".
         /// </summary>
-        public static string FileDateFormat = "yyyyMMddhhmmss";
+        public static string FileDateFormat = "yyyyMMddHHmmss";
         public const int confirmationEmailNotesType = 9;
         public static string CommaSeparator = ",";
         public static string TabSeparator = "\t";
