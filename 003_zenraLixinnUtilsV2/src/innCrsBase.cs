@@ -108,12 +108,11 @@ namespace zenraLix.innUtilsV2
 
         public void setParametersToSqlCommand(SqlParameter[] arParameters, SqlCommand pInnCenterCommand)
         {
-            // Works on the field set by StartInnTran, so it must be called after that; earlier it
-            // throws NullReferenceException.
-            innCenterCommand.Parameters.Clear();
+            // Works on the command passed in; a null command throws NullReferenceException.
+            pInnCenterCommand.Parameters.Clear();
             for (int i = 0; i < arParameters.Length; i++)
             {
-                innCenterCommand.Parameters.Add(arParameters[i]);
+                pInnCenterCommand.Parameters.Add(arParameters[i]);
             }
         }
 
@@ -130,8 +129,21 @@ namespace zenraLix.innUtilsV2
                 Int32 clientID = Convert.ToInt32(getPropertyDetails(Convert.ToInt32(propertyID)).Tables[0].Rows[0]["ClientID"].ToString());
                 InnRegion innRegion = new InnRegion(ConnInncenter);
                 // Resolves to the one-argument overload, so this returns the bare currency code
-                // without the "#currencyID" suffix.
-                string ccCode = innRegion.getClientDetails(clientID);
+                // without the "#currencyID" suffix. Inside a transaction the same procedure is run
+                // on that transaction.
+                string ccCode;
+                if (tranInnCenter != null && tranInnCenter.Connection != null)
+                {
+                    SqlParameter[] clientParameters = new SqlParameter[1];
+                    clientParameters[0] = new SqlParameter("@ClientID", SqlDbType.Int);
+                    clientParameters[0].Value = clientID;
+                    DataTable dtClient = SqlHelper.ExecuteDataset(tranInnCenter, CommandType.StoredProcedure, "get_client_detail", clientParameters).Tables[0];
+                    ccCode = dtClient.Rows.Count > 0 ? dtClient.Rows[0]["defaultCurrencyCode"].ToString() : string.Empty;
+                }
+                else
+                {
+                    ccCode = innRegion.getClientDetails(clientID);
+                }
                 if (ccCode != string.Empty)
                 {
                     currencySymbol = innRegion.getCurrencySymbol(ccCode);
@@ -144,6 +156,10 @@ namespace zenraLix.innUtilsV2
             SqlParameter[] arParameters = new SqlParameter[1];
             arParameters[0] = new SqlParameter("@PropertyID", SqlDbType.Int);
             arParameters[0].Value = propertyID;
+            if (tranInnCenter != null && tranInnCenter.Connection != null)
+            {
+                return SqlHelper.ExecuteDataset(tranInnCenter, CommandType.StoredProcedure, "get_property_detail", arParameters);
+            }
             return SqlHelper.ExecuteDataset(connInncenter, CommandType.StoredProcedure, "get_property_detail", arParameters);
         }
         protected XmlDocument getDocumentTemplateXML()
