@@ -185,7 +185,7 @@ namespace zenraLix.innUtilsV2
                 reader.XmlResolver = null;
                 while (reader.Read())
                 {
-                    if (reader.ReadString().Length > 0)
+                    if (reader.NodeType == XmlNodeType.Element)
                     {
                         if (reader.Name == "newKey")
                         {
