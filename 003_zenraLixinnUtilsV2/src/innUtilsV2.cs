@@ -30,6 +30,7 @@ namespace zenraLix.innUtilsV2
                     bool dirtyRealizedFlag = false;
                     foreach (FolioItem item in advancedepositItems)
                     {
+                        bool itemRouted = false;
                         foreach (FolioItem fItem in resFolioObject.folioItems)
                         {
                             // A folio item belongs to a routed advance deposit when its
@@ -59,11 +60,12 @@ namespace zenraLix.innUtilsV2
                                 fItem.referenceId = targetFolio.folioID;
 
                                 dirtyFlag = true;
+                                itemRouted = true;
                             }
                         }
                         // Once a routed child has been found, the advance deposit item is dropped
                         // from this folio's own list so it is not kept on both folios.
-                        if (dirtyFlag)
+                        if (itemRouted)
                         {
                             int counter = 0;
                             foreach (FolioItem fItem in folioItems)
@@ -82,6 +84,7 @@ namespace zenraLix.innUtilsV2
                     }
                     foreach (FolioItem item in advancedepositRealizedItems)
                     {
+                        bool realizedItemRouted = false;
                         foreach (FolioItem fItem in resFolioObject.folioItems)
                         {
                             if (item.itemID == fItem.parentItemID)
@@ -104,9 +107,10 @@ namespace zenraLix.innUtilsV2
                                 fItem.referenceId = targetFolio.folioID;
 
                                 dirtyRealizedFlag = true;
+                                realizedItemRouted = true;
                             }
                         }
-                        if (dirtyRealizedFlag)
+                        if (realizedItemRouted)
                         {
                             int counter = 0;
                             foreach (FolioItem fItem in folioItems)
@@ -280,7 +284,7 @@ namespace zenraLix.innUtilsV2
         /// </summary>
         public bool checkKeyTypeExists(int keyType)
         {
-            return htFolioObjects.ContainsKey(keyType);
+            return htFolioObjects != null && htFolioObjects.ContainsKey(keyType);
         }
 
         /// <summary>
@@ -289,7 +293,7 @@ namespace zenraLix.innUtilsV2
         public bool checkKeyTypeExists(int keyType, string folioMode)
         {
             bool existTFl = false;
-            if (htFolioObjects.ContainsKey(keyType))
+            if (checkKeyTypeExists(keyType))
             {
                 // The key counts as present only when the mode lookup also returns a folio.
                 if (getFolioObject(keyType, folioMode) != null)
@@ -310,7 +314,7 @@ namespace zenraLix.innUtilsV2
         public void removeFolioObjectkeyType(int keyType)
         {
             // Removing a key that is absent does nothing.
-            if (htFolioObjects.ContainsKey(keyType))
+            if (checkKeyTypeExists(keyType))
             {
                 htFolioObjects.Remove(keyType);
             }
@@ -336,7 +340,7 @@ namespace zenraLix.innUtilsV2
             int key;
             FolioClass folio = null;
             // Hashtable keys are unique, so at most one entry can match keyType.
-            foreach (DictionaryEntry de in htFolioObjects)
+            foreach (DictionaryEntry de in htFolioObjects ?? new Hashtable())
             {
                 // Keys are boxed ints, so they are unboxed before comparing.
                 key = (int)de.Key;
