@@ -137,9 +137,8 @@ namespace zenraLix.innUtilsV2
 			// NetForPeriod is revenues plus taxes minus expenses. For example, 500 + 40 - 120
 			// gives 420.
 			NetForPeriod	= UnitRevenues + TaxesSurcharges - UnitExpenses;
-			// The balance here is the begin balance plus distributions only. NetForPeriod does not
-			// change it.
-			Balance			= BeginBalance + Distribution;
+			// The balance here is the begin balance plus NetForPeriod and distributions.
+			Balance			= BeginBalance + NetForPeriod + Distribution;
 		}
 	}
 }

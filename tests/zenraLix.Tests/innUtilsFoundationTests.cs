@@ -87,7 +87,7 @@ namespace zenraLix.Tests
                 Assert.Equal(150, summary.BeginBalance);
                 Assert.Equal(420, summary.NetForPeriod);
                 Assert.Equal(-100, summary.Distribution);
-                Assert.Equal(50, summary.Balance);
+                Assert.Equal(470, summary.Balance);
             }
         }
 
