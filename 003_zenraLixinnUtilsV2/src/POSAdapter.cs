@@ -5,6 +5,7 @@ using System.Configuration;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
+using System.Security;
 using System.Text;
 using Microsoft.ApplicationBlocks.Data;
 
@@ -387,7 +388,7 @@ namespace zenraLix.innUtilsV2
                 {
                     Log.error("POSPOSTREQUESTEVENT and POSPOSTREQUESTDATAEVENT - inside function - createFolioItemForPos() - objProp.PointOfSalePostsTo != innConstants.DefaultIDMinusOne ", objSqlConnection);
 
-                    drPropertyRow = Utils.GetLedgerAccountDetailByID(objProp.PointOfSalePostsTo, pPropertyID, objSqlConnection);
+                    drPropertyRow = Utils.GetLedgerAccountDetailByID(iChargeLedgerAccID, pPropertyID, objSqlConnection);
 
                     if (drPropertyRow != null)
                     {
@@ -711,21 +712,30 @@ namespace zenraLix.innUtilsV2
                 // uncommitted folio changes.
                 posBaseObj.EndInnTran();
 
-                PublishFolioEvent(Convert.ToInt32(objProp.ClientId),
-                    pPropertyID, 
-                    Convert.ToInt32(Res?.ConfirmationNumber), 
-                    iReservationID, 
-                    folio.FolioID, 
-                    Convert.ToInt32(ACC?.AccountID),
-                    itemIds, 
-                    folioStatus);
+                // A publishing failure is logged and does not undo the committed posting.
+                try
+                {
+                    PublishFolioEvent(Convert.ToInt32(objProp.ClientId),
+                        pPropertyID, 
+                        Convert.ToInt32(Res?.ConfirmationNumber), 
+                        iReservationID, 
+                        folio.FolioID, 
+                        Convert.ToInt32(ACC?.AccountID),
+                        itemIds, 
+                        folioStatus);
+                }
+                catch (Exception publishEx)
+                {
+                    Log.error(publishEx, objSqlConnection);
+                }
 
                 #endregion
 
                 int numOfRows = 0;
 
                 // Request rows are marked as processed only after the folio is saved and the event
-                // is published. If an earlier step throws, the rows stay unprocessed.
+                // is published. If an earlier step up to the commit throws, the rows stay
+                // unprocessed.
                 numOfRows = updatePOSStatusForEachRequestData(int.Parse(dtPostRequest.Rows[0]["transID"].ToString()), pPropertyID);
 
                 Log.error("POSPOSTREQUESTEVENT and POSPOSTREQUESTDATAEVENT - inside function - createFolioItemForPos() - updatePOSStatusForEachRequestData() - effRows=" + numOfRows.ToString(), objSqlConnection);
@@ -991,8 +1001,7 @@ namespace zenraLix.innUtilsV2
         #region Generate POS Post Response
 
         /// <summary>
-        /// Values are concatenated without XML escaping. A name containing "&lt;" or "&amp;" makes
-        /// the body invalid XML, and ProcessResponse then skips sending it.
+        /// The guest name is escaped. Other values are concatenated into the XML as they are.
         /// </summary>
         public static string PosPostResponseMessageBody(string pFullName, string pAccountNumber, string pGenericStatus, string pFolioPostingTransCode,
             string pGeneralResponseCode, string pGeneralRemark, string pPmsIdentifier, string pTransID, string pSeqID)
@@ -1001,7 +1010,7 @@ namespace zenraLix.innUtilsV2
             try
             {
                 Message.Append("<ReservationDetails>");
-                Message.Append("<GuestName>" + pFullName + "</GuestName>");
+                Message.Append("<GuestName>" + SecurityElement.Escape(pFullName) + "</GuestName>");
                 Message.Append("<ReservationID>" + pAccountNumber + "</ReservationID>");
                 Message.Append("<GenericStatus>" + pGenericStatus + "</GenericStatus>");
                 Message.Append("<FolioPostingTransCode>" + pFolioPostingTransCode + "</FolioPostingTransCode>");

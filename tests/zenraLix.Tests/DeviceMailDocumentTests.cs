@@ -5,6 +5,7 @@ using System.Data;
 using System.IO;
 using System.Net;
 using System.Runtime.CompilerServices;
+using System.Runtime.Serialization;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Web;
@@ -164,6 +165,32 @@ namespace zenraLix.Tests
         }
 
         [Fact]
+        public void PegasusModification_WithAnotherRoomType_IsTakenAsAChangedStay()
+        {
+            var reservation = (PegasusReservation)FormatterServices.GetUninitializedObject(typeof(PegasusReservation));
+            reservation.StartDate = new DateTime(2027, 3, 14);
+            reservation.EndDate = new DateTime(2027, 3, 16);
+            reservation.Adults = 2;
+            reservation.RoomsAssignmentList = new ArrayList { new RoomAssignment { roomClassID = "4" }, new RoomAssignment { roomClassID = "4" } };
+            bool changed, amountChanged;
+
+            reservation.checkReservationUpdateTypeStatus(2, 0, "5", string.Empty, reservation.StartDate, reservation.EndDate, reservation, out changed, out amountChanged);
+            Assert.True(changed);
+
+            reservation.checkReservationUpdateTypeStatus(2, 0, "4", string.Empty, reservation.StartDate, reservation.EndDate, reservation, out changed, out amountChanged);
+            Assert.False(changed);
+        }
+
+        [Fact]
+        public void PegasusGuestPhone_WithASixDigitNumber_IsImported()
+        {
+            var reservation = (PegasusReservation)FormatterServices.GetUninitializedObject(typeof(PegasusReservation));
+            reservation.SetMailingData(new PegasusEntity { GuestPhone = "555123" });
+
+            Assert.Equal("-555-123", reservation.Mailing_phoneNumber);
+        }
+
+        [Fact]
         public void DeviceEventXml_IsReadIntoItsFields_ByElementName()
         {
             // The maid code event as DeviceFactory.PostEventData and PBXAdapter read it.
@@ -177,6 +204,17 @@ namespace zenraLix.Tests
             Assert.Equal("3", fields["pszStatus"]);
             Assert.Equal("10/30/2024", fields["pszDate"]);
             Assert.Null(fields["pszRoomNumber"]);
+        }
+
+        [Fact]
+        public void DeviceRequestXml_KeepsAGuestNameWithAnAmpersand()
+        {
+            string keyRequest = KeyLockAdapter.KeyCreateRequestMessageBody("Welcome", "10/30/2024", "1", "11/02/2024", "DBL", "0",
+                "Ann", "Smith & Jones", "1001", "214", "3", "1", "", "1", "2", "11:00", "11/02/2024", "12:00", "0", "3", "", "", "", "", "", "7", "10.0.0.5");
+            string posResponse = POSAdapter.PosPostResponseMessageBody("Ann Smith & Jones", "1001", "1", "0", string.Empty, "Accepted", "P1", "55", "1");
+
+            Assert.Equal("Smith & Jones", DeviceFactory.LoadHashData(keyRequest)["LastName"]);
+            Assert.Equal("Ann Smith & Jones", DeviceFactory.LoadHashData(posResponse)["GuestName"]);
         }
 
         [Fact]
@@ -202,6 +240,33 @@ namespace zenraLix.Tests
                 Assert.Contains("(Dear Ann Guest,)", pdf);
                 Assert.Contains("(Your stay 10/30/2024 - 11/05/2024 in room 107 is confirmed, total $ 726.00.)", pdf);
                 Assert.Null(reportSite.GenerateCustomReport("~/Archive", "Letter_1001.pdf", "<p>Dear Ann Guest,</p>"));
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+                Directory.Delete(site, true);
+            }
+        }
+
+        [Fact]
+        public void PaymentFields_ListAPaymentWithoutMethodOrCard_AfterACardPayment()
+        {
+            string site = Path.Combine(Path.GetTempPath(), "zenraLix-payment-site-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(site);
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "..", "examples", "web", "entityType.xml"), Path.Combine(site, "entityType.xml"));
+            AppDomain domain = TestDomain("payments");
+            domain.SetData(".appPath", site + Path.DirectorySeparatorChar);
+            domain.SetData(".appVPath", "/");
+            try
+            {
+                DataSet info = ReservationInformation();
+                info.Tables[4].Rows.Add("4111111111111111", "1111", "100", "Visa", "12/27");
+                info.Tables[4].Rows.Add(null, "", "50", null, "");
+                var reportSite = (ReportSite)domain.CreateInstanceAndUnwrap(typeof(ReportSite).Assembly.FullName, typeof(ReportSite).FullName);
+
+                string letter = reportSite.FillTemplate(info, "<p>&lt;PaymentName&gt; / &lt;CCLast4digits&gt;</p>");
+
+                Assert.Equal("<p>Visa<br />              <br /> / XXXX1111<br />             <br /></p>", letter.Trim());
             }
             finally
             {
