@@ -48,14 +48,11 @@ namespace zenraLix.PaymentProcessing.MPAY
                         ReceiptID = monerisReceipt.GetReceiptId(),
                         TransactionNumber = monerisReceipt.GetTxnNumber()
                     };
-                    CardAuthResponse AuthResponse = cardAuthResponse;
                     // Builds a comma-separated key=value string, for example
                     // "ResponseCode=027,IsoCode=01,CardType=V".
-                    AuthResponse.HashCode = "ResponseCode=" + monerisReceipt.GetResponseCode();
-                    CardAuthResponse authResponse1 = cardAuthResponse;
-                    authResponse1.HashCode = authResponse1.HashCode + ",IsoCode=" + monerisReceipt.GetISO();
-                    CardAuthResponse authResponse2 = cardAuthResponse;
-                    authResponse2.HashCode = authResponse2.HashCode + ",CardType=" + monerisReceipt.GetCardType();
+                    cardAuthResponse.HashCode = "ResponseCode=" + monerisReceipt.GetResponseCode();
+                    cardAuthResponse.HashCode = cardAuthResponse.HashCode + ",IsoCode=" + monerisReceipt.GetISO();
+                    cardAuthResponse.HashCode = cardAuthResponse.HashCode + ",CardType=" + monerisReceipt.GetCardType();
                     // On approval, all twelve slots are set to "APPROVED".
                     ResponseCodes responseCodes = new ResponseCodes("APPROVED", "APPROVED", "APPROVED", "APPROVED", "APPROVED", "APPROVED", "APPROVED", "APPROVED", "APPROVED", "APPROVED", "APPROVED", "APPROVED");
                     cardAuthResponse.ResponseCodes = responseCodes;
@@ -104,38 +101,22 @@ namespace zenraLix.PaymentProcessing.MPAY
                     // "Lang=...,TransactionType=...,IsoCode=...,ResponseCode=...". Readers that
                     // parse this string depend on the key names.
                     cardAuthResponse.HashCode = "Lang=" + ApoResponse.Tables[0].Rows[0]["Language"].ToString();
-                    CardAuthResponse authResponse1 = cardAuthResponse;
-                    authResponse1.HashCode = authResponse1.HashCode + ",TransactionType=" + ApoResponse.Tables[0].Rows[0]["TransactionType"].ToString();
-                    CardAuthResponse authResponse2 = cardAuthResponse;
-                    authResponse2.HashCode = authResponse2.HashCode + ",IsoCode=" + ApoResponse.Tables[0].Rows[0]["IsoValue"].ToString();
-                    CardAuthResponse authResponse3 = cardAuthResponse;
-                    authResponse3.HashCode = authResponse3.HashCode + ",ResponseCode=" + ApoResponse.Tables[0].Rows[0]["ResponseCode"].ToString();
-                    CardAuthResponse authResponse4 = cardAuthResponse;
-                    authResponse4.HashCode = authResponse4.HashCode + ",AccountType=" + ApoResponse.Tables[0].Rows[0]["Account"].ToString();
-                    CardAuthResponse authResponse5 = cardAuthResponse;
-                    authResponse5.HashCode = authResponse5.HashCode + ",CardPlan=" + ApoResponse.Tables[0].Rows[0]["CardPlan"].ToString();
-                    CardAuthResponse authResponse6 = cardAuthResponse;
-                    authResponse6.HashCode = authResponse6.HashCode + ",CardType=" + ApoResponse.Tables[0].Rows[0]["CardType"].ToString();
-                    CardAuthResponse authResponse7 = cardAuthResponse;
-                    authResponse7.HashCode = authResponse7.HashCode + ",Aid=" + ApoResponse.Tables[0].Rows[0]["Aid"].ToString();
-                    CardAuthResponse authResponse8 = cardAuthResponse;
-                    authResponse8.HashCode = authResponse8.HashCode + ",AppPreferredName=" + ApoResponse.Tables[0].Rows[0]["AppPreferredName"].ToString();
-                    CardAuthResponse authResponse9 = cardAuthResponse;
-                    authResponse9.HashCode = authResponse9.HashCode + ",AppLabel=" + ApoResponse.Tables[0].Rows[0]["AppLabel"].ToString();
-                    CardAuthResponse authResponse10 = cardAuthResponse;
-                    authResponse10.HashCode = authResponse10.HashCode + ",ARQC=" + ApoResponse.Tables[0].Rows[0]["ARQC"].ToString();
-                    CardAuthResponse authResponse11 = cardAuthResponse;
-                    authResponse11.HashCode = authResponse11.HashCode + ",TCACC=" + ApoResponse.Tables[0].Rows[0]["TCACC"].ToString();
-                    CardAuthResponse authResponse12 = cardAuthResponse;
-                    authResponse12.HashCode = authResponse12.HashCode + ",TvrARQC=" + ApoResponse.Tables[0].Rows[0]["TvrARQC"].ToString();
-                    CardAuthResponse authResponse13 = cardAuthResponse;
-                    authResponse13.HashCode = authResponse13.HashCode + ",TvrTCACC=" + ApoResponse.Tables[0].Rows[0]["TvrTCACC"].ToString();
-                    CardAuthResponse authResponse14 = cardAuthResponse;
-                    authResponse14.HashCode = authResponse14.HashCode + ",Terminal=" + ApoResponse.Tables[0].Rows[0]["TerminalID"].ToString();
-                    CardAuthResponse authResponse15 = cardAuthResponse;
-                    authResponse15.HashCode = authResponse15.HashCode + ",PanEntry=" + ApoResponse.Tables[0].Rows[0]["PanEntry"].ToString();
-                    CardAuthResponse authResponse16 = cardAuthResponse;
-                    authResponse16.HashCode = authResponse16.HashCode + ",CvmIndicator=" + ApoResponse.Tables[0].Rows[0]["CvmIndicator"].ToString();
+                    cardAuthResponse.HashCode = cardAuthResponse.HashCode + ",TransactionType=" + ApoResponse.Tables[0].Rows[0]["TransactionType"].ToString();
+                    cardAuthResponse.HashCode = cardAuthResponse.HashCode + ",IsoCode=" + ApoResponse.Tables[0].Rows[0]["IsoValue"].ToString();
+                    cardAuthResponse.HashCode = cardAuthResponse.HashCode + ",ResponseCode=" + ApoResponse.Tables[0].Rows[0]["ResponseCode"].ToString();
+                    cardAuthResponse.HashCode = cardAuthResponse.HashCode + ",AccountType=" + ApoResponse.Tables[0].Rows[0]["Account"].ToString();
+                    cardAuthResponse.HashCode = cardAuthResponse.HashCode + ",CardPlan=" + ApoResponse.Tables[0].Rows[0]["CardPlan"].ToString();
+                    cardAuthResponse.HashCode = cardAuthResponse.HashCode + ",CardType=" + ApoResponse.Tables[0].Rows[0]["CardType"].ToString();
+                    cardAuthResponse.HashCode = cardAuthResponse.HashCode + ",Aid=" + ApoResponse.Tables[0].Rows[0]["Aid"].ToString();
+                    cardAuthResponse.HashCode = cardAuthResponse.HashCode + ",AppPreferredName=" + ApoResponse.Tables[0].Rows[0]["AppPreferredName"].ToString();
+                    cardAuthResponse.HashCode = cardAuthResponse.HashCode + ",AppLabel=" + ApoResponse.Tables[0].Rows[0]["AppLabel"].ToString();
+                    cardAuthResponse.HashCode = cardAuthResponse.HashCode + ",ARQC=" + ApoResponse.Tables[0].Rows[0]["ARQC"].ToString();
+                    cardAuthResponse.HashCode = cardAuthResponse.HashCode + ",TCACC=" + ApoResponse.Tables[0].Rows[0]["TCACC"].ToString();
+                    cardAuthResponse.HashCode = cardAuthResponse.HashCode + ",TvrARQC=" + ApoResponse.Tables[0].Rows[0]["TvrARQC"].ToString();
+                    cardAuthResponse.HashCode = cardAuthResponse.HashCode + ",TvrTCACC=" + ApoResponse.Tables[0].Rows[0]["TvrTCACC"].ToString();
+                    cardAuthResponse.HashCode = cardAuthResponse.HashCode + ",Terminal=" + ApoResponse.Tables[0].Rows[0]["TerminalID"].ToString();
+                    cardAuthResponse.HashCode = cardAuthResponse.HashCode + ",PanEntry=" + ApoResponse.Tables[0].Rows[0]["PanEntry"].ToString();
+                    cardAuthResponse.HashCode = cardAuthResponse.HashCode + ",CvmIndicator=" + ApoResponse.Tables[0].Rows[0]["CvmIndicator"].ToString();
                     // Same rule as the gateway path: numeric and below 50 means approved. An empty
                     // code is declined rather than thrown on.
                     if (!string.IsNullOrEmpty(ApoResponse.Tables[0].Rows[0]["ResponseCode"].ToString()) && Convert.ToInt64(ApoResponse.Tables[0].Rows[0]["ResponseCode"].ToString()) < 50L)
