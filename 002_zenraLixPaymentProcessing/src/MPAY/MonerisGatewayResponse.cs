@@ -31,7 +31,7 @@ namespace zenraLix.PaymentProcessing.MPAY
                 // "027" gives 27 and is approved, while "050" is declined. The literal text "null"
                 // is treated as declined. Other non-numeric text makes Convert.ToInt64 throw
                 // FormatException.
-                if (monerisReceipt != (Moneris.Receipt) null && monerisReceipt.GetResponseCode() != "null" && Convert.ToInt64(monerisReceipt.GetResponseCode()) < 50L)
+                if (monerisReceipt != null && monerisReceipt.GetResponseCode() != "null" && Convert.ToInt64(monerisReceipt.GetResponseCode()) < 50L)
                 {
                     cardAuthResponse = new CardAuthResponse(MonerisGatewayResponse.AvsCodeToEnum(monerisReceipt.GetAvsResultCode()), MonerisGatewayResponse.Cvv2CodeToEnum(monerisReceipt.GetCavvResultCode()))
                     {
