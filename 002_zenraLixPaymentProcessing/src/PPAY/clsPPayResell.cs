@@ -33,9 +33,9 @@ namespace zenraLix.PaymentProcessing.PPAY
         {
             if (!Regex.Match(PPayResponseXML, "Error:", RegexOptions.IgnoreCase).Success)
             {
-                PPAYGateWay.outputs interface_driver = Deserialize(PPayResponseXML).trans_catalogCollection[0].transactionCollection[0].outputsCollection[0];
-                CardAuthResponse response = new CardAuthResponse(AvsCodeToEnum(interface_driver.avsresult), Cvv2CodeToEnum(interface_driver.cvv2result));
-                if ((interface_driver.status.ToUpper() == "ACCEPTED") || (interface_driver.status.ToUpper() == "APPROVED"))
+                PPAYGateWay.outputs output = Deserialize(PPayResponseXML).trans_catalogCollection[0].transactionCollection[0].outputsCollection[0];
+                CardAuthResponse response = new CardAuthResponse(AvsCodeToEnum(output.avsresult), Cvv2CodeToEnum(output.cvv2result));
+                if ((output.status.ToUpper() == "ACCEPTED") || (output.status.ToUpper() == "APPROVED"))
                 {
                     response.ResponseCode = "APPROVED";
                     response.Message = "APPROVED";
@@ -45,20 +45,20 @@ namespace zenraLix.PaymentProcessing.PPAY
                 {
                     response.ResponseCode = "DECLINED";
                     response.Message = "DECLINED";
-                    response.Status = interface_driver.status;
+                    response.Status = output.status;
                 }
-                response.HistoryID = interface_driver.historyid;
-                response.Duplicate = interface_driver.duplicate;
-                response.OrderID = interface_driver.orderid;
-                response.ReferenceID = interface_driver.historyid;
-                response.AuthorizationCode = interface_driver.authcode;
-                response.BankApprovalCode = interface_driver.authcode;
-                response.CCTokenNo = interface_driver.userprofileid;
-                response.Last4Digit = interface_driver.last4digits;
-                response.CCNumber = interface_driver.ccnum;
-                response.TotalAmount = interface_driver.total;
-                response.MiscMessage = interface_driver.result;
-                string[] strTR = Regex.Split(interface_driver.result, ":", RegexOptions.IgnoreCase);
+                response.HistoryID = output.historyid;
+                response.Duplicate = output.duplicate;
+                response.OrderID = output.orderid;
+                response.ReferenceID = output.historyid;
+                response.AuthorizationCode = output.authcode;
+                response.BankApprovalCode = output.authcode;
+                response.CCTokenNo = output.userprofileid;
+                response.Last4Digit = output.last4digits;
+                response.CCNumber = output.ccnum;
+                response.TotalAmount = output.total;
+                response.MiscMessage = output.result;
+                string[] strTR = Regex.Split(output.result, ":", RegexOptions.IgnoreCase);
                 response.TransactionType = strTR.GetValue(0).ToString();
                 if (response.TransactionType != string.Empty)
                 {
@@ -78,7 +78,7 @@ namespace zenraLix.PaymentProcessing.PPAY
                 {
                     response.TransactionType = "DECLINED";
                 }
-                if (interface_driver.duplicate == "1")
+                if (output.duplicate == "1")
                 {
                     response.Message = "Duplicate Order";
                 }
