@@ -87,7 +87,7 @@ namespace zenraLix.PaymentProcessing.PPAY
                 response.RawGatewayResponse = PPayResponseXML;
                 return response;
             }
-            CardAuthResponse response1 = new CardAuthResponse(AvsCodeToEnum(string.Empty), Cvv2CodeToEnum(string.Empty))
+            CardAuthResponse errorResponse = new CardAuthResponse(AvsCodeToEnum(string.Empty), Cvv2CodeToEnum(string.Empty))
             {
                 ResponseCode = "DECLINED"
             };
@@ -97,10 +97,10 @@ namespace zenraLix.PaymentProcessing.PPAY
                                        "DECLINED", "DECLINED",
                                        "DECLINED", "DECLINED",
                                        "DECLINED", "DECLINED");
-            response1.ResponseCodes = codes1;
-            response1.MiscMessage = PPayResponseXML;
-            response1.RawGatewayResponse = PPayResponseXML;
-            return response1;
+            errorResponse.ResponseCodes = codes1;
+            errorResponse.MiscMessage = PPayResponseXML;
+            errorResponse.RawGatewayResponse = PPayResponseXML;
+            return errorResponse;
         }
         /// <summary>
         /// Converts the cvv2 code string into enum type
