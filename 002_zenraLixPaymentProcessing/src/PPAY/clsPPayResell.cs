@@ -91,13 +91,13 @@ namespace zenraLix.PaymentProcessing.PPAY
             {
                 ResponseCode = "DECLINED"
             };
-            ResponseCodes codes1 = new ResponseCodes(string.Empty, "DECLINED",
+            ResponseCodes errorCodes = new ResponseCodes(string.Empty, "DECLINED",
                                        "DECLINED", "DECLINED",
                                        "DECLINED", "DECLINED",
                                        "DECLINED", "DECLINED",
                                        "DECLINED", "DECLINED",
                                        "DECLINED", "DECLINED");
-            errorResponse.ResponseCodes = codes1;
+            errorResponse.ResponseCodes = errorCodes;
             errorResponse.MiscMessage = PPayResponseXML;
             errorResponse.RawGatewayResponse = PPayResponseXML;
             return errorResponse;
