@@ -312,8 +312,8 @@ namespace zenraLix.PaymentProcessing.PPAY
         /// <param name="accountToken"></param>
         private CardAuthResponse DoTransaction(CardAuthRequestInfo reqInfo, string accountToken)
         {
-            string obj = BuildPPayRequestXML(reqInfo, false, accountToken, false, false);
-            return PPayGatewayResponse.CreateCardAuthResponse(ProcessRequest(obj));                              
+            string requestXML = BuildPPayRequestXML(reqInfo, false, accountToken, false, false);
+            return PPayGatewayResponse.CreateCardAuthResponse(ProcessRequest(requestXML));                              
         }
         /// <summary>
         /// Excutes the process Request with the request string
