@@ -327,7 +327,7 @@ namespace zenraLix.PaymentProcessing.PPAY
             Log.info("MP Payment Request");
             Log.LogRequestXML(requestXML);
 
-            DateTime retTime1 = DateTime.Now;
+            DateTime startTime = DateTime.Now;
             System.Net.HttpWebRequest objSendRequest = null;
             try
             {                
@@ -368,7 +368,7 @@ namespace zenraLix.PaymentProcessing.PPAY
                 strResponse = RetrieveTransaction(requestXML);
                 if (Regex.Match(strResponse, "Error:", RegexOptions.IgnoreCase).Success)
                 {
-                    strResponse = "Error:" + webEx.Message.ToString() + ",stackTrace: " + webEx.StackTrace + ",Process Duration(in milliSeconds):" + ((int)(DateTime.Now - retTime1).TotalMilliseconds).ToString();
+                    strResponse = "Error:" + webEx.Message.ToString() + ",stackTrace: " + webEx.StackTrace + ",Process Duration(in milliSeconds):" + ((int)(DateTime.Now - startTime).TotalMilliseconds).ToString();
                 }                
                 if (webEx.Response != null)
                 {
@@ -381,7 +381,7 @@ namespace zenraLix.PaymentProcessing.PPAY
                 strResponse = RetrieveTransaction(requestXML);
                 if (Regex.Match(strResponse, "Error:", RegexOptions.IgnoreCase).Success)
                 {
-                    strResponse = "Error:" + ex2.Message.ToString() + ",stackTrace: " + ex2.StackTrace + ",Process Duration(in milliSeconds):" + ((int)(DateTime.Now - retTime1).TotalMilliseconds).ToString();
+                    strResponse = "Error:" + ex2.Message.ToString() + ",stackTrace: " + ex2.StackTrace + ",Process Duration(in milliSeconds):" + ((int)(DateTime.Now - startTime).TotalMilliseconds).ToString();
                 }                
             }
             finally
@@ -723,7 +723,7 @@ namespace zenraLix.PaymentProcessing.PPAY
                 const int timeout = 100 * 1000; // 100 seconds
                 String postBackURL = System.Configuration.ConfigurationSettings.AppSettings["PPayURL"] ?? URL;
 
-                DateTime retTime1 = DateTime.Now;
+                DateTime startTime = DateTime.Now;
                 System.Net.HttpWebRequest objSendRequest = null;
                 try
                 {                   
@@ -759,7 +759,7 @@ namespace zenraLix.PaymentProcessing.PPAY
                 catch (System.Net.WebException webEx)
                 {
                     Log.info(webEx.Message + ";" + webEx.StackTrace);
-                    strResponse = "Error:" + webEx.Message.ToString() + ",stackTrace: " + webEx.StackTrace + ",Process Duration(in milliSeconds):" + ((int)(DateTime.Now - retTime1).TotalMilliseconds).ToString();
+                    strResponse = "Error:" + webEx.Message.ToString() + ",stackTrace: " + webEx.StackTrace + ",Process Duration(in milliSeconds):" + ((int)(DateTime.Now - startTime).TotalMilliseconds).ToString();
                     if (webEx.Response != null)
                     {
                         webEx.Response.Close();
@@ -768,7 +768,7 @@ namespace zenraLix.PaymentProcessing.PPAY
                 catch (Exception ex2)
                 {
                     Log.info(ex2.Message + ";" + ex2.StackTrace);
-                    strResponse = "Error:" + ex2.Message.ToString() + ",stackTrace: " + ex2.StackTrace + ",Process Duration(in milliSeconds):" + ((int)(DateTime.Now - retTime1).TotalMilliseconds).ToString();
+                    strResponse = "Error:" + ex2.Message.ToString() + ",stackTrace: " + ex2.StackTrace + ",Process Duration(in milliSeconds):" + ((int)(DateTime.Now - startTime).TotalMilliseconds).ToString();
                 }
                 finally
                 {
