@@ -375,13 +375,13 @@ namespace zenraLix.PaymentProcessing.PPAY
                     webEx.Response.Close();
                 }
             }
-            catch (Exception ex2)
+            catch (Exception ex)
             {
-                Log.info(ex2.Message + ";" + ex2.StackTrace);
+                Log.info(ex.Message + ";" + ex.StackTrace);
                 strResponse = RetrieveTransaction(requestXML);
                 if (Regex.Match(strResponse, "Error:", RegexOptions.IgnoreCase).Success)
                 {
-                    strResponse = "Error:" + ex2.Message.ToString() + ",stackTrace: " + ex2.StackTrace + ",Process Duration(in milliSeconds):" + ((int)(DateTime.Now - startTime).TotalMilliseconds).ToString();
+                    strResponse = "Error:" + ex.Message.ToString() + ",stackTrace: " + ex.StackTrace + ",Process Duration(in milliSeconds):" + ((int)(DateTime.Now - startTime).TotalMilliseconds).ToString();
                 }                
             }
             finally
@@ -765,10 +765,10 @@ namespace zenraLix.PaymentProcessing.PPAY
                         webEx.Response.Close();
                     }
                 }
-                catch (Exception ex2)
+                catch (Exception ex)
                 {
-                    Log.info(ex2.Message + ";" + ex2.StackTrace);
-                    strResponse = "Error:" + ex2.Message.ToString() + ",stackTrace: " + ex2.StackTrace + ",Process Duration(in milliSeconds):" + ((int)(DateTime.Now - startTime).TotalMilliseconds).ToString();
+                    Log.info(ex.Message + ";" + ex.StackTrace);
+                    strResponse = "Error:" + ex.Message.ToString() + ",stackTrace: " + ex.StackTrace + ",Process Duration(in milliSeconds):" + ((int)(DateTime.Now - startTime).TotalMilliseconds).ToString();
                 }
                 finally
                 {
