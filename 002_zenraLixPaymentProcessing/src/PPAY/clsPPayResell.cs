@@ -545,7 +545,7 @@ namespace zenraLix.PaymentProcessing.PPAY
                 interface_driver interface_driver = new interface_driver();
                 interface_driver.Add(trans_catalog);
 
-                return GetSerializedCCResponse(interface_driver);                                                 
+                return GetSerializedCCRequest(interface_driver);                                                 
             }
             catch (Exception ex)
             {
@@ -569,7 +569,7 @@ namespace zenraLix.PaymentProcessing.PPAY
         /// <summary>
         /// Gets the serialized request message.
         /// </summary>
-        private string GetSerializedCCResponse(interface_driver PPayRequest)
+        private string GetSerializedCCRequest(interface_driver PPayRequest)
         {
             string responseString = string.Empty;
             try
