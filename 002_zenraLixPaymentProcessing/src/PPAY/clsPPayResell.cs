@@ -571,19 +571,19 @@ namespace zenraLix.PaymentProcessing.PPAY
         /// </summary>
         private string GetSerializedCCRequest(interface_driver PPayRequest)
         {
-            string responseString = string.Empty;
+            string requestString = string.Empty;
             try
             {
                 StringWriter XMLWriter = new StringWriter(new StringBuilder());
                 XmlSerializer serializer = new XmlSerializer(PPayRequest.GetType());
                 serializer.Serialize(XMLWriter, PPayRequest);
-                responseString = XMLWriter.GetStringBuilder().ToString();
-                responseString = responseString.Replace("xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\"", string.Empty);
-                responseString = responseString.Replace("xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\"", string.Empty);
-                responseString = responseString.Replace("encoding=\"utf-16\"", string.Empty);
+                requestString = XMLWriter.GetStringBuilder().ToString();
+                requestString = requestString.Replace("xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\"", string.Empty);
+                requestString = requestString.Replace("xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\"", string.Empty);
+                requestString = requestString.Replace("encoding=\"utf-16\"", string.Empty);
             }
             catch { }
-            return responseString;
+            return requestString;
         }
 
         private int GetTransactionConditionCode(bool isCardPresent, bool isKeyedIn)
