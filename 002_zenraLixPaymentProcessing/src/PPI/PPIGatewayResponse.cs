@@ -15,7 +15,7 @@ namespace zenraLix.PaymentProcessing.PPI
         {
             // The response is built from a CreditCardResponse; a failed cast upstream yields null
             // here and the first getter throws.
-            CardAuthResponse objCardAuthResponse = new CardAuthResponse(AvsCodeToEnum((string)ccResponse.getAvsCode()), Cvv2CodeToEnum(ccResponse.getCreditCardVerificationResponse()))
+            CardAuthResponse objCardAuthResponse = new CardAuthResponse(AvsCodeToEnum(ccResponse.getAvsCode()), Cvv2CodeToEnum(ccResponse.getCreditCardVerificationResponse()))
             {
                 // HashCode is the .NET object hash of the response instance, not a value from the
                 // gateway.
