@@ -19,20 +19,20 @@ namespace zenraLix.PaymentProcessing {
                     if (config.UseTestMode)
                     {
                         gateway = new PPI.PPIPaymentGateway(config.MerchantID, config.GatewayTransactionKey, config.GatewayAPILoginID, config.GatewayAPIPassword);
-                        return (IPaymentGateway)gateway;
+                        return gateway;
                     }
                     gateway = new PPI.PPIPaymentGateway(config.MerchantID, config.GatewayTransactionKey, config.GatewayAPILoginID, config.GatewayAPIPassword);
-                    return (IPaymentGateway)gateway;
+                    return gateway;
                 case "PPAY":
                     if (config.UseTestMode)
                     {
                         // In test mode PPAY ignores the configured transaction key and password
                         // and uses fixed values.
                         gateway = new PPAY.PPayPaymentGateway(config.MerchantID, "TEST0", config.GatewayAPILoginID, "1234567890");
-                        return (IPaymentGateway)gateway;
+                        return gateway;
                     }
                     gateway = new PPAY.PPayPaymentGateway(config.MerchantID, config.GatewayTransactionKey, config.GatewayAPILoginID, config.GatewayAPIPassword);
-                    return (IPaymentGateway)gateway;
+                    return gateway;
                 // MONERIS passes login and password before the transaction key, an order different
                 // from the other gateways' constructors.
                 case "MONERIS":
