@@ -32,13 +32,13 @@ namespace zenraLix.PaymentProcessing
         /// </summary>
         public static void LogRequestXML(string requestXML)
         {
-            XmlDocument XXX = new XmlDocument();
+            XmlDocument requestDoc = new XmlDocument();
             // A null resolver stops external entities and DTDs in the request XML from being
             // fetched while loading.
-            XXX.XmlResolver = null;
-            XXX.LoadXml(requestXML);
-            XXX.DocumentElement.GetElementsByTagName("ccnum").Item(0).InnerText = string.Empty;
-            requestXML = XXX.InnerXml;
+            requestDoc.XmlResolver = null;
+            requestDoc.LoadXml(requestXML);
+            requestDoc.DocumentElement.GetElementsByTagName("ccnum").Item(0).InnerText = string.Empty;
+            requestXML = requestDoc.InnerXml;
             saveMessage(requestXML, "Custom Info", "INFO", string.Empty, "PaymentProcessing", "PaymentProcessing");
 
         }
