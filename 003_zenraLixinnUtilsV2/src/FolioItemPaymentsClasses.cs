@@ -31,13 +31,11 @@ namespace zenraLix.innUtilsV2
         /// </summary>
         public void setFolioItemPayObject(Guid keyType, List<FolioItemPayment> folioObject)
         {
-            bool flag = this.htFolioItemPayObjects == null;
-            if (flag)
+            if (this.htFolioItemPayObjects == null)
             {
                 this.htFolioItemPayObjects = new Hashtable();
             }
-            bool flag2 = this.htFolioItemPayObjects.ContainsKey(keyType);
-            if (flag2)
+            if (this.htFolioItemPayObjects.ContainsKey(keyType))
             {
                 this.htFolioItemPayObjects.Remove(keyType);
             }
@@ -48,9 +46,8 @@ namespace zenraLix.innUtilsV2
         {
             // Checking for null first keeps the read from throwing when nothing has been set yet;
             // a missing key and an empty store both give null.
-            bool flag = this.htFolioItemPayObjects != null && this.checkKeyTypeExists(keyType);
             List<FolioItemPayment> result;
-            if (flag)
+            if (this.htFolioItemPayObjects != null && this.checkKeyTypeExists(keyType))
             {
                 result = (List<FolioItemPayment>)this.htFolioItemPayObjects[keyType];
             }
@@ -76,11 +73,9 @@ namespace zenraLix.innUtilsV2
         public bool checkKeyTypeExists(Guid keyType, string folioMode)
         {
             bool flag = false;
-            bool flag2 = this.htFolioItemPayObjects.ContainsKey(keyType);
-            if (flag2)
+            if (this.htFolioItemPayObjects.ContainsKey(keyType))
             {
-                bool flag3 = this.getFolioItemPayObject(keyType, folioMode) != null;
-                if (flag3)
+                if (this.getFolioItemPayObject(keyType, folioMode) != null)
                 {
                     flag = this.htFolioItemPayObjects.ContainsKey(keyType);
                 }
@@ -94,8 +89,7 @@ namespace zenraLix.innUtilsV2
 
         public void removeFolioItemPayObjectkeyType(Guid keyType)
         {
-            bool flag = this.htFolioItemPayObjects.ContainsKey(keyType);
-            if (flag)
+            if (this.htFolioItemPayObjects.ContainsKey(keyType))
             {
                 this.htFolioItemPayObjects.Remove(keyType);
             }
@@ -103,8 +97,7 @@ namespace zenraLix.innUtilsV2
 
         public void clearHashTable()
         {
-            bool flag = this.htFolioItemPayObjects != null;
-            if (flag)
+            if (this.htFolioItemPayObjects != null)
             {
                 this.htFolioItemPayObjects.Clear();
             }
@@ -119,8 +112,7 @@ namespace zenraLix.innUtilsV2
             List<FolioItemPayment> result = null;
             foreach (DictionaryEntry dictionaryEntry in this.htFolioItemPayObjects)
             {
-                bool flag = (Guid)dictionaryEntry.Key == keyType;
-                if (flag)
+                if ((Guid)dictionaryEntry.Key == keyType)
                 {
                     result = this.getFolioItemPayObject(keyType);
                     break;
@@ -136,8 +128,7 @@ namespace zenraLix.innUtilsV2
         public void updateKeyItem(Guid oldItemID, Guid newItemID)
         {
             List<FolioItemPayment> folioItemPayObject = this.getFolioItemPayObject(oldItemID);
-            bool flag = folioItemPayObject != null;
-            if (flag)
+            if (folioItemPayObject != null)
             {
                 // Removing before setting keeps the list under one key only; if both IDs are equal
                 // the list is stored again under that key.
