@@ -72,19 +72,19 @@ namespace zenraLix.innUtilsV2
         /// </summary>
         public bool checkKeyTypeExists(Guid keyType, string folioMode)
         {
-            bool flag = false;
+            bool exists = false;
             if (this.htFolioItemPayObjects.ContainsKey(keyType))
             {
                 if (this.getFolioItemPayObject(keyType, folioMode) != null)
                 {
-                    flag = this.htFolioItemPayObjects.ContainsKey(keyType);
+                    exists = this.htFolioItemPayObjects.ContainsKey(keyType);
                 }
                 else
                 {
-                    flag = false;
+                    exists = false;
                 }
             }
-            return flag;
+            return exists;
         }
 
         public void removeFolioItemPayObjectkeyType(Guid keyType)
