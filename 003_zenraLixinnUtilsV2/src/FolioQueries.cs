@@ -239,9 +239,9 @@ namespace zenraLix.innUtilsV2
         {
             SqlParameter[] sqlParam = new SqlParameter[10];
             sqlParam[0] = new SqlParameter("@clientID", SqlDbType.Int);
-            sqlParam[0].Value = Convert.ToInt32(clientId);
+            sqlParam[0].Value = clientId;
             sqlParam[1] = new SqlParameter("@propertyID", SqlDbType.Int);
-            sqlParam[1].Value = Convert.ToInt32(propertyID);
+            sqlParam[1].Value = propertyID;
             sqlParam[2] = new SqlParameter("@roomClassID", SqlDbType.Int);
             sqlParam[2].Value = roomClassID;
             sqlParam[3] = new SqlParameter("@sourceID", SqlDbType.Int);
