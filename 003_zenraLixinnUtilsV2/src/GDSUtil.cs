@@ -298,7 +298,7 @@ namespace zenraLix.innUtilsV2
                 }
                 else
                 {
-                    ColumnDataValue = AddQuotesToString(Convert.ToString(ColumnValue)) + innConstants.CommaSeparator;
+                    ColumnDataValue = AddQuotesToString(ColumnValue) + innConstants.CommaSeparator;
                 }
             }
             return ColumnDataValue;
@@ -306,7 +306,7 @@ namespace zenraLix.innUtilsV2
 
         public string BindLastColumnData(string columnValue)
         {
-            return AddQuotesToString(Convert.ToString(columnValue));
+            return AddQuotesToString(columnValue);
         }
         //construcst default values " "
         public string DefaultValues(string ColumnData)
