@@ -72,8 +72,7 @@ namespace zenraLix.innUtilsV2
         public static String[] GetNumberSplit(string pNumber, char[] pSplitter)
         {
             //pNumber = CONFIRM NUMBER, pSplitter = SplitCRSConfirmationNoKey
-            string[] objStingArray = pNumber.Split(pSplitter);
-            return objStingArray;
+            return pNumber.Split(pSplitter);
         }
 
         /// <summary>
@@ -330,8 +329,7 @@ namespace zenraLix.innUtilsV2
         //returns Integer columns information based on which int columns depends on
         public string[] strArrIntergerColumns(string ColumnsInfo)
         {
-            string[] intColumnsArray = ColumnsInfo.Split(innConstants.CommaSeparator.ToCharArray());
-            return intColumnsArray;
+            return ColumnsInfo.Split(innConstants.CommaSeparator.ToCharArray());
         }
         //Checks Whether Rows contain data or not
         public bool CheckValidRowOrNot(string SkipData, string Firstname, string Lastname)
