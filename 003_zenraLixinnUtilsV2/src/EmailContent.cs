@@ -632,8 +632,7 @@ namespace zenraLix.innUtilsV2
                 IPdfManager objPdfManager = new PdfManager();
                 IPdfDocument PdfDoc = objPdfManager.CreateDocument(string.Empty);
                 PdfDoc.ImportFromUrl(docContent, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value);
-                string strReturn = PdfDoc.Save(HttpContext.Current.Server.MapPath(reportPath) + "/" + fileName, false);
-                return strReturn;
+                return PdfDoc.Save(HttpContext.Current.Server.MapPath(reportPath) + "/" + fileName, false);
             }
             catch (Exception)
             {
