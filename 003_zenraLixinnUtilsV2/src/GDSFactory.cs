@@ -46,8 +46,7 @@ namespace zenraLix.innUtilsV2
                         return new PegasusReservation(pegasusEntityobj.EntityId, reservationId, pegasusEntityobj.SourceId, pegasusEntityobj.TownId, pegasusEntityobj.AutoGenerateFolio, objinnCrsBase.ConnInncenter, pConnString, objinnCrsBase);
                     }
                 case "Travelport":
-                    TravelportReservation trpObj = new TravelportReservation();
-                    return trpObj;
+                    return new TravelportReservation();
                 default:
                     // Unknown channel types fall back to a default Pegasus handler, not an error.
                     return new PegasusReservation();
