@@ -460,8 +460,8 @@ namespace zenraLix.innUtilsV2
                     seasonEnd = Convert.ToDateTime(dr["dateEnd"].ToString());
 
                     DataRow newDr = dtBreachDates.NewRow();
-                    newDr["dateStart"] = Convert.ToDateTime(seasonStart);
-                    newDr["dateEnd"] = Convert.ToDateTime(seasonEnd);
+                    newDr["dateStart"] = seasonStart;
+                    newDr["dateEnd"] = seasonEnd;
                     // newDr is never added to any table. It only carries the two dates into
                     // SplitSeasons, which adds its own rows.
                     SplitSeasons(dtBreachDates, newDr);
