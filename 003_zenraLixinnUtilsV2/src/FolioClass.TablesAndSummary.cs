@@ -128,9 +128,9 @@ namespace zenraLix.innUtilsV2
             }
             for (int c=0; c<folioItems.Count; c++)
             {
-                if (itemID == ((FolioItem)folioItems[c]).itemID)
+                if (itemID == folioItems[c].itemID)
                 {
-                    selectedFolioItem = (FolioItem)folioItems[c];
+                    selectedFolioItem = folioItems[c];
                     break;
                 }
             }
