@@ -304,7 +304,7 @@ namespace zenraLix.innUtilsV2
             // Example: aggregates of 80 and 20.5 give a total of "100.50".
             for (int i = 0; i <= folioItems.Count - 1; i++)
             {
-                FolioItem fi = (FolioItem)folioItems[i];
+                FolioItem fi = folioItems[i];
                 // Both sides go through DateTime conversion, so the comparison is on full DateTime
                 // values. A time-of-day difference prevents a match.
                 d1 = Convert.ToDateTime(folioItems[i].dateEffective.ToString());
