@@ -611,12 +611,12 @@ public partial class FolioItem : IEditable, ICloneable
         {
             if (selectedTransactionID != "-1")
             {
-                AddTaxSubTransaction(Convert.ToDouble(fItem.amount), fItem.dateEffective, false, selectedTransactionID,
+                AddTaxSubTransaction(fItem.amount, fItem.dateEffective, false, selectedTransactionID,
                     selectedItemID, folioEntityType, isItemTaxable, isQuote, connInnUtils, Convert.ToString(subDetails[9]) != string.Empty ? Convert.ToInt32(subDetails[9].ToString()) : fItem.ledgeraccountID, fItem);
             }
             else
             {
-                AddTaxSubTransaction(Convert.ToDouble(fItem.amount), fItem.dateEffective, true, selectedTransactionID,
+                AddTaxSubTransaction(fItem.amount, fItem.dateEffective, true, selectedTransactionID,
                     selectedItemID, folioEntityType, isItemTaxable, isQuote, connInnUtils, Convert.ToString(subDetails[9]) != string.Empty ? Convert.ToInt32(subDetails[9].ToString()) : fItem.ledgeraccountID, fItem);
             }
         }
