@@ -297,8 +297,8 @@ namespace zenraLix.innUtilsV2
             ArrayList returnArray = new ArrayList();
             double total = 0;
             int rateTemplateID = 0;
-            DateTime d1 = new DateTime();
-            DateTime d2 = new DateTime();
+            DateTime itemDate = new DateTime();
+            DateTime wantedDate = new DateTime();
             string rateName = string.Empty;
             // All matching Room Charge items are summed. The id and name come from the last match.
             // Example: aggregates of 80 and 20.5 give a total of "100.50".
@@ -307,11 +307,11 @@ namespace zenraLix.innUtilsV2
                 FolioItem fi = folioItems[i];
                 // Both sides go through DateTime conversion, so the comparison is on full DateTime
                 // values. A time-of-day difference prevents a match.
-                d1 = Convert.ToDateTime(folioItems[i].dateEffective.ToString());
-                d2 = Convert.ToDateTime(dateEffective.ToString());
+                itemDate = Convert.ToDateTime(folioItems[i].dateEffective.ToString());
+                wantedDate = Convert.ToDateTime(dateEffective.ToString());
                 if (fi.roomID == roomID)
                 {
-                    if (d1 == d2)
+                    if (itemDate == wantedDate)
                     {
                         if (fi.ledgerAccountName.Equals("Room Charge"))
                         {
