@@ -29,7 +29,7 @@ namespace zenraLix.innUtilsV2
             ArrayList datesFoundInFItemsList = new ArrayList();
             int rateinterval;
             bool flag = true;
-            int counter2;
+            int blockNights;
             DataRow[] drRateDetails;
 
             // Gathers the dates already charged as Room Charge, leaving out items with
@@ -154,19 +154,19 @@ namespace zenraLix.innUtilsV2
                             else
                             {
                                 flag = true;
-                                counter2 = 1;
+                                blockNights = 1;
                                 var updateDataSetIterator = iterator;
                                 // Looks ahead from the current night while the following nights
                                 // keep the same rateID, counting at most rateinterval nights. For
                                 // example, a 3-night rate with three matching nights in a row ends
-                                // with counter2 == 3, so one charge can cover the whole block.
+                                // with blockNights == 3, so one charge can cover the whole block.
                                 while (flag && updateDataSetIterator + 1 < roomsAssignmentList.Count)
                                 {
                                     //rate and number or records should match.
                                     roomsAssignment_lPrevious = (RoomAssignment)roomsAssignmentList[updateDataSetIterator + 1];
-                                    if (roomsAssignment.rateID == roomsAssignment_lPrevious.rateID && counter2 < rateinterval)
+                                    if (roomsAssignment.rateID == roomsAssignment_lPrevious.rateID && blockNights < rateinterval)
                                     {
-                                        counter2++;
+                                        blockNights++;
                                         updateDataSetIterator++;
                                         roomsAssignment = (RoomAssignment)roomsAssignmentList[updateDataSetIterator];
 
@@ -182,7 +182,7 @@ namespace zenraLix.innUtilsV2
                                 // A full block of rateinterval same-rate nights was found. The
                                 // block's first night is reloaded, because the look-ahead moved
                                 // roomsAssignment and drRateDetails onto the block's last night.
-                                if (counter2 == rateinterval)
+                                if (blockNights == rateinterval)
                                 {
                                     roomsAssignment = (RoomAssignment)roomsAssignmentList[iterator];
                                     drRateDetails = dSetRateDetails.Tables[0].Select("rateid = " + roomsAssignment.rateID);
@@ -197,14 +197,14 @@ namespace zenraLix.innUtilsV2
                                         int LenthOfstayTOFormerDate = (Convert.ToDateTime(ArriveDateBeforeRoomsChange) - Convert.ToDateTime(roomsAssignment.dateEffective)).Days;
                                         if (LenthOfstayTOFormerDate < rateinterval)
                                         {
-                                            counter2 = LenthOfstayTOFormerDate;
+                                            blockNights = LenthOfstayTOFormerDate;
                                             // A prorated rate charges each remaining night on its
                                             // own at the prorate amount. A non-prorated rate posts
                                             // one charge at the full block amount.
                                             if (Convert.ToBoolean(drRateDetails[0]["isProrated"].ToString()))
                                             {
                                                 bool isInterval = true;
-                                                for (int j = 0; j < counter2; j++)
+                                                for (int j = 0; j < blockNights; j++)
                                                 {
                                                     Amount = Convert.ToDouble(Utils.getValueForDataColumn(drRateDetails[0]["effectiveProrateAmount"])) - Convert.ToDouble(Utils.getValueForDataColumn(drRateDetails[0]["proRatedComponentAmount"]));
                                                     CreateNewRoomChargeItem(drRateDetails[0], roomsAssignment, ledgerAccountID, isTaxable, rateinterval, count, Amount, isInterval, roomCountFromIterator);
@@ -255,11 +255,11 @@ namespace zenraLix.innUtilsV2
                                             if (lenthOfstayToNewDate < rateinterval)
                                             {
                                                 rateinterval = lenthOfstayToNewDate;
-                                                counter2 = lenthOfstayToNewDate;
+                                                blockNights = lenthOfstayToNewDate;
                                                 if (Convert.ToBoolean(drRateDetails[0]["isProrated"].ToString()))
                                                 {
                                                     bool isInterval = true;
-                                                    for (int j = 0; j < counter2; j++)
+                                                    for (int j = 0; j < blockNights; j++)
                                                     {
                                                         Amount = Convert.ToDouble(Utils.getValueForDataColumn(drRateDetails[0]["effectiveProrateAmount"])) - Convert.ToDouble(Utils.getValueForDataColumn(drRateDetails[0]["proRatedComponentAmount"]));
                                                         CreateNewRoomChargeItem(drRateDetails[0], roomsAssignment, ledgerAccountID, isTaxable, rateinterval, count, Amount, isInterval, roomCountFromIterator);
@@ -298,11 +298,11 @@ namespace zenraLix.innUtilsV2
                                         if (lenthOfstayToNewDate < rateinterval)
                                         {
                                             rateinterval = lenthOfstayToNewDate;
-                                            counter2 = lenthOfstayToNewDate;
+                                            blockNights = lenthOfstayToNewDate;
                                             if (Convert.ToBoolean(drRateDetails[0]["isProrated"].ToString()))
                                             {
                                                 bool isInterval = true;
-                                                for (int j = 0; j < counter2; j++)
+                                                for (int j = 0; j < blockNights; j++)
                                                 {
                                                     Amount = Convert.ToDouble(Utils.getValueForDataColumn(drRateDetails[0]["effectiveProrateAmount"])) - Convert.ToDouble(Utils.getValueForDataColumn(drRateDetails[0]["proRatedComponentAmount"]));
                                                     CreateNewRoomChargeItem(drRateDetails[0], roomsAssignment, ledgerAccountID, isTaxable, rateinterval, count, Amount, isInterval, roomCountFromIterator);
@@ -335,7 +335,7 @@ namespace zenraLix.innUtilsV2
                                     // ended before reaching rateinterval. The short block is only
                                     // billed when the list is longer than one interval; otherwise
                                     // the else branch below handles it.
-                                    if (counter2 < rateinterval && roomsAssignmentList.Count > rateinterval)
+                                    if (blockNights < rateinterval && roomsAssignmentList.Count > rateinterval)
                                     {
                                         roomsAssignment = (RoomAssignment)roomsAssignmentList[iterator];
                                         drRateDetails = dSetRateDetails.Tables[0].Select("rateid = " + roomsAssignment.rateID);
@@ -346,30 +346,30 @@ namespace zenraLix.innUtilsV2
                                             if (Convert.ToDateTime(roomsAssignment.dateEffective) < Convert.ToDateTime(ArriveDateBeforeRoomsChange))
                                             {
                                                 var length = (Convert.ToDateTime(ArriveDateBeforeRoomsChange) - Convert.ToDateTime(roomsAssignment.dateEffective)).Days;
-                                                if (counter2 > length)
-                                                    counter2 = length;
+                                                if (blockNights > length)
+                                                    blockNights = length;
                                             }
                                             else if (Convert.ToDateTime(roomsAssignment.dateEffective) == (Convert.ToDateTime(ArriveDateBeforeRoomsChange)))
                                             {
-                                                counter2 = 0;
+                                                blockNights = 0;
                                                 lengthOfStayCount = (Convert.ToDateTime(DepartDateBeforeRoomsChange) - Convert.ToDateTime(ArriveDateBeforeRoomsChange)).Days;
 
                                                 iterator = iterator + lengthOfStayCount;
                                             }
                                             else if ((Convert.ToDateTime(roomsAssignment.dateEffective)).AddDays(-1) == (Convert.ToDateTime(DepartDateBeforeRoomsChange)))
                                             {
-                                                counter2 = 0;
+                                                blockNights = 0;
                                                 iterator = iterator + 1;
                                             }
 
-                                            for (int j = 0; j < counter2; j++)
+                                            for (int j = 0; j < blockNights; j++)
                                             {
                                                 double Amount = Convert.ToDouble(Utils.getValueForDataColumn(drRateDetails[0]["effectiveProrateAmount"])) - Convert.ToDouble(Utils.getValueForDataColumn(drRateDetails[0]["proRatedComponentAmount"]));
 
-                                                // counter2 of 0 means the night falls in a skipped
+                                                // blockNights of 0 means the night falls in a skipped
                                                 // range. Nights already on the folio as Room Charge
                                                 // are also not charged a second time.
-                                                if (!datesFoundInFItemsList.Contains(roomsAssignment.dateEffective) && counter2 != innConstants.DEFAULTIDZERO)
+                                                if (!datesFoundInFItemsList.Contains(roomsAssignment.dateEffective) && blockNights != innConstants.DEFAULTIDZERO)
                                                 {
                                                     CreateNewRoomChargeItem(drRateDetails[0], roomsAssignment, ledgerAccountID, isTaxable, rateinterval, count, Amount, isInterval, roomCountFromIterator);
                                                 }
@@ -388,29 +388,29 @@ namespace zenraLix.innUtilsV2
                                             if (Convert.ToDateTime(roomsAssignment.dateEffective) < Convert.ToDateTime(ArriveDateBeforeRoomsChange))
                                             {
                                                 var length = (Convert.ToDateTime(ArriveDateBeforeRoomsChange) - Convert.ToDateTime(roomsAssignment.dateEffective)).Days;
-                                                if (counter2 > length)
+                                                if (blockNights > length)
                                                 {
-                                                    counter2 = length;
+                                                    blockNights = length;
                                                     rateinterval = length;
-                                                    iterator += counter2;
+                                                    iterator += blockNights;
                                                 }
                                             }
                                             else if (Convert.ToDateTime(roomsAssignment.dateEffective) == (Convert.ToDateTime(ArriveDateBeforeRoomsChange)))
                                             {
-                                                counter2 = 0;
+                                                blockNights = 0;
                                                 lengthOfStayCount = (Convert.ToDateTime(DepartDateBeforeRoomsChange) - Convert.ToDateTime(ArriveDateBeforeRoomsChange)).Days;
                                                 iterator = iterator + lengthOfStayCount;
                                             }
                                             else if ((Convert.ToDateTime(roomsAssignment.dateEffective)).AddDays(-1) == (Convert.ToDateTime(DepartDateBeforeRoomsChange)) && datesFoundInFItemsList.Contains(roomsAssignment.dateEffective))
                                             {
-                                                counter2 = 0;
+                                                blockNights = 0;
                                                 iterator = iterator + 1;
                                             }
                                             // When a charge is posted, the iterator moves a whole
                                             // interval forward. When nothing is posted, it moves
                                             // as far as the branch above set it, or one night when
                                             // no branch moved it.
-                                            if (!datesFoundInFItemsList.Contains(roomsAssignment.dateEffective) && counter2 != innConstants.DEFAULTIDZERO)
+                                            if (!datesFoundInFItemsList.Contains(roomsAssignment.dateEffective) && blockNights != innConstants.DEFAULTIDZERO)
                                             {
                                                 CreateNewRoomChargeItem(drRateDetails[0], roomsAssignment, ledgerAccountID, isTaxable, rateinterval, count, Amount,
                                                     roomCountFromIterator);
@@ -429,32 +429,32 @@ namespace zenraLix.innUtilsV2
                                         if (Convert.ToDateTime(roomsAssignment.dateEffective) < Convert.ToDateTime(ArriveDateBeforeRoomsChange))
                                         {
                                             var length = (Convert.ToDateTime(ArriveDateBeforeRoomsChange) - Convert.ToDateTime(roomsAssignment.dateEffective)).Days;
-                                            if (counter2 > length)
+                                            if (blockNights > length)
                                             {
-                                                counter2 = length;
+                                                blockNights = length;
                                                 rateinterval = length;
-                                                iterator += counter2;
+                                                iterator += blockNights;
                                             }
                                         }
                                         else if (Convert.ToDateTime(roomsAssignment.dateEffective) == (Convert.ToDateTime(ArriveDateBeforeRoomsChange)))
                                         {
-                                            counter2 = 0;
+                                            blockNights = 0;
                                             lengthOfStayCount = (Convert.ToDateTime(DepartDateBeforeRoomsChange) - Convert.ToDateTime(ArriveDateBeforeRoomsChange)).Days;
                                             iterator = iterator + lengthOfStayCount;
                                         }
                                         else if ((Convert.ToDateTime(roomsAssignment.dateEffective)).AddDays(-1) == (Convert.ToDateTime(DepartDateBeforeRoomsChange)))
                                         {
-                                            counter2 = 0;
+                                            blockNights = 0;
                                             iterator = iterator + 1;
                                         }
-                                        if (!datesFoundInFItemsList.Contains(roomsAssignment.dateEffective) && counter2 != innConstants.DEFAULTIDZERO)
+                                        if (!datesFoundInFItemsList.Contains(roomsAssignment.dateEffective) && blockNights != innConstants.DEFAULTIDZERO)
                                         {
                                             CreateNewRoomChargeItem(drRateDetails[0], roomsAssignment, ledgerAccountID, isTaxable, rateinterval, count, Amount, roomCountFromIterator);
                                         }
-                                        // The iterator moves by counter2 whether or not a charge
-                                        // was posted. When counter2 is 0 and no branch above moved
+                                        // The iterator moves by blockNights whether or not a charge
+                                        // was posted. When blockNights is 0 and no branch above moved
                                         // the iterator, the loop stays on the same entry.
-                                        iterator += counter2;
+                                        iterator += blockNights;
                                     }
                                 }
                             }
