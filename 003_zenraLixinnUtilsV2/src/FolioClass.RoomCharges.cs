@@ -24,7 +24,7 @@ namespace zenraLix.innUtilsV2
             RoomAssignment roomsAssignment = (RoomAssignment)roomsAssignmentList[0];
             PropertyID = Convert.ToInt32(roomsAssignment.propertyID);
 
-            RoomAssignment roomsAssignment_lPrevious;
+            RoomAssignment nextRoomsAssignment;
 
             ArrayList datesFoundInFItemsList = new ArrayList();
             int rateinterval;
@@ -163,8 +163,8 @@ namespace zenraLix.innUtilsV2
                                 while (flag && updateDataSetIterator + 1 < roomsAssignmentList.Count)
                                 {
                                     //rate and number or records should match.
-                                    roomsAssignment_lPrevious = (RoomAssignment)roomsAssignmentList[updateDataSetIterator + 1];
-                                    if (roomsAssignment.rateID == roomsAssignment_lPrevious.rateID && blockNights < rateinterval)
+                                    nextRoomsAssignment = (RoomAssignment)roomsAssignmentList[updateDataSetIterator + 1];
+                                    if (roomsAssignment.rateID == nextRoomsAssignment.rateID && blockNights < rateinterval)
                                     {
                                         blockNights++;
                                         updateDataSetIterator++;
