@@ -496,7 +496,7 @@ namespace zenraLix.innUtilsV2
 
             RoomAssignment roomAssign = (RoomAssignment)roomsAssignmentList[0];
             PropertyID = Convert.ToInt32(roomAssign.propertyID);
-            RoomAssignment roomAssign1; int dateCount = 0; bool flag; int itCount,it;
+            RoomAssignment nextRoomAssign; int dateCount = 0; bool flag; int itCount,it;
             DataRow[] drow; int packageID = 0;
             int rooms = getRoomCount(roomsAssignmentList);
             int ii = roomsAssignmentList.Count;
@@ -571,8 +571,8 @@ namespace zenraLix.innUtilsV2
                             // gives itCount 7, so one item covers the week.
                             while (flag == true && it + 1 < roomsAssignmentList.Count)
                             {
-                                roomAssign1 = (RoomAssignment)roomsAssignmentList[it + 1];
-                                if (roomAssign.rateID == roomAssign1.rateID && itCount < dateCount)
+                                nextRoomAssign = (RoomAssignment)roomsAssignmentList[it + 1];
+                                if (roomAssign.rateID == nextRoomAssign.rateID && itCount < dateCount)
                                 {
                                     itCount = itCount + 1;
                                     it = it + 1;
