@@ -185,7 +185,7 @@ namespace zenraLix.innUtilsV2
             double authAmount = 0.0;
             foreach (FolioItem fI in FolioItems)
             {
-                if (fI.transactionStatusID == 7)
+                if (fI.transactionStatusID == (int)innConstants.TransactionStatusValues.Authorized)
                 {
                     fI.Aggregate();
                     authAmount += fI.amount;
