@@ -815,11 +815,11 @@ namespace zenraLix.innUtilsV2
             RoomClassID = pRoomClassID;
             RoomID = innConstants.DefaultIDMinusOne;
             setReservDetailslist();
-            DateTime arriveTime = DateTime.Parse(EndDate.ToString());
-            DateTime departTime = DateTime.Parse(StartDate.ToString());
+            DateTime departureTime = DateTime.Parse(EndDate.ToString());
+            DateTime arrivalTime = DateTime.Parse(StartDate.ToString());
             // difference is EndDate minus StartDate, so daysStaying is the night count. For
             // example, arriving on the 1st and leaving on the 6th gives 5.
-            TimeSpan difference = arriveTime - departTime;
+            TimeSpan difference = departureTime - arrivalTime;
             int daysStaying = difference.Days;
             // IsLongRes changes only when long reservations are enabled. Otherwise it keeps its
             // current value.
