@@ -249,7 +249,7 @@ namespace zenraLix.innUtilsV2
                                 ReservationQueries rq = new ReservationQueries(ConnInnUtils);
                                 // Looks up the interface room number for this room; a result of
                                 // zero or less falls back to the internal room ID below.
-                                int interfaceRoomNumber = rq.GetInterfaceMappingValue(PropertyID, Convert.ToInt32(value["roomID"].ToString()), 13, 5);
+                                int interfaceRoomNumber = rq.GetInterfaceMappingValue(PropertyID, Convert.ToInt32(value["roomID"].ToString()), (int)InterfaceMapTypes.PMS, (int)RoomMappingTypes.ROOMS);
                                 if (interfaceRoomNumber > innConstants.DEFAULTIDZERO)
                                 {
                                     if (g == innConstants.DEFAULTIDZERO)
