@@ -138,7 +138,7 @@ namespace zenraLix.innUtilsV2
                                     // Note type 9 is used both for the name lookup here and as the
                                     // type passed to insertNewNoteItem, so the two must change
                                     // together.
-                                    int value = 9;
+                                    int value = innConstants.confirmationEmailNotesType;
                                     DataRow[] foundRows = tpsNotesTypes.Select(strExpress + value.ToString());
                                     refNoteType = string.Empty;
                                     // If several rows match, the last one wins; if none match,
@@ -168,7 +168,7 @@ namespace zenraLix.innUtilsV2
 
                                     try
                                     {
-                                        currentNotesClass.insertNewNoteItem(9, refNoteType, agentMailID, folderPathOfDocument,
+                                        currentNotesClass.insertNewNoteItem(innConstants.confirmationEmailNotesType, refNoteType, agentMailID, folderPathOfDocument,
                                             true, 1, dateToSave, 3, ReservationID, ConfirmationNumber, string.Empty, userContainer.UserID, userContainer.UserName, sqlCommand);
 
                                         tran.Commit();
