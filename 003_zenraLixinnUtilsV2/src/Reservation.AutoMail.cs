@@ -169,7 +169,7 @@ namespace zenraLix.innUtilsV2
                                     try
                                     {
                                         currentNotesClass.insertNewNoteItem(innConstants.confirmationEmailNotesType, refNoteType, agentMailID, folderPathOfDocument,
-                                            true, 1, dateToSave, 3, ReservationID, ConfirmationNumber, string.Empty, userContainer.UserID, userContainer.UserName, sqlCommand);
+                                            true, 1, dateToSave, (int)innConstants.NoteReferenceTypeEnum.Reservation, ReservationID, ConfirmationNumber, string.Empty, userContainer.UserID, userContainer.UserName, sqlCommand);
 
                                         tran.Commit();
                                     }
