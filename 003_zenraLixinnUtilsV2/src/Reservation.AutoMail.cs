@@ -211,7 +211,7 @@ namespace zenraLix.innUtilsV2
         /// </summary>
         private void ReAssignroomsobject(ref string pRoomNumber, ref string pAdditionalRoom1, ref string pAdditionalRoom2, ref string pAdditionalRoom3, ref string roomid, DataSet intlist, ref string pRoomType)
         {
-            int g = innConstants.DEFAULTIDZERO;
+            int roomSlot = innConstants.DEFAULTIDZERO;
             // A null dataset or an empty first table leaves every ref argument as the caller
             // passed it.
             if (intlist != null)
@@ -224,23 +224,23 @@ namespace zenraLix.innUtilsV2
                         switch (i)
                         {
                             case (int)RoomConfigurationType.INTERFACE_MAPPING_DEPRECATED:
-                                if (g == innConstants.DEFAULTIDZERO)
+                                if (roomSlot == innConstants.DEFAULTIDZERO)
                                 {
                                     roomid = value["roomID"].ToString();
                                     pRoomNumber = value["roomID"].ToString();
                                 }
-                                if(g == innConstants.DEFAULTIDONE)
+                                if(roomSlot == innConstants.DEFAULTIDONE)
                                 {
                                     pAdditionalRoom1 = value["roomID"].ToString();
                                     // pRoomType is set to 1 only when at least a second room
                                     // exists, marking the reservation as multi-room.
                                     pRoomType = innConstants.DEFAULTIDONE.ToString();
                                 }
-                                if(g == 2)
+                                if(roomSlot == 2)
                                 {
                                     pAdditionalRoom2 = value["roomID"].ToString();
                                 }
-                                if (g == 3)
+                                if (roomSlot == 3)
                                 {
                                     pAdditionalRoom3 = value["roomID"].ToString(); ;
                                 }
@@ -252,65 +252,65 @@ namespace zenraLix.innUtilsV2
                                 int interfaceRoomNumber = rq.GetInterfaceMappingValue(PropertyID, Convert.ToInt32(value["roomID"].ToString()), (int)InterfaceMapTypes.PMS, (int)RoomMappingTypes.ROOMS);
                                 if (interfaceRoomNumber > innConstants.DEFAULTIDZERO)
                                 {
-                                    if (g == innConstants.DEFAULTIDZERO)
+                                    if (roomSlot == innConstants.DEFAULTIDZERO)
                                     {
                                         roomid = interfaceRoomNumber.ToString();
                                         pRoomNumber = interfaceRoomNumber.ToString();
                                     }
-                                    if (g == innConstants.DEFAULTIDONE)
+                                    if (roomSlot == innConstants.DEFAULTIDONE)
                                     {
                                         pAdditionalRoom1 = interfaceRoomNumber.ToString();
                                         pRoomType = innConstants.DEFAULTIDONE.ToString();
                                     }
-                                    if (g == 2)
+                                    if (roomSlot == 2)
                                     {
                                         pAdditionalRoom2 = interfaceRoomNumber.ToString();
                                     }
-                                    if (g == 3)
+                                    if (roomSlot == 3)
                                     {
                                         pAdditionalRoom3 = interfaceRoomNumber.ToString(); 
                                     }
                                 }
                                 else
                                 {
-                                    if (g == innConstants.DEFAULTIDZERO)
+                                    if (roomSlot == innConstants.DEFAULTIDZERO)
                                     {
                                         roomid = value["roomID"].ToString();
                                         pRoomNumber = value["roomID"].ToString();
                                     }
-                                    if (g == innConstants.DEFAULTIDONE)
+                                    if (roomSlot == innConstants.DEFAULTIDONE)
                                     {
                                         pAdditionalRoom1 = value["roomID"].ToString();
                                         pRoomType = innConstants.DEFAULTIDONE.ToString();
                                     }
-                                    if (g == 2)
+                                    if (roomSlot == 2)
                                     {
                                         pAdditionalRoom2 = value["roomID"].ToString();
                                     }
-                                    if (g == 3)
+                                    if (roomSlot == 3)
                                     {
                                         pAdditionalRoom3 = value["roomID"].ToString();
                                     }
                                 }
                                 break;
                             case (int)RoomConfigurationType.ROOM_NUMBER:
-                                if (g == innConstants.DEFAULTIDZERO)
+                                if (roomSlot == innConstants.DEFAULTIDZERO)
                                 {
                                     roomid = value["roomID"].ToString();
                                     // roomid always carries the internal ID, while pRoomNumber
                                     // carries the display number in this mode.
                                     pRoomNumber = value["roomNumber"].ToString();
                                 }
-                                if (g == innConstants.DEFAULTIDONE)
+                                if (roomSlot == innConstants.DEFAULTIDONE)
                                 {
                                     pAdditionalRoom1 = value["roomNumber"].ToString();
                                     pRoomType  = innConstants.DEFAULTIDONE.ToString();
                                 }
-                                if(g == 2)
+                                if(roomSlot == 2)
                                 {
                                     pAdditionalRoom2 = value["roomNumber"].ToString();
                                 }
-                                if (g == 3)
+                                if (roomSlot == 3)
                                 {
                                     pAdditionalRoom3 = value["roomNumber"].ToString();
                                 }
@@ -320,7 +320,7 @@ namespace zenraLix.innUtilsV2
                         }
                         // The slot counter advances for every row, including rows in the default
                         // case, so slot positions always follow row order.
-                        g = g + innConstants.DEFAULTIDONE;
+                        roomSlot = roomSlot + innConstants.DEFAULTIDONE;
                     }
                 }
             }
