@@ -220,8 +220,8 @@ namespace zenraLix.innUtilsV2
                 {
                     foreach (DataRow value in intlist.Tables[0].Rows)
                     {
-                        int i = propertyOptions.UseRoomNumbers;
-                        switch (i)
+                        int useRoomNumbers = propertyOptions.UseRoomNumbers;
+                        switch (useRoomNumbers)
                         {
                             case (int)RoomConfigurationType.INTERFACE_MAPPING_DEPRECATED:
                                 if (roomSlot == innConstants.DEFAULTIDZERO)
