@@ -28,38 +28,38 @@ namespace zenraLix.innUtilsV2
             // The dates arrive as strings and are typed DateTime, so the provider converts them
             // when the command runs; a string it cannot parse fails at execution, not here.
             sqlParameterArray[2] = new SqlParameter("@dStartdate", SqlDbType.DateTime);
-            sqlParameterArray[2].Value = (object)pStartDate;
+            sqlParameterArray[2].Value = pStartDate;
             sqlParameterArray[3] = new SqlParameter("@dEnddate", SqlDbType.DateTime);
-            sqlParameterArray[3].Value = (object)pEndDate;
+            sqlParameterArray[3].Value = pEndDate;
             sqlParameterArray[4] = new SqlParameter("@userUpdate", SqlDbType.Int);
             // An empty or null user id is sent as DB NULL; any other value must be a whole number
             // after trimming, or Convert.ToInt32 throws a FormatException.
             if (string.IsNullOrEmpty(pUserUpdate))
-                sqlParameterArray[4].Value = (object)DBNull.Value;
+                sqlParameterArray[4].Value = DBNull.Value;
             else
-                sqlParameterArray[4].Value = (object)Convert.ToInt32(pUserUpdate.Trim());
+                sqlParameterArray[4].Value = Convert.ToInt32(pUserUpdate.Trim());
             sqlParameterArray[5] = new SqlParameter("@reservationID", SqlDbType.Int);
-            sqlParameterArray[5].Value = (object)pReservationID;
+            sqlParameterArray[5].Value = pReservationID;
             sqlParameterArray[6] = new SqlParameter("@blockID", SqlDbType.Int);
             // An empty block id is sent as DefaultIDMinusOne, the same value the rest of this
             // class uses to mean no block.
             if (string.IsNullOrEmpty(pBlockID))
-                sqlParameterArray[6].Value = (object)innConstants.DefaultIDMinusOne;
+                sqlParameterArray[6].Value = innConstants.DefaultIDMinusOne;
             else
-                sqlParameterArray[6].Value = (object)Convert.ToInt32(pBlockID);
+                sqlParameterArray[6].Value = Convert.ToInt32(pBlockID);
             sqlParameterArray[7] = new SqlParameter("@assignRoomID", SqlDbType.Int);
-            sqlParameterArray[7].Value = (object)pAssignedRoomID;
+            sqlParameterArray[7].Value = pAssignedRoomID;
             sqlParameterArray[8] = new SqlParameter("@unassignRoomID", SqlDbType.Int);
-            sqlParameterArray[8].Value = (object)pUnAssignedRoomID;
+            sqlParameterArray[8].Value = pUnAssignedRoomID;
             sqlParameterArray[9] = new SqlParameter("@roomNumber", SqlDbType.NVarChar, 100);
-            sqlParameterArray[9].Value = (object)pRoomNumber;
+            sqlParameterArray[9].Value = pRoomNumber;
             sqlParameterArray[10] = new SqlParameter("@isNewlyassigned", SqlDbType.Bit);
-            sqlParameterArray[10].Value = (object)pIsNewlyAssigned;
+            sqlParameterArray[10].Value = pIsNewlyAssigned;
             sqlParameterArray[11] = new SqlParameter("@isNewReservation", SqlDbType.Bit);
-            sqlParameterArray[11].Value = (object)pIsNewReservation;
+            sqlParameterArray[11].Value = pIsNewReservation;
             // The update time is the local server clock, read when the parameters are built.
             sqlParameterArray[12] = new SqlParameter("@dateUpdate", SqlDbType.DateTime);
-            sqlParameterArray[12].Value = (object)DateTime.Now;
+            sqlParameterArray[12].Value = DateTime.Now;
             this.resCommandObj.CommandText = "Save_AssignRooms_GQ";
             this.resCommandObj.CommandType = CommandType.StoredProcedure;
             this.setParametersToSqlCommand(sqlParameterArray, this.resCommandObj);
@@ -80,19 +80,19 @@ namespace zenraLix.innUtilsV2
         {
             SqlParameter[] sqlParameterArray = new SqlParameter[5];
             sqlParameterArray[0] = new SqlParameter("@dateEffective", SqlDbType.DateTime);
-            sqlParameterArray[0].Value = (object)dateEffective;
+            sqlParameterArray[0].Value = dateEffective;
             sqlParameterArray[1] = new SqlParameter("@roomClassID", SqlDbType.Int);
-            sqlParameterArray[1].Value = (object)roomClassID;
+            sqlParameterArray[1].Value = roomClassID;
             sqlParameterArray[2] = new SqlParameter("@roomAssignmentNumber", SqlDbType.Int);
-            sqlParameterArray[2].Value = (object)roomAssignmentNumber;
+            sqlParameterArray[2].Value = roomAssignmentNumber;
             sqlParameterArray[3] = new SqlParameter("@blockID", SqlDbType.Int);
-            sqlParameterArray[3].Value = (object)BlockID;
+            sqlParameterArray[3].Value = BlockID;
             sqlParameterArray[4] = new SqlParameter("@reservationID", SqlDbType.Int);
-            sqlParameterArray[4].Value = (object)ReservationID;
+            sqlParameterArray[4].Value = ReservationID;
             this.resCommandObj.CommandText = "Update_RoomAssignmentNO_GQ";
             this.resCommandObj.CommandType = CommandType.StoredProcedure;
             this.setParametersToSqlCommand(sqlParameterArray, this.resCommandObj);
-            if (Convert.ToInt32((object)this.resCommandObj.ExecuteScalar()) != 0)
+            if (Convert.ToInt32(this.resCommandObj.ExecuteScalar()) != 0)
                 return;
             throw new Exception(innConstants.NO_ROOMS_ERROR_MESSAGE);
         }
