@@ -184,7 +184,7 @@ namespace zenraLix.innUtilsV2
 			// When the stay is shorter than the rate interval, one candidate row is built;
 			// otherwise one row per possible start day. Example: days 7 and interval 3 gives 7-3+1
 			// = 5 rows starting on days 0 to 4.
-			int iter = (int)(days < rateInterval ? (((int)(days/rateInterval)) + 1) : days - rateInterval + 1);
+			int iter = days < rateInterval ? (days/rateInterval) + 1 : days - rateInterval + 1;
 
 			for(int i = 0; i < iter;i++)
 			{
