@@ -394,7 +394,7 @@ namespace zenraLix.innUtilsV2
 				notesItem.NoteStatusID = Convert.IsDBNull(dr["noteStatusID"]) ? 0 : Convert.ToInt32(dr["noteStatusID"].ToString());
 				// Rows just read from the database match it, so they are clean and skipped by
 				// saveNotes until edited.
-				notesItem.DirtyFlag = 0; // Not Dirty
+				notesItem.DirtyFlag = (int)innConstants.NoteItemStatus.NoChange; // Not Dirty
 				if (dr["dateUpdate"] == DBNull.Value || dr["dateUpdate"].ToString() == string.Empty)
 				{
 					notesItem.DateUpdate = DateTime.MinValue;
@@ -463,9 +463,9 @@ namespace zenraLix.innUtilsV2
 			notesItem.DateUpdate = DateTime.Now;
 			// Flag 2 forces an insert through GetSQLParameters. Resetting to 0 after the save
 			// keeps a later saveNotes call from inserting the same note again.
-			notesItem.DirtyFlag = 2; //new Item - Auto Save
+			notesItem.DirtyFlag = (int)innConstants.NoteItemStatus.NewItem; //new Item - Auto Save
 			saveNotesItem(notesItem, innCenterCommand);
-			notesItem.DirtyFlag = 0; //New Item is saved to the database
+			notesItem.DirtyFlag = (int)innConstants.NoteItemStatus.NoChange; //New Item is saved to the database
 			return notesItem;
 		}
 
@@ -539,7 +539,7 @@ namespace zenraLix.innUtilsV2
 		{
 			foreach (NotesItem item in notesItems)
 			{
-				if (item.DirtyFlag == 2 || item.DirtyFlag == 1)
+				if (item.DirtyFlag == (int)innConstants.NoteItemStatus.NewItem || item.DirtyFlag == (int)innConstants.NoteItemStatus.Changed)
 				{
 					// A nonzero EntityRefID overrides the item's own reference. This lets notes
 					// created before the entity had an ID be attached to it at save time.
@@ -553,7 +553,7 @@ namespace zenraLix.innUtilsV2
 		{
 			foreach (NotesItem item in notesItems)
 			{
-				if (item.DirtyFlag == 2 || item.DirtyFlag == 1)
+				if (item.DirtyFlag == (int)innConstants.NoteItemStatus.NewItem || item.DirtyFlag == (int)innConstants.NoteItemStatus.Changed)
 				{
 					item.ReferenceID = (EntityRefID != 0) ? EntityRefID : item.ReferenceID;
 					saveNotesItem(item, innCenterCommand);
@@ -578,7 +578,7 @@ namespace zenraLix.innUtilsV2
 			arParms[0] = new SqlParameter("@noteID", SqlDbType.Int);
 			// DirtyFlag 2 marks an unsaved item, and -1 tells save_notes to insert a row. Any
 			// other flag sends the stored NoteID so the existing row is updated.
-			arParms[0].Value = (pNotesItem.DirtyFlag == 2) ? -1 : pNotesItem.NoteID;//-1 means new item
+			arParms[0].Value = (pNotesItem.DirtyFlag == (int)innConstants.NoteItemStatus.NewItem) ? -1 : pNotesItem.NoteID;//-1 means new item
 			arParms[1] = new SqlParameter("@noteTypeID", SqlDbType.Int);
 			arParms[1].Value = pNotesItem.NoteTypeID;
 			arParms[2] = new SqlParameter("@referenceID", SqlDbType.Int);
@@ -764,9 +764,9 @@ namespace zenraLix.innUtilsV2
 					tempNoteItem.UserID = userID; // Added to Save Logged InUser ID
 					// Only a clean item (0) becomes dirty (1). An item still at 2 keeps that flag
 					// so it is inserted rather than updated.
-					if (tempNoteItem.DirtyFlag == 0)
+					if (tempNoteItem.DirtyFlag == (int)innConstants.NoteItemStatus.NoChange)
 					{
-						tempNoteItem.DirtyFlag = 1; //Dirty Item...
+						tempNoteItem.DirtyFlag = (int)innConstants.NoteItemStatus.Changed; //Dirty Item...
 					}
 				}
 			}
@@ -800,7 +800,7 @@ namespace zenraLix.innUtilsV2
 		{
 			foreach (NotesItem item in NotesItems)
 			{
-				item.DirtyFlag = 0;
+				item.DirtyFlag = (int)innConstants.NoteItemStatus.NoChange;
 			}
 		}
 
@@ -818,7 +818,7 @@ namespace zenraLix.innUtilsV2
 						   IsActionRequired = false,	// for No Show  hide action		
 						   UserName = innUserContainer.UserName,
 						   DateUpdate = DateTime.Now,
-						   DirtyFlag = 2//This is used to set it for inserting to the notes table
+						   DirtyFlag = (int)innConstants.NoteItemStatus.NewItem//This is used to set it for inserting to the notes table
 					   };
 		}
 		#endregion
