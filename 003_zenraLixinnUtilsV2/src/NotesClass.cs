@@ -453,7 +453,7 @@ namespace zenraLix.innUtilsV2
 			notesItem.ReferenceID = pEntityID;
 			// Only entity type 3 carries a confirmation number. For other types the value passed
 			// in is ignored.
-			if (pEntityType == 3)
+			if (pEntityType == (int)innConstants.NoteReferenceTypeEnum.Reservation)
 			{
 				notesItem.ConfirmationNumber = pConfirmationNumber;
 			}
