@@ -701,7 +701,7 @@ namespace zenraLix.innUtilsV2
                 // Item IDs must be collected before the dirty flag is reset and the transaction
                 // ends. Only items with dirty flag 2 are reported in the event.
                 var itemIds = folio.FolioItems
-                    .Where(x => x.DirtyFlag == 2)
+                    .Where(x => x.DirtyFlag == innConstants.DirtyFlagInsert)
                     .Select(x => x.itemID)
                     .Distinct()
                     .ToList();
