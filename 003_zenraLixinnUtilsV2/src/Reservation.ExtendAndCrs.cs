@@ -160,7 +160,7 @@ namespace zenraLix.innUtilsV2
                                 {
                                     // New items for the added night whose oldtransactionStatusID
                                     // equals the room ID get their included flag reset.
-                                    if(fitem.dateEffective == Convert.ToDateTime(ra.dateEffective) && fitem.DirtyFlag == 2 && fitem.oldtransactionStatusID == Convert.ToInt32(ra.roomID))
+                                    if(fitem.dateEffective == Convert.ToDateTime(ra.dateEffective) && fitem.DirtyFlag == innConstants.DirtyFlagInsert && fitem.oldtransactionStatusID == Convert.ToInt32(ra.roomID))
                                     {
                                         NoRateReservation.ResMasterFolio.resetIsIncluded(fitem, true);
                                     }
