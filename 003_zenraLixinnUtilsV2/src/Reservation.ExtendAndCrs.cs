@@ -419,7 +419,7 @@ namespace zenraLix.innUtilsV2
                             extendFolioItem = (FolioItem)existingItem.Clone();
                             extendFolioItem.itemID = tempFolio.GetNextItemID();
                             extendFolioItem.dateEffective = Convert.ToDateTime(ra.dateEffective);
-                            extendFolioItem.DirtyFlag = 2;
+                            extendFolioItem.DirtyFlag = (int)innConstants.DirtyFlagStatus.New;
                             // 2014-08-30 - this applies to charge only. The valid value for status column in FolioModal.cs should be 1 (ChargeID), 2 (CreditCardID) or 3 (InActiveID)
                             extendFolioItem.transactionStatusID = 1;
                             extendFolioItem.dateAudited = null;
@@ -432,7 +432,7 @@ namespace zenraLix.innUtilsV2
                                 // stay attached to the copied charge.
                                 subFitem.itemID = extendFolioItem.itemID;
                                 subFitem.dateEffective = Convert.ToDateTime(ra.dateEffective);
-                                subFitem.DirtyFlag = 2;
+                                subFitem.DirtyFlag = (int)innConstants.DirtyFlagStatus.New;
                                 subFitem.dateAudited = null;
                                 subFitem.dateCommission = null;
                                 subFitem.dateStatement = null;
