@@ -578,9 +578,9 @@ namespace zenraLix.innUtilsV2 {
             }
             // A DirtyFlag of 2 is kept. Otherwise the item is marked 1 so it is saved even when
             // isTaxable did not change.
-            if (fItem.DirtyFlag != 2) //if already newDirtyFlag is set then donot change    
+            if (fItem.DirtyFlag != (int)innConstants.DirtyFlagStatus.New) //if already newDirtyFlag is set then donot change    
             {
-                fItem.DirtyFlag = 1;//even if the isTaxable flag is not changed this fItem is updated.
+                fItem.DirtyFlag = (int)innConstants.DirtyFlagStatus.Update;//even if the isTaxable flag is not changed this fItem is updated.
             }
         }
 
