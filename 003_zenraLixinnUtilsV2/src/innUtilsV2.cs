@@ -40,17 +40,17 @@ namespace zenraLix.innUtilsV2
                                 // Items whose DirtyFlag is 2 or 3 keep that value; only other
                                 // items are set to 1, so a stronger pending state is never lowered
                                 // by a routing move.
-                                if (fItem.DirtyFlag != 2 && fItem.DirtyFlag != 3)
+                                if (fItem.DirtyFlag != (int)innConstants.DirtyFlagStatus.New && fItem.DirtyFlag != (int)innConstants.DirtyFlagStatus.TEMPORARY)
                                 {
-                                    fItem.DirtyFlag = 1;
+                                    fItem.DirtyFlag = (int)innConstants.DirtyFlagStatus.Update;
                                 }
                                 foreach (FolioItem folioItem in fItem.subTransactions)
                                 {
                                     // Sub-transactions follow the same rule as their parent: a
                                     // DirtyFlag of 2 or 3 is left as it is.
-                                    if (folioItem.DirtyFlag != 2 && folioItem.DirtyFlag != 3)
+                                    if (folioItem.DirtyFlag != (int)innConstants.DirtyFlagStatus.New && folioItem.DirtyFlag != (int)innConstants.DirtyFlagStatus.TEMPORARY)
                                     {
-                                        folioItem.DirtyFlag = 1;
+                                        folioItem.DirtyFlag = (int)innConstants.DirtyFlagStatus.Update;
                                     }
                                     // Non-realized sub-transactions are pointed at the target
                                     // folio as well as their parent, so the whole item tree moves
@@ -89,15 +89,15 @@ namespace zenraLix.innUtilsV2
                         {
                             if (item.itemID == fItem.parentItemID)
                             {
-                                if (fItem.DirtyFlag != 2 && fItem.DirtyFlag != 3)
+                                if (fItem.DirtyFlag != (int)innConstants.DirtyFlagStatus.New && fItem.DirtyFlag != (int)innConstants.DirtyFlagStatus.TEMPORARY)
                                 {
-                                    fItem.DirtyFlag = 1;
+                                    fItem.DirtyFlag = (int)innConstants.DirtyFlagStatus.Update;
                                 }
                                 foreach (FolioItem folioItem in fItem.subTransactions)
                                 {
-                                    if (folioItem.DirtyFlag != 2 && folioItem.DirtyFlag != 3)
+                                    if (folioItem.DirtyFlag != (int)innConstants.DirtyFlagStatus.New && folioItem.DirtyFlag != (int)innConstants.DirtyFlagStatus.TEMPORARY)
                                     {
-                                        folioItem.DirtyFlag = 1;
+                                        folioItem.DirtyFlag = (int)innConstants.DirtyFlagStatus.Update;
                                     }
                                     // For realized items, sub-transactions take the target folio's
                                     // property, while only the parent item gets the target folio
