@@ -483,7 +483,7 @@ namespace zenraLix.innUtilsV2
                     notesItem.IsActionRequired = true;
                     notesItem.DateOrTimeDue = pArrivalDate;
                     // DirtyFlag 2 marks the item for saving as new.
-                    notesItem.DirtyFlag = 2;
+                    notesItem.DirtyFlag = (int)innConstants.NoteItemStatus.NewItem;
                     notesItem.DateUpdate = System.DateTime.Now;
                     CurrentNotes.NotesItems.Add(notesItem);
                 }
