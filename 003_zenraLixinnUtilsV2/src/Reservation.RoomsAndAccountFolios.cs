@@ -98,7 +98,7 @@ namespace zenraLix.innUtilsV2
         }
 
         /*
-         * Issue - 20934 - Extended Stay: Exclude dates from Reservation.
+         * Extended Stay: Exclude dates from Reservation.
          * This method removes the rooms whose dates are supposed to be excluded from arrRoomAssignment.
         */
         public ArrayList removeRoomsFromResRoomsAssignmentList(ArrayList arrRoomAssignment, string pSelectedExcludeRoomDate)
@@ -138,7 +138,7 @@ namespace zenraLix.innUtilsV2
         }
 
         /*
-         * Issue - 20934 - Extended Stay: Exclude dates from Reservation.
+         * Extended Stay: Exclude dates from Reservation.
          * Upadates Excluded Rooms.
         */
 

@@ -238,7 +238,7 @@ namespace zenraLix.innUtilsV2
             }
 
             #region Folio
-            //#3012 - Save Reservation Notes
+            // Save Reservation Notes
             if (currentNotes != null)
             {
                 currentNotes.EntityRefID = ReservationID;
@@ -523,7 +523,7 @@ namespace zenraLix.innUtilsV2
             prmroomset[11] = new SqlParameter("@validRate", SqlDbType.Bit);
             prmroomset[11].Value = false;
             prmroomset[12] = new SqlParameter("@assignRoom", SqlDbType.Int);
-            //#2992 - Reservation Engine - Reservation Quote
+            // Reservation Engine - Reservation Quote
             prmroomset[12].Value = (((RoomAssignment)RoomsAssignmentList[0]).RoomSetID == "1" || ((RoomAssignment)RoomsAssignmentList[0]).RoomSetID == "3" ? 1 : 0);
             prmroomset[13] = new SqlParameter("@reservationID", SqlDbType.Int);
             prmroomset[13].Value = Convert.ToInt32(ReservationID);
@@ -693,7 +693,7 @@ namespace zenraLix.innUtilsV2
             prmroomset[11] = new SqlParameter("@validRate", SqlDbType.Bit);
             prmroomset[11].Value = false;
             prmroomset[12] = new SqlParameter("@assignRoom", SqlDbType.Int);
-            //#2992 - Reservation Engine - Reservation Quote
+            // Reservation Engine - Reservation Quote
             prmroomset[12].Value = (((RoomAssignment)RoomsAssignmentList[0]).RoomSetID == "1" || ((RoomAssignment)RoomsAssignmentList[0]).RoomSetID == "3" ? 1 : 0);
             prmroomset[13] = new SqlParameter("@reservationID", SqlDbType.Int);
             prmroomset[13].Value = Convert.ToInt32(ReservationID);

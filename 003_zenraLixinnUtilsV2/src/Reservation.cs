@@ -280,7 +280,7 @@ namespace zenraLix.innUtilsV2 {
                 endDate = value;
             }
         }
-        public System.Data.DataTable SavedRoomsList { get; set; } //cr-0001
+        public System.Data.DataTable SavedRoomsList { get; set; }
         public System.Collections.ArrayList RoomsAssignmentList { get; set; }  //this value is set or ref. in code behind
         public ArrayList OldRoomsAssignmentList {
             get {
