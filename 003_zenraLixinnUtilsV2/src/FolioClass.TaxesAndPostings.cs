@@ -724,8 +724,8 @@ namespace zenraLix.innUtilsV2
             newFolioItem.note = noteContent;
             // Payments are stored negative so they reduce the balance.
             newFolioItem.amount = Utils.getRoundValue(-paymentAmount);
-            // Flag 3 is the delete value in the list used by setFolioItemsStatus.
-            newFolioItem.DirtyFlag = 3;
+            // The payment stays temporary until ChangeTemporaryItems keeps or drops it.
+            newFolioItem.DirtyFlag = (int)innConstants.DirtyFlagStatus.TEMPORARY;
 
             this.AddFolioItemInDateOrder(this.folioItems, newFolioItem);
             // The new payment becomes the selected item.
