@@ -262,23 +262,16 @@ namespace zenraLix.innUtilsV2
                 // Publishing runs only after EndInnTran, so subscribers are told about folio items
                 // that are already committed. A publishing failure is logged and does not undo the
                 // committed posting.
-                try
-                {
-                    PublishFolioEvent(
-                        clientId,
-                        iPropertyID,
-                        confirmationNumber,
-                        iResID,
-                        masterFolioObj.FolioID,
-                        accountId,
-                        savedItemIds,
-                        iPBXReservationStatus
-                    );
-                }
-                catch (Exception publishEx)
-                {
-                    Log.error(publishEx, this.objSqlConnection);
-                }
+                PublishFolioEvent(
+                    clientId,
+                    iPropertyID,
+                    confirmationNumber,
+                    iResID,
+                    masterFolioObj.FolioID,
+                    accountId,
+                    savedItemIds,
+                    iPBXReservationStatus
+                );
                 pItemPostStatus = innConstants.checkEventItemProcessed.Success.ToString();
             }
             catch (Exception ex)
@@ -489,22 +482,15 @@ namespace zenraLix.innUtilsV2
                 var accountId = Convert.ToInt32(accObj?.AccountID);
                 var clientId = Convert.ToInt32(propObj.ClientId);
 
-                try
-                {
-                    PublishFolioEvent(
-                        clientId,
-                        iPropertyID,
-                        confirmationNumber,
-                        iResID,
-                        masterFolioObj.FolioID,
-                        accountId,
-                        savedItemIds,
-                        iPBXReservationStatus);
-                }
-                catch (Exception publishEx)
-                {
-                    Log.error(publishEx, this.objSqlConnection);
-                }
+                PublishFolioEvent(
+                    clientId,
+                    iPropertyID,
+                    confirmationNumber,
+                    iResID,
+                    masterFolioObj.FolioID,
+                    accountId,
+                    savedItemIds,
+                    iPBXReservationStatus);
             }
             catch (Exception ex)
             {
@@ -660,40 +646,48 @@ namespace zenraLix.innUtilsV2
             IEnumerable<Guid> itemIds,
             int folioStatus)
         {
-            // When the reservations v2 toggle is off for the client, no event is sent. The posting
-            // is already committed either way.
-            if(new Utils().IsToggleEnabled(clientId, -1, "inncenter.reservations.v2") == false)
+            // A publishing failure is logged and does not undo the committed posting.
+            try
             {
-                return;
+                // When the reservations v2 toggle is off for the client, no event is sent. The posting
+                // is already committed either way.
+                if(new Utils().IsToggleEnabled(clientId, -1, "inncenter.reservations.v2") == false)
+                {
+                    return;
+                }
+
+                // The publisher scope is disposed when the block ends, on success or on error.
+                using (var scope = EventPublisherScope.BeginScope())
+                {
+                    var eventPublisher = SetUpFolioEventPublisher(this.objSqlConnection, scope.GetEventPublisher());
+
+                    // The same status test as the posting decides the event type: a reservation folio
+                    // event while the guest is not checked out, and an account folio event for
+                    // house-account postings.
+                    if (folioStatus != (int)innConstants.Reservationstatuses.CheckedOut)
+                    {
+                        eventPublisher.RaiseReservationFolioUpdatedEvent(
+                            clientId,
+                            propertyId,
+                            confirmationNumber,
+                            reservationId,
+                            folioId,
+                            itemIds);
+                    }
+                    else
+                    {
+                        eventPublisher.RaiseAccountFolioUpdatedEvent(
+                            clientId,
+                            propertyId,
+                            houseAccountId,
+                            folioId,
+                            itemIds);
+                    }
+                }
             }
-
-            // The publisher scope is disposed when the block ends, on success or on error.
-            using (var scope = EventPublisherScope.BeginScope())
+            catch (Exception publishEx)
             {
-                var eventPublisher = SetUpFolioEventPublisher(this.objSqlConnection, scope.GetEventPublisher());
-
-                // The same status test as the posting decides the event type: a reservation folio
-                // event while the guest is not checked out, and an account folio event for
-                // house-account postings.
-                if (folioStatus != (int)innConstants.Reservationstatuses.CheckedOut)
-                {
-                    eventPublisher.RaiseReservationFolioUpdatedEvent(
-                        clientId,
-                        propertyId,
-                        confirmationNumber,
-                        reservationId,
-                        folioId,
-                        itemIds);
-                }
-                else
-                {
-                    eventPublisher.RaiseAccountFolioUpdatedEvent(
-                        clientId,
-                        propertyId,
-                        houseAccountId,
-                        folioId,
-                        itemIds);
-                }
+                Log.error(publishEx, this.objSqlConnection);
             }
         }
 

@@ -712,22 +712,14 @@ namespace zenraLix.innUtilsV2
                 // uncommitted folio changes.
                 posBaseObj.EndInnTran();
 
-                // A publishing failure is logged and does not undo the committed posting.
-                try
-                {
-                    PublishFolioEvent(Convert.ToInt32(objProp.ClientId),
-                        pPropertyID, 
-                        Convert.ToInt32(Res?.ConfirmationNumber), 
-                        iReservationID, 
-                        folio.FolioID, 
-                        Convert.ToInt32(ACC?.AccountID),
-                        itemIds, 
-                        folioStatus);
-                }
-                catch (Exception publishEx)
-                {
-                    Log.error(publishEx, objSqlConnection);
-                }
+                PublishFolioEvent(Convert.ToInt32(objProp.ClientId),
+                    pPropertyID, 
+                    Convert.ToInt32(Res?.ConfirmationNumber), 
+                    iReservationID, 
+                    folio.FolioID, 
+                    Convert.ToInt32(ACC?.AccountID),
+                    itemIds, 
+                    folioStatus);
 
                 #endregion
 
@@ -1058,27 +1050,35 @@ namespace zenraLix.innUtilsV2
         private void PublishFolioEvent(int clientId, int propertyId, int confirmationNumber, int reservationId, int folioId, int houseAccountId,
             IEnumerable<Guid> itemIds, int folioStatus)
         {
-            // Events are published only for clients with the reservations v2 toggle turned on.
-            if (!new Utils().IsToggleEnabled(clientId, -1, "inncenter.reservations.v2"))
+            // A publishing failure is logged and does not undo the committed posting.
+            try
             {
-                return;
+                // Events are published only for clients with the reservations v2 toggle turned on.
+                if (!new Utils().IsToggleEnabled(clientId, -1, "inncenter.reservations.v2"))
+                {
+                    return;
+                }
+
+                using (var eventPublisherScope = innUtilsV2.Events.EventPublisherScope.BeginScope())
+                {
+                    var folioEventPublisher = SetupFolioEventPublisher(objSqlConnection, eventPublisherScope.GetEventPublisher());
+
+                    // Non-closed folios raise a reservation event. Closed ones raise an account event
+                    // using the account ID, which is 0 when there is no account.
+                    if (folioStatus != (int)innConstants.FolioStatusID.Closed)
+                    {
+                        folioEventPublisher.RaiseReservationFolioUpdatedEvent(clientId, propertyId, confirmationNumber, reservationId,
+                            folioId, itemIds);
+                    }
+                    else
+                    {
+                        folioEventPublisher.RaiseAccountFolioUpdatedEvent(clientId, propertyId, houseAccountId, folioId, itemIds);
+                    }
+                }
             }
-
-            using (var eventPublisherScope = innUtilsV2.Events.EventPublisherScope.BeginScope())
+            catch (Exception publishEx)
             {
-                var folioEventPublisher = SetupFolioEventPublisher(objSqlConnection, eventPublisherScope.GetEventPublisher());
-
-                // Non-closed folios raise a reservation event. Closed ones raise an account event
-                // using the account ID, which is 0 when there is no account.
-                if (folioStatus != (int)innConstants.FolioStatusID.Closed)
-                {
-                    folioEventPublisher.RaiseReservationFolioUpdatedEvent(clientId, propertyId, confirmationNumber, reservationId,
-                        folioId, itemIds);
-                }
-                else
-                {
-                    folioEventPublisher.RaiseAccountFolioUpdatedEvent(clientId, propertyId, houseAccountId, folioId, itemIds);
-                }
+                Log.error(publishEx, objSqlConnection);
             }
         }
 
