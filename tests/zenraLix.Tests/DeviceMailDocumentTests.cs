@@ -102,6 +102,20 @@ namespace zenraLix.Tests
             });
         }
 
+        /// <summary>
+        /// A report site in its own application domain, rooted in a new folder that holds the field
+        /// list the example application ships, where App.config's documentXMLPath finds it.
+        /// </summary>
+        private static ReportSite ExampleSite(string site, out AppDomain domain)
+        {
+            Directory.CreateDirectory(site);
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "..", "examples", "web", "entityType.xml"), Path.Combine(site, "entityType.xml"));
+            domain = TestDomain(Path.GetFileName(site));
+            domain.SetData(".appPath", site + Path.DirectorySeparatorChar);
+            domain.SetData(".appVPath", "/");
+            return (ReportSite)domain.CreateInstanceAndUnwrap(typeof(ReportSite).Assembly.FullName, typeof(ReportSite).FullName);
+        }
+
         [Fact]
         public void SesEmailDispatcher_DeliversSubjectRecipientAndAttachment_ToTheConfiguredHost()
         {
@@ -221,15 +235,11 @@ namespace zenraLix.Tests
         public void CustomReport_IsFilledFromTheExampleFieldList_AndWrittenAsAPdfFile_InTheMappedReportFolder_OrAnsweredNullWithoutIt()
         {
             string site = Path.Combine(Path.GetTempPath(), "zenraLix-report-site-" + Guid.NewGuid().ToString("N"));
+            AppDomain domain;
+            ReportSite reportSite = ExampleSite(site, out domain);
             Directory.CreateDirectory(Path.Combine(site, "Reports"));
-            // The field list the example application ships, where App.config's documentXMLPath finds it.
-            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "..", "examples", "web", "entityType.xml"), Path.Combine(site, "entityType.xml"));
-            AppDomain domain = TestDomain("site");
-            domain.SetData(".appPath", site + Path.DirectorySeparatorChar);
-            domain.SetData(".appVPath", "/");
             try
             {
-                var reportSite = (ReportSite)domain.CreateInstanceAndUnwrap(typeof(ReportSite).Assembly.FullName, typeof(ReportSite).FullName);
                 string letter = reportSite.FillTemplate(ReservationInformation(), "<html><head><title>Letter</title></head><body><p>Dear Ann Guest,</p>"
                     + "<p>Your stay &lt;arrivalDate&gt; - &lt;departureDate&gt; in room &lt;Room&gt; is confirmed, total &lt;TotalCharges&gt;.</p></body></html>");
                 string name = reportSite.GenerateCustomReport("~/Reports", "Letter_1001.pdf", letter);
@@ -252,17 +262,13 @@ namespace zenraLix.Tests
         public void PaymentFields_ListAPaymentWithoutMethodOrCard_AfterACardPayment()
         {
             string site = Path.Combine(Path.GetTempPath(), "zenraLix-payment-site-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(site);
-            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "..", "examples", "web", "entityType.xml"), Path.Combine(site, "entityType.xml"));
-            AppDomain domain = TestDomain("payments");
-            domain.SetData(".appPath", site + Path.DirectorySeparatorChar);
-            domain.SetData(".appVPath", "/");
+            AppDomain domain;
+            ReportSite reportSite = ExampleSite(site, out domain);
             try
             {
                 DataSet info = ReservationInformation();
                 info.Tables[4].Rows.Add("4111111111111111", "1111", "100", "Visa", "12/27");
                 info.Tables[4].Rows.Add(null, "", "50", null, "");
-                var reportSite = (ReportSite)domain.CreateInstanceAndUnwrap(typeof(ReportSite).Assembly.FullName, typeof(ReportSite).FullName);
 
                 string letter = reportSite.FillTemplate(info, "<p>&lt;PaymentName&gt; / &lt;CCLast4digits&gt;</p>");
 
