@@ -522,14 +522,14 @@ namespace zenraLix.innUtilsV2
             }
             int lastdays = TotalDaysInMonth - DateEffMonth;
             // For a January start within 3 days of month end, the period covers all of February
-            // plus the January remainder. For example, Jan 29 in a 28-day February year gives 28 +
-            // 2 = 30, and this figure is not capped by totalDays.
+            // plus the January remainder, capped at the remaining nights. For example, Jan 29 in a
+            // 28-day February year gives 28 + 2 = 30, or 5 for a five-night stay.
             if (lastdays < 4 && startDate.Month == 1)
             {
                 // startDate.Month + 1 is only reached for January, so it never overflows past 12.
                 TotalDaysInMonth = DateTime.DaysInMonth(startDate.Year, startDate.Month + 1);
                 TaxDays = TotalDaysInMonth + lastdays;
-                totDays = TaxDays;
+                totDays = Math.Min(TaxDays, totalDays);
             }
             return totDays;
         }

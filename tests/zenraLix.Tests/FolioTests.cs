@@ -163,6 +163,20 @@ namespace zenraLix.Tests
         }
 
         [Fact]
+        public void LongStayPeriods_OnTheBookedDay_FromTheEndOfJanuary_RunIntoFebruaryButNotPastTheStay()
+        {
+            // A monthly rate of 3100 from 29 January 2027; that February has 28 days.
+            DataTable fiveNights = NewReservationFolio().LongStayRatesforPackages(new DateTime(2027, 1, 29), new DateTime(2027, 2, 3), 3100, 1);
+            Assert.Equal(1, fiveNights.Rows.Count);
+            Assert.Equal(5, (int)fiveNights.Rows[0]["Interval"]);
+            Assert.Equal(500.0, (double)fiveNights.Rows[0]["Amount"]);
+
+            DataTable fortyNights = NewReservationFolio().LongStayRatesforPackages(new DateTime(2027, 1, 29), new DateTime(2027, 3, 10), 3100, 1);
+            Assert.Equal(30, (int)fortyNights.Rows[0]["Interval"]);
+            Assert.Equal(3100.0, (double)fortyNights.Rows[0]["Amount"]);
+        }
+
+        [Fact]
         public void Recreation_GoesPastAnAlreadyChargedNightOfAShortBlock()
         {
             // Two nights of a three-night rate, then two single nights, all after the old stay and
