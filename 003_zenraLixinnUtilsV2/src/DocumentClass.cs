@@ -942,6 +942,7 @@ namespace zenraLix.innUtilsV2
             }
             catch (Exception)
             {
+                throw;
             }
 
             return ruleId;

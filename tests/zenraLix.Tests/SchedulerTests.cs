@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
+using System.Data.SqlClient;
 using System.Linq;
+using System.Web;
 using Quartz;
 using Quartz.Impl;
 using Xunit;
@@ -129,6 +131,21 @@ namespace zenraLix.Tests
             // unknown trigger event (empty rule type) gives.
             RuleResolver ruleResolver = new NonRecurringRuleResolver();
             Assert.Throws<ApplicationException>(() => ruleResolver.Init("", ReservationDataMap("2031-05-10 00:00:00")));
+        }
+
+        [Fact]
+        public void SchedulingRule_ThatTheDatabaseDoesNotStore_IsAnError_NotRuleMinusOne()
+        {
+            // A document is a page, so it is built before the request is set up. Its connection
+            // has no database to reach.
+            DocumentClass document = new DocumentClass(new SqlConnection());
+            using (new WebRequestContext())
+            {
+                HttpContext.Current.Session["userContainer"] = new UserContainer();
+                int ruleId = -1;
+                Assert.Throws<InvalidOperationException>(() => document.saveSchedulingRules(ref ruleId, document, "ReservationRulefor ", "This rule executes a trigger based on Arrival Date",
+                    "ZenraLix.SchedulerActions.MailAction", null, DateTime.Now, DateTime.Now, 270, 1, 2, true, "ReservationRule"));
+            }
         }
 
         [Fact]
