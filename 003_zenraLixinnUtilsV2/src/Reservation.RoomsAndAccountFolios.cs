@@ -63,12 +63,10 @@ namespace zenraLix.innUtilsV2
             this.resCommandObj.CommandText = "Save_AssignRooms_GQ";
             this.resCommandObj.CommandType = CommandType.StoredProcedure;
             this.setParametersToSqlCommand(sqlParameterArray, this.resCommandObj);
-            // The scalar result is converted but not checked. ExecuteScalar returns null when
-            // there are no rows, and Convert.ToInt32 turns that into 0.
+            // A scalar result of 0, or no rows (ExecuteScalar returns null, which Convert.ToInt32
+            // turns into 0), means the rooms were not saved.
             int num = Convert.ToInt32(this.resCommandObj.ExecuteScalar());
-            // The reservation id passed in is checked only after the procedure has run, so the
-            // save has already gone to the database before this exception is thrown.
-            if (pReservationID == innConstants.defaultReservationID)
+            if (num == 0)
                 throw new Exception(innConstants.NO_ROOMS_ERROR_MESSAGE);
         }
 
