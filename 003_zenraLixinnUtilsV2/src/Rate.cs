@@ -1104,9 +1104,9 @@ namespace zenraLix.innUtilsV2
 
 		/// <summary>
 		/// Queues availability updates for the saved rate's date ranges inside one transaction,
-		/// then repeats the work for rates derived from this one. A failure inside rolls back only
-		/// this rate's queued rows. Derived rates are still processed afterwards, each in its own
-		/// transaction.
+		/// then repeats the work for rates derived from this one, each in its own transaction. A
+		/// failure inside rolls back this rate's queued rows and goes back to the caller, and the
+		/// derived rates are not processed.
 		/// </summary>
 		public void CreateScope(string propertyID, string strSourceID, string roomClassID, int rateIDBeforeSave, string oldPromoCode, int oldRateplanID, DataTable dtSelectedSeasons, DataTable dtDeletedSeasons, string url)
 		{
@@ -1184,10 +1184,9 @@ namespace zenraLix.innUtilsV2
 			catch (Exception exe)
 			{
 				rollBackInnTrans();
+				throw;
 			}
 			Log.info("Rates : Ended CreateScope() method", ConnInnUtils);
-			// This runs after the commit or rollback and outside the try, so derived rates are
-			// expanded even when this rate's updates were rolled back.
 			expandTheScope(propertyID, strSourceID, rateIDBeforeSave, url, rateID, ConnInnUtils);
 		}
 
@@ -1308,6 +1307,7 @@ namespace zenraLix.innUtilsV2
 			catch (Exception exe)
 			{
 				rollBackInnTrans();
+				throw;
 			}
 			Log.info("Rates : Ended CreateScope() method", ConnInnUtils);
 			expandTheScope(propertyID, strSourceID, rateIDBeforeSave, url, this.rateID, ConnInnUtils);
