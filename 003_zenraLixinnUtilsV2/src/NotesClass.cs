@@ -823,9 +823,27 @@ namespace zenraLix.innUtilsV2
 		}
 		#endregion
 
+		/// <summary>
+		/// The copy holds copies of the notes, so editing its notes or its selection leaves this
+		/// object as it is.
+		/// </summary>
 		public object Clone()
 		{
-			return this;
+			NotesClass objCloned = (NotesClass)this.MemberwiseClone();
+			if (notesItems != null)
+			{
+				objCloned.notesItems = new ArrayList();
+				foreach (NotesItem item in notesItems)
+				{
+					NotesItem itemCloned = (NotesItem)item.Clone();
+					objCloned.notesItems.Add(itemCloned);
+					if (item == selectedNotesItem)
+					{
+						objCloned.selectedNotesItem = itemCloned;
+					}
+				}
+			}
+			return objCloned;
 		}
 	}
 }

@@ -243,8 +243,17 @@ namespace zenraLix.innUtilsV2
 
         public object Clone()
         {
-            // Returns this same instance, not a copy.
-            return this;
+            // The copy holds copies of the sections, so editing them leaves this object as it is.
+            SectionDescription objCloned = (SectionDescription)this.MemberwiseClone();
+            if (arrSectionItems != null)
+            {
+                objCloned.arrSectionItems = new ArrayList();
+                foreach (SectionItems item in arrSectionItems)
+                {
+                    objCloned.arrSectionItems.Add(item.Clone());
+                }
+            }
+            return objCloned;
         }
     }
 }

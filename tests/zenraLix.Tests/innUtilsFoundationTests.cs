@@ -210,6 +210,26 @@ namespace zenraLix.Tests
             Assert.Equal("Tue, Mar 05 - 12:30 AM", NotesClass.getNotesDateToDisplay(NotesClass.getNotesDateToSave(new DateTime(2024, 3, 5), "12", "30", "AM")));
         }
 
+        [Fact]
+        public void Clones_OfNotesAndSections_AreEditedWithoutTheOriginal()
+        {
+            NotesClass notes = new NotesClass { NotesItems = new ArrayList { new NotesItem { NoteID = 1, NoteSubject = "Special Request", NoteDetails = "Late arrival" } } };
+            notes.SelectedItem(1);
+            NotesClass copy = (NotesClass)notes.Clone();
+            copy.GetSelectedItem().NoteDetails = "Early arrival";
+            copy.NotesItems.Add(new NotesItem());
+            copy.SelectedItem(-1);
+
+            Assert.Equal("Late arrival", notes.getSpecialRequestNotes());
+            Assert.Single(notes.NotesItems);
+            Assert.Same(notes.NotesItems[0], notes.GetSelectedItem());
+            Assert.Equal("Early arrival", ((NotesItem)copy.NotesItems[0]).NoteDetails);
+
+            SectionDescription sections = new SectionDescription { arrSectionItems = new ArrayList { new SectionItems { sectionID = 1, active = 1 } } };
+            ((SectionDescription)sections.Clone()).DeleteSectionItem(1);
+            Assert.Equal(1, ((SectionItems)sections.arrSectionItems[0]).active);
+        }
+
         #endregion
     }
 }
