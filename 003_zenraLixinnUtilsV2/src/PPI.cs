@@ -242,8 +242,8 @@ namespace zenraLix.innUtilsV2
         }
 
         /// <summary>
-        /// Works by prefix match, in order. A number that matches no earlier rule, the empty string
-        /// included, falls through to "Amex". A null number returns an empty string.
+        /// Works by prefix match, in order. A number that matches no rule, the empty string
+        /// included, and a null number return an empty string.
         /// </summary>
         public string getCardType()
         {
@@ -268,7 +268,7 @@ namespace zenraLix.innUtilsV2
             }
             else
             {
-                cType = "Amex";
+                cType = string.Empty;
             }
             return cType;
         }

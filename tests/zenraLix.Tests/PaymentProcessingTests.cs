@@ -97,6 +97,15 @@ namespace zenraLix.Tests
         }
 
         [Fact]
+        public void CardType_IsReadFromTheNumber_AndLeftEmptyForAnUnknownOne()
+        {
+            Assert.Equal("Amex", new zenraLix.innUtilsV2.PPI { CreditCardNumber = "378282246310005" }.getCardType());
+            Assert.Equal("Discover", new zenraLix.innUtilsV2.PPI { CreditCardNumber = "6011111111111117" }.getCardType());
+            Assert.Equal(string.Empty, new zenraLix.innUtilsV2.PPI { CreditCardNumber = "9999111111111111" }.getCardType());
+            Assert.Equal(string.Empty, new zenraLix.innUtilsV2.PPI { CreditCardNumber = string.Empty }.getCardType());
+        }
+
+        [Fact]
         public void ResultTextsAndIndustryCodes()
         {
             Assert.StartsWith("Match - Street address and 5-digit ZIP", new AvsResult(AvsResultCode.Y).AvsStatusDescription);
